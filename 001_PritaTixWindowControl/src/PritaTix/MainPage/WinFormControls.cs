@@ -9,9 +9,9 @@ namespace PritaTix.MainPage
     class WinFormControls
     {
         /// <summary>
-        /// Returns four slots, of which [2] holds the chosen file name and [3] the full path. Both
-        /// are null when nothing is picked, and the whole result is null if building the dialog
-        /// throws.
+        /// Returns four slots, of which [2] holds the chosen file name and [3] the full path; with
+        /// ShowName false, [0] holds the path and [1] the name as well. They are null when nothing
+        /// is picked, and the whole result is null if building the dialog throws.
         /// </summary>
         public static string[] SelectLinkFile(bool ShowName)
         {
@@ -41,6 +41,11 @@ namespace PritaTix.MainPage
                 {
                     source[2] = null;
                     source[3] = null;
+                }
+                if (!ShowName)
+                {
+                    source[0] = source[3];
+                    source[1] = source[2];
                 }
 
                 return source;
