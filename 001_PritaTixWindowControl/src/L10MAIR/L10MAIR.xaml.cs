@@ -71,7 +71,11 @@ namespace PritaTix.WindowControl.L10MAIR
         int Conuter, filecount = 1;
         Process P;
 
-        public L10MAIR()
+        public L10MAIR() : this("Level 10 M ADVANCE") { }
+        /// <summary>
+        /// ModelName is the registry subkey and folder name; the wireless Level 10 M passes its own.
+        /// </summary>
+        protected L10MAIR(string ModelName)
         {
             // The shared macro buffers are replaced with fresh arrays every time this window is
             // constructed. Anything held in them from an earlier window is dropped.
@@ -137,7 +141,7 @@ namespace PritaTix.WindowControl.L10MAIR
 
             // ModelName must be set first: both folder paths embed it, and the registry code uses
             // it as a subkey name.
-            MainPage.Define.ModelName = "Level 10 M ADVANCE";
+            MainPage.Define.ModelName = ModelName;
             MainPage.Define.MacroFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\" + MainPage.Define.ModelName + "\\Macro\\";
             MainPage.Define.ProfileFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\" + MainPage.Define.ModelName + "\\Profile\\";
 

@@ -1359,8 +1359,8 @@ namespace PritaTix {
         }
         /// <summary>
         /// Checks slots 0 to 9 in order and returns the first whose LinkName equals AppName, as
-        /// {name, LinkON text, slot digit}. Example: Profile3LinkName "game" with AppName "game"
-        /// gives {"game", Profile3LinkON, "3"}. With no match, three "" are returned. A slot with a
+        /// {name, LinkON text, slot digit}. Example: Profile3LinkName "game.exe" with AppName
+        /// "game.exe" gives {"game.exe", Profile3LinkON, "3"}. With no match, three "" are returned. A slot with a
         /// missing value gets "" and "FALSE" written, so after one call all ten slots exist.
         /// </summary>
         private string[] GetLinkProfileData(string ModelName, string AppName) {
@@ -1650,7 +1650,7 @@ namespace PritaTix {
                 uint processId;
                 MainPage.NativeMethods.GetWindowThreadProcessId(MainPage.NativeMethods.GetForegroundWindow(), out processId);
                 Process myProcess = Process.GetProcessById((int)processId);
-                NowApp = myProcess.ProcessName;
+                NowApp = myProcess.ProcessName + ".exe"; //連結名稱存的是檔名(含 .exe)
                 if (myProcess != null && Device[0].Count > 0) {
                     string[] Data;
                     for (int y = 0; Device[0].Count > y; y++) {
@@ -1662,6 +1662,17 @@ namespace PritaTix {
                                         // Data[2] is a slot digit 0–9, so decimal parsing here and
                                         // hex parsing in other branches give the same byte.
                                         // Example: "7" gives 7 either way.
+                                        MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x07, Convert.ToByte(Data[2]) }, Device[0][y], 9);
+                                    }
+                                }
+                                else {
+                                    CurrentApp = Data[0];
+                                }
+                                break;
+                            case 0x1012:
+                                Data = GetLinkProfileData("VENTUSXPLUS", NowApp);
+                                if (Data[1] == "TRUE") {
+                                    if (CurrentApp != NowApp) {
                                         MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x07, Convert.ToByte(Data[2]) }, Device[0][y], 9);
                                     }
                                 }
