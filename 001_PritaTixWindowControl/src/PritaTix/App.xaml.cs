@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using Microsoft.Win32;
 
 namespace PritaTix {
     /// <summary>
@@ -10,13 +11,17 @@ namespace PritaTix {
     public partial class App : Application {
         /// <summary>
         /// The command line, at least two entries long: [0] "true" when started quietly at log-on
-        /// (StartRun.exe), [1] the start-up language list index. Missing entries stay null.
+        /// (StartRun.exe), [1] the start-up language list index (the last chosen one when the
+        /// command line has none). Other missing entries stay null.
         /// </summary>
         public static string[] Args = new string[2];
 
         private void Application_Startup(object sender, StartupEventArgs e) {
             Args = new string[Math.Max(2, e.Args.Length)];
             e.Args.CopyTo(Args, 0);
+            if (Args[1] == null) { //沒有給語言就用上次選的
+                Args[1] = Convert.ToString(Registry.CurrentUser.OpenSubKey(@"Software\PelbeRex\GAMING MOUSE")?.GetValue("Language"));
+            }
             MainWindow StartWindow = new MainWindow(); //單一執行個體檢查在建構子
             StartWindow.WindowStyle = WindowStyle.None;
             StartWindow.ResizeMode = ResizeMode.NoResize;
