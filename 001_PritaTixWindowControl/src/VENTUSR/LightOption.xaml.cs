@@ -2165,7 +2165,7 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             if (LOGOB.IsChecked != true)
             {
-                MainPage.LabelSet.BackGround(LinkII, new Uri("pack://application:,,,/Resources/VENTUS R/VentusR-Light-Lin2", UriKind.Absolute), Color1);
+                MainPage.LabelSet.BackGround(LinkII, new Uri("pack://application:,,,/Resources/VENTUS R/VentusR-Light-Lin2.png", UriKind.Absolute), Color1);
             }
         }
 

@@ -2145,7 +2145,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
         private void LOGOB_MouseEnter(object sender, MouseEventArgs e)
         {
             if (LOGOB.IsChecked != true)
-                MainPage.LabelSet.BackGround(LinkII, new Uri("pack://application:,,,/Resources/VENTUS R/VentusR-Light-Lin2", UriKind.Absolute), Color1);
+                MainPage.LabelSet.BackGround(LinkII, new Uri("pack://application:,,,/Resources/VENTUS R/VentusR-Light-Lin2.png", UriKind.Absolute), Color1);
         }
         private void LOGOB_MouseLeave(object sender, MouseEventArgs e)
         {
