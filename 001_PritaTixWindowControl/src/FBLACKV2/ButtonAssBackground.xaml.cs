@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using static PritaTix.MainPage;
+using PritaTix.MainPage;
 
 
 namespace PritaTix.WindowControl.FBLACKV2

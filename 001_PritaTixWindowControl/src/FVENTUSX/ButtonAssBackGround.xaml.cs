@@ -1096,7 +1096,7 @@ namespace PritaTix.WindowControl.FVENTUSX
                 // 19. The 300 ms pause separates this command from the bulk write that follows.
                 MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0B, (byte)(ButtonNum + MainPage.Define.NowProfile * 8), 0x01 }, MainPage.Define.MouseDevice, 9);
                 MainPage.Functions.DelayTime(300);
-                MainPage.Functions.HIDSetFeature(Data, (IntPtr)MainPage.Define.HIDDevice, MainPage.Define.MouseDevice, 0x080D, 0x04, 0x01, 0x080D, 500);
+                MainPage.Functions.HIDSetFeature(Data, MainPage.Define.HIDDevice, MainPage.Define.MouseDevice, 0x080D, 0x04, 0x01, 0x080D, 500);
             }
             
             // Every changed byte goes to the shared EEPROM copy, to the per-profile mirror for
@@ -1444,7 +1444,7 @@ namespace PritaTix.WindowControl.FVENTUSX
                 // keeps the slot command ahead of the bulk write.
                 MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0B, (byte)(ButtonNum + MainPage.Define.NowProfile * 8), 0x01 }, MainPage.Define.MouseDevice, 9);
                 MainPage.Functions.DelayTime(300);
-                MainPage.Functions.HIDSetFeature(Data, (IntPtr)MainPage.Define.HIDDevice, MainPage.Define.MouseDevice, 0x080D, 0x04, 0x01, 0x080D, 500);
+                MainPage.Functions.HIDSetFeature(Data, MainPage.Define.HIDDevice, MainPage.Define.MouseDevice, 0x080D, 0x04, 0x01, 0x080D, 500);
             }
 
             // Only bytes changed since loading or since the last Apply are sent. The baseline then

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Interop;
 using MainPage;
-using SystemFunction;
 
 using System.Runtime.InteropServices;
 using System.IO;
@@ -17,7 +16,6 @@ using System.Windows.Threading;
 using System.Drawing.Imaging;
 
 using PritaTix.Properties;
-using PritaTix.Controller;
 
 namespace PritaTix.WindowControl.VENTUSR
 {
@@ -481,7 +479,7 @@ namespace PritaTix.WindowControl.VENTUSR
                 string deviceName = Marshal.PtrToStringAnsi(pData);
                 Marshal.FreeHGlobal(pData);
                 deviceName.ToUpper();
-                if (Convert.ToInt32(GetRawData2[0][1]) == (int)RawMouseButtons.RI_MOUSE_LEFT_BUTTON_DOWN) 
+                if (Convert.ToInt32(GetRawData2[0][1]) == 1) 
                 {
                     // A key is recorded only while Keyboard is selected and the Assign Key box has
                     // focus. Other raw input is ignored.

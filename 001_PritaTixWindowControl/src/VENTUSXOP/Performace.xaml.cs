@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Interop;
 using PritaTix.Warning;
-using MainPage=PritaTix.WindowControl.VENTUSXOP.MainPage;
 namespace PritaTix.WindowControl.VENTUSXOP
 {
     ///<summary>
