@@ -36,6 +36,19 @@ namespace PritaTix.WindowControl.FirmwareUpdate
         byte[] FWFILE = new byte[32768];
         bool CheckCMDOK = true;
 
+        /// <summary>
+        /// The image sent by Start. L10MMouse uses this window with its own image; the page count
+        /// (Pages) follows the image length.
+        /// </summary>
+        protected virtual byte[] FWImage
+        {
+            get { return Properties.Resources.GM26V1_20170516_R258; }
+        }
+        private int Pages
+        {
+            get { return FWFILE.Length / 2048; }
+        }
+
         public L10M58Mouse(String HIDPath, String MousePath, String Message)
         {
             InitializeComponent();
@@ -111,7 +124,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
             MainPage.Functions.SetFeature(new byte[] { 0, 0xDE, 0x1, 0x05, (byte)0x6B, 0 }, MainPage.Define.MouseDevice, 9);
             MainPage.Functions.SetFeature(new byte[] { 0, 0xC4, 5, 0, 0 }, MainPage.Define.MouseDevice, 9);
 
-            FWFILE = Properties.Resources.GM26V1_20170516_R258;
+            FWFILE = FWImage;
 
             // Status 0 makes the first tick, 500 ms later, send page 0.
             FwUpdateStatus = 0;
@@ -182,10 +195,10 @@ namespace PritaTix.WindowControl.FirmwareUpdate
             // handlers never run at the same time.
             if (CheckCMDOK == true)
             {
-                // Status 0..15 sends that page. At 16 all sixteen pages were answered, so the
-                // closing command is sent once. Statuses 17..23 are idle ticks, and at 24 the
-                // dialog ends as successful.
-                if (FwUpdateStatus == 16)
+                // Status 0..Pages-1 sends that page (0..15 for a 32768-byte image). At Pages all
+                // pages were answered, so the closing command is sent once. The next seven
+                // statuses are idle ticks, and at Pages + 8 the dialog ends as successful.
+                if (FwUpdateStatus == Pages)
                 {
                     GetCommandStatus.Stop();
                     FwUpdateStatus++;
@@ -193,10 +206,10 @@ namespace PritaTix.WindowControl.FirmwareUpdate
                 }
                 else
                 {
-                    if (FwUpdateStatus >= 17)
+                    if (FwUpdateStatus > Pages)
                     {
                         FwUpdateStatus++;
-                        if (FwUpdateStatus == 24)
+                        if (FwUpdateStatus == Pages + 8)
                         {
                             UpdateFirmwareTimer.Stop();
                             updateSuccess = true;
@@ -206,7 +219,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
                     else
                     {
                         // Shows the page being sent: page 0 gives 6.25 % and page 15 gives 100 %.
-                        Progress.Value = ((double)(FwUpdateStatus + 1) / (double)16) * 100;
+                        Progress.Value = ((double)(FwUpdateStatus + 1) / (double)Pages) * 100;
 
                         byte[] buffer = new byte[2053];
                         byte chksum = 0;
@@ -261,10 +274,10 @@ namespace PritaTix.WindowControl.FirmwareUpdate
 
                 // Byte 1 of the status report is 176 when the page was accepted. Any other value
                 // steps FwUpdateStatus back, so the next tick resends the same page. From status
-                // 15 up, that is after pages 14 and 15, the loop moves on without a resend.
+                // Pages - 1 up, that is after the last two pages, the loop moves on without a resend.
                 if (Convert.ToInt16(CheckCommandStatus[1]) != 176)
                 {
-                    if (FwUpdateStatus >= 15)
+                    if (FwUpdateStatus >= Pages - 1)
                     {
                         CheckCMDOK = true;
                     }

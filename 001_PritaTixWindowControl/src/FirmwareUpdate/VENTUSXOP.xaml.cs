@@ -83,6 +83,14 @@ namespace PritaTix.WindowControl.FirmwareUpdate
         string HIDDevice = "";
         string MouseDevice = "";
         private byte C;
+        /// <summary>
+        /// The image sent by Start. VENTUSX and VENTUSZ use this window with their own image; the
+        /// page count follows the image length.
+        /// </summary>
+        protected virtual byte[] FWImage
+        {
+            get { return Properties.Resources.VENTUSXOP; }
+        }
         #endregion
 
         /// <summary>
@@ -135,7 +143,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
             // Sent to Define.MouseDevice rather than the MouseDevice path given to this dialog,
             // before any firmware block.
             Functions.SetFeature(new byte[5] { 0, 0xC4, 0x05, 0x00, 0x00 }, Define.MouseDevice, 9);
-            FWFILE = Properties.Resources.VENTUSXOP;
+            FWFILE = FWImage;
             FwUpdateStatus = 0;
             Progress.Value = 0;
             // Start is disabled so a second click cannot restart the sequence while blocks are in
@@ -192,15 +200,15 @@ namespace PritaTix.WindowControl.FirmwareUpdate
         {
             if (CheckCMDOK)
             { 
-                // Status 12 means all 12 blocks were acknowledged. Two more ticks (13, 14) pass
-                // before success is reported and the 0xC4 0x01 command is sent.
-                if(FwUpdateStatus >= 12)//檢查CMD是否完成
+                // Status 12 means all 12 blocks of a 24576-byte image were acknowledged. Two more
+                // ticks (13, 14) pass before success is reported and the 0xC4 0x01 command is sent.
+                if(FwUpdateStatus >= FWFILE.Length / 2048)//檢查CMD是否完成
                 {
                     // Stopping the poll here keeps a late status read from decrementing
-                    // FwUpdateStatus past block 12.
+                    // FwUpdateStatus past the last block.
                     GetCommandStatus.Stop();
                     FwUpdateStatus++;//確認vccmd 有跑完
-                    if (FwUpdateStatus == 14)
+                    if (FwUpdateStatus == FWFILE.Length / 2048 + 2)
                     {
                         updateSuccess = true;
                         UpdateFirmwareTimer.Stop();
@@ -210,7 +218,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
                     return;
                 }
                 // Progress counts the block being sent: block 0 shows 8.3%, block 11 shows 100%.
-                Progress.Value = (FwUpdateStatus + 1) / 12.0 * 100;
+                Progress.Value = (FwUpdateStatus + 1) / (FWFILE.Length / 2048.0) * 100;
                 byte[] FWarray = new byte[2048 + 5];//空5byte
                 byte FWsum = 0;
                 // After the first block the tick interval drops to 1 ms, so the wait between
@@ -218,7 +226,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
                 UpdateFirmwareTimer.Interval = new TimeSpan(0, 0, 0, 0, 1);//CMD之間需要間隔時間 plase don't change the time.根據不同控制IC有所差異
 
                 // Block n is FWFILE[2048n] to FWFILE[2048n + 2047], e.g. block 3 is 6144 to 8191.
-                // FWFILE therefore needs at least 12 × 2048 = 24576 bytes.
+                // The page count is FWFILE.Length / 2048 (12 for 24576 bytes).
                 for (int i = (2048 * FwUpdateStatus); i < (2048 * (FwUpdateStatus + 1)); i++)
                     FWarray[i - (2048 * FwUpdateStatus) + 4] = FWFILE[i];
                 FWarray[0] = 0x0A;

@@ -1136,7 +1136,7 @@ namespace PritaTix {
                 }
             }
             else if (MouseX.Text == VENTUSXOP || MouseX.Text == VENTUSXOPBoot) {
-                if (Convert.ToInt32(MainPage.Define.DeviceVersion, 16) == 0x4400) {
+                if (Convert.ToInt32(MainPage.Define.DeviceVersion, 16) == 0x4700) {
                     ShowUpdateWindow(new WindowControl.FirmwareUpdate.VENTUSXOP(MainPage.Define.HIDDevice, MainPage.Define.MouseDevice, MainPage.Language.VENTUSXOPFW), true);
                     return;
                 }
