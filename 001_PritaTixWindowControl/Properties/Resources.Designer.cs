@@ -71,6 +71,16 @@ namespace PritaTix.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] BLACKV2FW {
+            get {
+                object obj = ResourceManager.GetObject("BLACKV2FW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static global::System.Drawing.Bitmap colorbar {
@@ -161,6 +171,46 @@ namespace PritaTix.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] L10MDongle24FW {
+            get {
+                object obj = ResourceManager.GetObject("L10MDongle24FW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] L10MDongle58FW {
+            get {
+                object obj = ResourceManager.GetObject("L10MDongle58FW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] L10MFW {
+            get {
+                object obj = ResourceManager.GetObject("L10MFW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] L10MMouseFW {
+            get {
+                object obj = ResourceManager.GetObject("L10MMouseFW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Icon similar to (Icon).
         /// </summary>
         internal static global::System.Drawing.Icon MS6 {
@@ -196,6 +246,16 @@ namespace PritaTix.Properties {
         internal static byte[] THERONDefault {
             get {
                 object obj = ResourceManager.GetObject("THERONDefault", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] THERONFW {
+            get {
+                object obj = ResourceManager.GetObject("THERONFW", resourceCulture);
                 return ((byte[])(obj));
             }
         }
@@ -243,6 +303,16 @@ namespace PritaTix.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Byte[].
         /// </summary>
+        internal static byte[] VENTUSFW {
+            get {
+                object obj = ResourceManager.GetObject("VENTUSFW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
         internal static byte[] VENTUSRDefault {
             get {
                 object obj = ResourceManager.GetObject("VENTUSRDefault", resourceCulture);
@@ -283,6 +353,16 @@ namespace PritaTix.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Byte[].
         /// </summary>
+        internal static byte[] VENTUSXFW {
+            get {
+                object obj = ResourceManager.GetObject("VENTUSXFW", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
         internal static byte[] VENTUSXOP {
             get {
                 object obj = ResourceManager.GetObject("VENTUSXOP", resourceCulture);
@@ -316,6 +396,16 @@ namespace PritaTix.Properties {
         internal static byte[] VENTUSZDefault {
             get {
                 object obj = ResourceManager.GetObject("VENTUSZDefault", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] VENTUSZFW {
+            get {
+                object obj = ResourceManager.GetObject("VENTUSZFW", resourceCulture);
                 return ((byte[])(obj));
             }
         }
