@@ -977,7 +977,7 @@ namespace PritaTix {
             else if (MouseX.Text == THERONInfrared) {
                 get = ReadFirmwareVersion(2, 0x04, out Times);
                 if (Times == 5 && get[2] < 0x04 && ShowPopWindow("Warning!", FirmwareOutOfDate)) {
-                    ShowUpdateWindow(new WindowControl.FirmwareUpdate.THERON(Convert.ToInt32(MainPage.Define.DeviceVID, 16), Convert.ToInt32(MainPage.Define.DevicePID, 16), MainPage.Language.BLACKV2FW), true);
+                    ShowUpdateWindow(new WindowControl.FirmwareUpdate.THERON(Convert.ToInt32(MainPage.Define.DeviceVID, 16), Convert.ToInt32(MainPage.Define.DevicePID, 16), MainPage.Language.THERONFW), true);
                     return;
                 }
                 Update = null;
@@ -993,7 +993,7 @@ namespace PritaTix {
             else if (MouseX.Text == L10M) {
                 get = ReadFirmwareVersion(2, 0x21, out Times);
                 if (Times == 5 && get[2] < 0x21 && ShowPopWindow("Warning!", FirmwareOutOfDate)) {
-                    ShowUpdateWindow(new WindowControl.FirmwareUpdate.L10M(Convert.ToInt32(MainPage.Define.DeviceVID, 16), Convert.ToInt32(MainPage.Define.DevicePID, 16), MainPage.Language.THERONFW), true);
+                    ShowUpdateWindow(new WindowControl.FirmwareUpdate.L10M(Convert.ToInt32(MainPage.Define.DeviceVID, 16), Convert.ToInt32(MainPage.Define.DevicePID, 16), MainPage.Language.L10MFW), true);
                     return;
                 }
                 Update = null;
