@@ -71,6 +71,8 @@ namespace PritaTix.WindowControl.BLACKV2FP
             LIMG.Interval = new TimeSpan(0, 0, 0, 0, 200);
             LIMG.Tick += LIMG_Tick;
             Define.CommandDelay = 15;
+            Define.ModelName = ModelName;
+            Define.MacroFolder = MacroFolder;
             // In-memory image of a .pf file, 2809 bytes long. Layout: a 6-byte header, profile
             // data at 6..77, the name length at 87 and 134, two 46-byte name copies at 88 and 135,
             // and macro slots from 181 to the end. Only WriteProfileData fills the rest.

@@ -78,6 +78,8 @@ namespace PritaTix.WindowControl.FBLACKV2
             this.PathUIString();
             // ============================================================PathString
             MainPage.Define.CommandDelay = 15;
+            MainPage.Define.ModelName = ModelName;
+            MainPage.Define.MacroFolder = MacroFolder;
             // ============================================================PathString
             ProfileAllData[0] = 109;
             // Bytes 0 to 5, with [0] above, are the header every saved .pf file begins with;

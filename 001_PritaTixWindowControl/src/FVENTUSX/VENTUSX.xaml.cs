@@ -71,6 +71,7 @@ namespace PritaTix.WindowControl.FVENTUSX
             // ModelName must be set before any registry access, because ShowDeviceSetting, the
             // link handlers and LoadKey use it as a subkey name.
             MainPage.Define.ModelName = "VENTUSX";
+            MainPage.Define.MacroFolder = MacroFolder;
             MainPage.Define.CommandDelay = 12;
             PathUIString();
             // The file image is 2101 bytes long. It holds this six-byte header, the settings at

@@ -92,6 +92,8 @@ namespace PritaTix.WindowControl.VENTUS
       this.PathUIString();
       MainPage.Define.CommandDelay = (byte) 12;
       this.MacroFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VENTUS\\Macro\\";
+      MainPage.Define.ModelName = ModelName;
+      MainPage.Define.MacroFolder = this.MacroFolder;
       this.ProfileFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VENTUS\\Profile\\";
       this.ProfileAllData = new byte[2809];
       this.ProfileAllData[0] = (byte) 109;

@@ -69,6 +69,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			// ModelName also names the registry subkey for link settings and is set before the
 			// first device call.
 			MainPage.Define.ModelName = "VENTUSXPLUS";
+			MainPage.Define.MacroFolder = MacroFolder;
 			MainPage.Define.CommandDelay = 12;
 			PathUIString();
 
