@@ -36,11 +36,6 @@ namespace PritaTix.WindowControl
         /// Keys pressed and not yet released while recording. Held keys repeat their press.
         /// </summary>
         private List<byte> KeysDown = new List<byte>();
-        /// <summary>
-        /// Modifier names from Macro.RecordMacro; the index n is stored as 0x70 + n, the code
-        /// Macro.GetKeyData names them by.
-        /// </summary>
-        private static readonly string[] Modifier = { "L-Ctrl", "L-Shift", "L-Alt", "L-Win", "R-Ctrl", "R-Shift", "R-Alt", "R-Win" };
         #endregion
 
         public MacroPage()
@@ -126,10 +121,10 @@ namespace PritaTix.WindowControl
         /// </summary>
         private void RecordKey(MainPage.Macro.Macrox KeyData)
         {
-            if (string.IsNullOrEmpty(KeyData.Button) || Steps.Count >= MacroFile.MaxSteps(MacroLength))
+            // The modifiers come back as 0x70-0x77 (L-Ctrl..R-Win); 0 is no known key.
+            byte Code = MainPage.Macro.GetKeyScanCode(KeyData.Button, KeyData.Action);
+            if (Code == 0 || Steps.Count >= MacroFile.MaxSteps(MacroLength))
                 return;
-            int M = Array.IndexOf(Modifier, KeyData.Button);
-            byte Code = M >= 0 ? (byte)(0x70 + M) : MainPage.Macro.GetKeyScanCode(KeyData.Button, KeyData.Action);
             byte Action = KeyData.Action == MainPage.Language.S75 ? (byte)0x01 : (byte)0x02;
             if (Action == 0x01)
             {
