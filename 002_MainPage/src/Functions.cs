@@ -350,18 +350,27 @@ namespace PritaTix.MainPage
         }
 
         /// <summary>
-        /// Level 10 M keeps no slots: the name is in the button's 256-byte block of the profile
-        /// area (ProfileData from 720, 2816 bytes per profile), MacroData[5..] at 0xD0. The
-        /// repeat mode byte sits in the device's header at 0x303 + 4 × button and is read from the
-        /// mouse.
+        /// Level 10 M keeps no slots and the window keeps no copy of what it writes: the name is
+        /// read from the mouse, in the button's 256-byte block at 0x400 + 0x100 × (button + 11 ×
+        /// profile), MacroData[5..] at 0xD0; the repeat mode byte sits at 0x303 + 4 × button.
         /// </summary>
         public static string[] L10MGetMacro(int Profile, int ButtonNum)
         {
-            string[] Macro = MacroInfo(EEPROMAddress.ProfileData, 0, 720 + 2816 * Profile + 256 * ButtonNum + 0xD0);
-            int Address = 0x303 + 4 * ButtonNum;
-            SetFeature(new byte[] { 0x00, 0xDF, (byte)(Address % 256), 0x00, (byte)(Address / 256) }, Define.MouseDevice, 9);
-            Macro[1] = GetFeature(0, Define.MouseDevice, 9)[2].ToString();
+            byte[] Block = new byte[0x30];
+            // Block[0] (the name length) is read first; only the name bytes after it follow.
+            for (int i = 0; Math.Min(Block[0] + 1, Block.Length) > i; i++)
+            {
+                Block[i] = L10MRead(0x4D0 + 0x100 * (ButtonNum + 11 * Profile) + i);
+            }
+            string[] Macro = MacroInfo(Block, 0, 0);
+            Macro[1] = L10MRead(0x303 + 4 * ButtonNum).ToString();
             return Macro;
+        }
+
+        private static byte L10MRead(int Address)
+        {
+            SetFeature(new byte[] { 0x00, 0xDF, (byte)(Address % 256), 0x00, (byte)(Address / 256) }, Define.MouseDevice, 9);
+            return GetFeature(0, Define.MouseDevice, 9)[2];
         }
 
         /// <summary>
