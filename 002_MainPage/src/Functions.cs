@@ -23,8 +23,8 @@ namespace PritaTix.MainPage
 
         /// <summary>
         /// 寫入Feature Report. Data[0] is the report ID; the report is zero-padded (or cut) to
-        /// Length. Waits Define.CommandDelay ms afterwards. Returns false on any failure, never
-        /// throws.
+        /// Length, then on to the collection's longest feature report. Waits Define.CommandDelay
+        /// ms afterwards. Returns false on any failure, never throws.
         /// </summary>
         public static bool SetFeature(byte[] Data, string Path, uint Length)
         {
@@ -33,10 +33,10 @@ namespace PritaTix.MainPage
             {
                 try
                 {
-                    byte[] Report = new byte[Length];
-                    Array.Copy(Data, Report, Math.Min(Data.Length, Report.Length));
                     using (SafeFileHandle Handle = HIDFunction.OpenDevice(Path))
                     {
+                        byte[] Report = new byte[HIDFunction.FeatureLength(Handle, Length)];
+                        Array.Copy(Data, Report, Math.Min(Data.Length, (int)Length));
                         Result = !Handle.IsInvalid && HIDFunction.HidD_SetFeature(Handle, Report, Report.Length);
                     }
                 }
@@ -76,7 +76,10 @@ namespace PritaTix.MainPage
                 {
                     using (SafeFileHandle Handle = HIDFunction.OpenDevice(Path))
                     {
-                        Result = !Handle.IsInvalid && HIDFunction.HidD_GetFeature(Handle, Report, Report.Length);
+                        byte[] Buffer = new byte[HIDFunction.FeatureLength(Handle, Length)];
+                        Buffer[0] = ReportID;
+                        Result = !Handle.IsInvalid && HIDFunction.HidD_GetFeature(Handle, Buffer, Buffer.Length);
+                        Array.Copy(Buffer, Report, Report.Length);
                     }
                 }
                 catch (Exception) { }
