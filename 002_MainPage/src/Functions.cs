@@ -234,6 +234,17 @@ namespace PritaTix.MainPage
         {
             foreach (UIElement Item in Children)
             {
+                if (Item is ComboBox)
+                {
+                    // VOLOS's key lists come without texts and are matched against Language.TextNNN.
+                    foreach (object Entry in ((ComboBox)Item).Items)
+                    {
+                        if (Entry is ComboBoxItem && ((ComboBoxItem)Entry).Content == null)
+                        {
+                            ((ComboBoxItem)Entry).Content = KeyItemText(((ComboBoxItem)Entry).Name);
+                        }
+                    }
+                }
                 if (Item is TextBox || Item is ComboBox)
                 {
                     continue;
@@ -255,6 +266,28 @@ namespace PritaTix.MainPage
                     PathUIString(((Panel)Item).Children);
                 }
             }
+        }
+
+        /// <summary>
+        /// The text of key list item K1–K25 / S1–S6 in the current language (the order of the
+        /// other models' lists); null for other names.
+        /// </summary>
+        private static string KeyItemText(string Name)
+        {
+            string[] K = { Language.Text001, Language.Text002, Language.Text003, Language.Text004, Language.Text005,
+                Language.Text006, Language.Text007, Language.Text008, Language.Text010, Language.Text009,
+                Language.Text215, Language.Text216, Language.Text217, Language.Text218, Language.Text219,
+                Language.Text220, Language.Text221, Language.Text222, Language.Text223, Language.Text224,
+                Language.Text225, Language.Text228, Language.Text229, Language.Text230, Language.Text231 };
+            string[] S = { Language.Text011, Language.Text012, Language.Text013, Language.Text014, Language.Text015,
+                Language.ReturnToolTipMultiLan("Rotate [-]") };
+            string[] List = Name.StartsWith("K") ? K : Name.StartsWith("S") ? S : null;
+            int Index;
+            if (List != null && int.TryParse(Name.Substring(1), out Index) && Index >= 1 && Index <= List.Length)
+            {
+                return List[Index - 1];
+            }
+            return null;
         }
 
         /// <summary>
