@@ -1214,62 +1214,62 @@ namespace PritaTix.WindowControl.THERON
         private void MButtomLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             #region v1 firmware quick define filter
-            // Counts buttons whose type byte and whose fourth BnByte entry (index 3, e.g. offset
-            // 25 for B1) are both 0x01, over all nine buttons. If exactly one button qualifies, a
+            // Counts buttons whose type byte and whose first data byte (BnByte index 1, e.g. offset
+            // 23 for B1) are both 0x01, over all nine buttons. If exactly one button qualifies, a
             // message is shown and the assignment dialog is not opened.
             if (((Label)sender).Content.ToString() == MainPage.Language.Text001)
             {
                 int CountQu = 0;
                 if (EEPROM.EEPROMAddress.ProfileData[14 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[25 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[23 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[15 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[29 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[27 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[16 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[33 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[31 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[17 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[37 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[35 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[18 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[41 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[39 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[19 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[45 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[43 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[20 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[49 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[47 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[21 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[53 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[51 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
 
                 if (EEPROM.EEPROMAddress.ProfileData[22 + (MainPage.Define.NowProfile) * 64] == 0x01 &&
-                    EEPROM.EEPROMAddress.ProfileData[57 + (MainPage.Define.NowProfile) * 64] == 0x01)
+                    EEPROM.EEPROMAddress.ProfileData[55 + (MainPage.Define.NowProfile) * 64] == 0x01)
                 {
                     CountQu++;
                 }
@@ -1322,7 +1322,7 @@ namespace PritaTix.WindowControl.THERON
 
             // The dialog receives the shared ProfileData array. A true result marks unsaved edits
             // by enabling Apply and OK, which also blocks profile switching in Profile1B_Checked.
-            if (MainPage.Functions.ShowWindow(new WindowControl.PublicWindow.ButtonAssBackGround(EEPROM.EEPROMAddress.ProfileData, BN), this))
+            if (MainPage.Functions.ShowWindow(new WindowControl.THERON.ButtonAssBackGround(EEPROM.EEPROMAddress.ProfileData, BN), this))
             {
                 //profile do not link
                 ApplyB.IsEnabled = true;
@@ -1915,7 +1915,7 @@ namespace PritaTix.WindowControl.THERON
         private void PerformaceB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
 
-            if (MainPage.Functions.ShowWindow(new WindowControl.PublicWindow.Performace(EEPROM.EEPROMAddress.ProfileData), this))
+            if (MainPage.Functions.ShowWindow(new WindowControl.THERON.Performace(EEPROM.EEPROMAddress.ProfileData), this))
             {
                 //profile do not link
                 ApplyB.IsEnabled = true;
