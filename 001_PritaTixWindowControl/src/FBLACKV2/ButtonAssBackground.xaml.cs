@@ -1087,16 +1087,16 @@ namespace PritaTix.WindowControl.FBLACKV2
             Regkey = Regkey.OpenSubKey("Software", true);
             Regkey = Regkey.OpenSubKey("PelbeRex", true);
             Regkey = Regkey.OpenSubKey("GAMING MOUSE", true);
-            Regkey = Regkey.CreateSubKey("VENTUSX");
+            Regkey = Regkey.CreateSubKey("BLACK V2");
 
             Regkey = Microsoft.Win32.Registry.CurrentUser;
             Regkey = Regkey.OpenSubKey("Software", true);
             Regkey = Regkey.OpenSubKey("PelbeRex", true);
             Regkey = Regkey.OpenSubKey("GAMING MOUSE", true);
-            Regkey = Regkey.OpenSubKey("VENTUSX", true);
+            Regkey = Regkey.OpenSubKey("BLACK V2", true);
 
             // Value names carry the profile and button; profile 0, button 3 gives
-            // Profile0Button3App and Profile0Button3AppName under the VENTUSX subkey.
+            // Profile0Button3App and Profile0Button3AppName under the BLACK V2 subkey.
             Regkey.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             Regkey.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
 

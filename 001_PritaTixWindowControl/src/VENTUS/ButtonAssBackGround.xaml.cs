@@ -892,12 +892,12 @@ namespace PritaTix.WindowControl.VENTUS {
             R_local = R_local.OpenSubKey("Software", true);
             R_local = R_local.OpenSubKey("PelbeRex", true);
             R_local = R_local.OpenSubKey("GAMING MOUSE", true);
-            R_local = R_local.CreateSubKey("VENTUSX");
+            R_local = R_local.CreateSubKey("VENTUS");
             R_local = Microsoft.Win32.Registry.CurrentUser;
             R_local = R_local.OpenSubKey("Software", true);
             R_local = R_local.OpenSubKey("PelbeRex", true);
             R_local = R_local.OpenSubKey("GAMING MOUSE", true);
-            R_local = R_local.OpenSubKey("VENTUSX", true);
+            R_local = R_local.OpenSubKey("VENTUS", true);
             R_local.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             R_local.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
 
