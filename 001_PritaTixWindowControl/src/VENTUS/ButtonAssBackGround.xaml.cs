@@ -3,6 +3,8 @@ using System.Collections;
 using System.Runtime.InteropServices;
 
 namespace PritaTix.WindowControl.VENTUS {
+    // Same profile layout as BLACK V2, so BLACK V2's level window serves here too.
+    using LevelSetting = PritaTix.WindowControl.FBLACKV2.LevelSetting;
 
  public partial class ButtonAssBackGround : System.Windows.Window
     {

@@ -18,6 +18,9 @@ using System.Windows.Threading;
 
 namespace PritaTix.WindowControl.VENTUS
 {
+  // VENTUS keeps the BLACK V2 profile layout, so it shares BLACK V2's performance window.
+  using Performace = PritaTix.WindowControl.FBLACKV2.Performace;
+
   public partial class VENTUS : Window
   {
     private DispatcherTimer LIMG = new DispatcherTimer();
