@@ -3,6 +3,8 @@ using System.Collections;
 using System.Runtime.InteropServices;
 
 namespace PritaTix.WindowControl.VENTUS {
+    // Same profile layout as BLACK V2, so BLACK V2's level window serves here too.
+    using LevelSetting = PritaTix.WindowControl.FBLACKV2.LevelSetting;
 
  public partial class ButtonAssBackGround : System.Windows.Window
     {
@@ -892,12 +894,12 @@ namespace PritaTix.WindowControl.VENTUS {
             R_local = R_local.OpenSubKey("Software", true);
             R_local = R_local.OpenSubKey("PelbeRex", true);
             R_local = R_local.OpenSubKey("GAMING MOUSE", true);
-            R_local = R_local.CreateSubKey("VENTUSX");
+            R_local = R_local.CreateSubKey("VENTUS");
             R_local = Microsoft.Win32.Registry.CurrentUser;
             R_local = R_local.OpenSubKey("Software", true);
             R_local = R_local.OpenSubKey("PelbeRex", true);
             R_local = R_local.OpenSubKey("GAMING MOUSE", true);
-            R_local = R_local.OpenSubKey("VENTUSX", true);
+            R_local = R_local.OpenSubKey("VENTUS", true);
             R_local.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             R_local.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
 
