@@ -19,6 +19,9 @@ using System.Windows.Media;
 
 namespace PritaTix.WindowControl.FVENTUSX
 {
+    // The levels are edited in the VENTUS X PLUS Performace dialog: same layout, same constructor,
+    // and its OK commits into the shared ProfileData that the caller reloads from.
+    using LevelSetting = PritaTix.WindowControl.VENTUSXBLUE.Performace;
     public partial class ButtonAssBackGround : Window
     {
         /// <summary>

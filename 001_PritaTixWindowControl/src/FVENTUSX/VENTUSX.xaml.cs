@@ -14,6 +14,9 @@ using System.IO;
 
 namespace PritaTix.WindowControl.FVENTUSX
 {
+    // VENTUS X shares the VENTUS X PLUS profile layout, so it uses that model's dialogs.
+    using Performace = PritaTix.WindowControl.VENTUSXBLUE.Performace;
+    using LightOption = PritaTix.WindowControl.VENTUSXBLUE.LightOption;
     public partial class VENTUSX : System.Windows.Window
     {
         #region 函數

@@ -11,6 +11,9 @@ using Microsoft.Win32;
 using MainPage;
 
 namespace PritaTix.WindowControl.VENTUSXBLUE {
+    // The levels are edited in the Performace dialog: same constructor, and its OK commits into
+    // the shared ProfileData that the caller reloads from.
+    using LevelSetting = Performace;
     /// <summary>
     /// ButtonAssBackGround.xaml 的互動邏輯
     /// </summary>
