@@ -23,8 +23,8 @@ namespace PritaTix.MainPage
 
         /// <summary>
         /// 寫入Feature Report. Data[0] is the report ID; the report is zero-padded (or cut) to
-        /// Length. Waits Define.CommandDelay ms afterwards. Returns false on any failure, never
-        /// throws.
+        /// Length, then on to the collection's longest feature report. Waits Define.CommandDelay
+        /// ms afterwards. Returns false on any failure, never throws.
         /// </summary>
         public static bool SetFeature(byte[] Data, string Path, uint Length)
         {
@@ -33,10 +33,10 @@ namespace PritaTix.MainPage
             {
                 try
                 {
-                    byte[] Report = new byte[Length];
-                    Array.Copy(Data, Report, Math.Min(Data.Length, Report.Length));
                     using (SafeFileHandle Handle = HIDFunction.OpenDevice(Path))
                     {
+                        byte[] Report = new byte[HIDFunction.FeatureLength(Handle, Length)];
+                        Array.Copy(Data, Report, Math.Min(Data.Length, (int)Length));
                         Result = !Handle.IsInvalid && HIDFunction.HidD_SetFeature(Handle, Report, Report.Length);
                     }
                 }
@@ -76,7 +76,10 @@ namespace PritaTix.MainPage
                 {
                     using (SafeFileHandle Handle = HIDFunction.OpenDevice(Path))
                     {
-                        Result = !Handle.IsInvalid && HIDFunction.HidD_GetFeature(Handle, Report, Report.Length);
+                        byte[] Buffer = new byte[HIDFunction.FeatureLength(Handle, Length)];
+                        Buffer[0] = ReportID;
+                        Result = !Handle.IsInvalid && HIDFunction.HidD_GetFeature(Handle, Buffer, Buffer.Length);
+                        Array.Copy(Buffer, Report, Report.Length);
                     }
                 }
                 catch (Exception) { }
@@ -231,6 +234,17 @@ namespace PritaTix.MainPage
         {
             foreach (UIElement Item in Children)
             {
+                if (Item is ComboBox)
+                {
+                    // VOLOS's key lists come without texts and are matched against Language.TextNNN.
+                    foreach (object Entry in ((ComboBox)Item).Items)
+                    {
+                        if (Entry is ComboBoxItem && ((ComboBoxItem)Entry).Content == null)
+                        {
+                            ((ComboBoxItem)Entry).Content = KeyItemText(((ComboBoxItem)Entry).Name);
+                        }
+                    }
+                }
                 if (Item is TextBox || Item is ComboBox)
                 {
                     continue;
@@ -252,6 +266,28 @@ namespace PritaTix.MainPage
                     PathUIString(((Panel)Item).Children);
                 }
             }
+        }
+
+        /// <summary>
+        /// The text of key list item K1–K25 / S1–S6 in the current language (the order of the
+        /// other models' lists); null for other names.
+        /// </summary>
+        private static string KeyItemText(string Name)
+        {
+            string[] K = { Language.Text001, Language.Text002, Language.Text003, Language.Text004, Language.Text005,
+                Language.Text006, Language.Text007, Language.Text008, Language.Text010, Language.Text009,
+                Language.Text215, Language.Text216, Language.Text217, Language.Text218, Language.Text219,
+                Language.Text220, Language.Text221, Language.Text222, Language.Text223, Language.Text224,
+                Language.Text225, Language.Text228, Language.Text229, Language.Text230, Language.Text231 };
+            string[] S = { Language.Text011, Language.Text012, Language.Text013, Language.Text014, Language.Text015,
+                Language.ReturnToolTipMultiLan("Rotate [-]") };
+            string[] List = Name.StartsWith("K") ? K : Name.StartsWith("S") ? S : null;
+            int Index;
+            if (List != null && int.TryParse(Name.Substring(1), out Index) && Index >= 1 && Index <= List.Length)
+            {
+                return List[Index - 1];
+            }
+            return null;
         }
 
         /// <summary>
@@ -350,18 +386,27 @@ namespace PritaTix.MainPage
         }
 
         /// <summary>
-        /// Level 10 M keeps no slots: the name is in the button's 256-byte block of the profile
-        /// area (ProfileData from 720, 2816 bytes per profile), MacroData[5..] at 0xD0. The
-        /// repeat mode byte sits in the device's header at 0x303 + 4 × button and is read from the
-        /// mouse.
+        /// Level 10 M keeps no slots and the window keeps no copy of what it writes: the name is
+        /// read from the mouse, in the button's 256-byte block at 0x400 + 0x100 × (button + 11 ×
+        /// profile), MacroData[5..] at 0xD0; the repeat mode byte sits at 0x303 + 4 × button.
         /// </summary>
         public static string[] L10MGetMacro(int Profile, int ButtonNum)
         {
-            string[] Macro = MacroInfo(EEPROMAddress.ProfileData, 0, 720 + 2816 * Profile + 256 * ButtonNum + 0xD0);
-            int Address = 0x303 + 4 * ButtonNum;
-            SetFeature(new byte[] { 0x00, 0xDF, (byte)(Address % 256), 0x00, (byte)(Address / 256) }, Define.MouseDevice, 9);
-            Macro[1] = GetFeature(0, Define.MouseDevice, 9)[2].ToString();
+            byte[] Block = new byte[0x30];
+            // Block[0] (the name length) is read first; only the name bytes after it follow.
+            for (int i = 0; Math.Min(Block[0] + 1, Block.Length) > i; i++)
+            {
+                Block[i] = L10MRead(0x4D0 + 0x100 * (ButtonNum + 11 * Profile) + i);
+            }
+            string[] Macro = MacroInfo(Block, 0, 0);
+            Macro[1] = L10MRead(0x303 + 4 * ButtonNum).ToString();
             return Macro;
+        }
+
+        private static byte L10MRead(int Address)
+        {
+            SetFeature(new byte[] { 0x00, 0xDF, (byte)(Address % 256), 0x00, (byte)(Address / 256) }, Define.MouseDevice, 9);
+            return GetFeature(0, Define.MouseDevice, 9)[2];
         }
 
         /// <summary>
