@@ -322,24 +322,24 @@ namespace PritaTix.WindowControl.THERON
             try
             {
                 // Each level is created before being opened for writing, because OpenSubKey
-                // returns null for a missing key. After this chain, HKCU\Software\Tt
-                // welteRix\GAMING MOUSE\<ModelName> exists.
+                // returns null for a missing key. After this chain,
+                // HKCU\Software\PelbeRex\GAMING MOUSE\<ModelName> exists.
                 Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.CurrentUser;
                 RegKey = RegKey.OpenSubKey("Software", true);
-                RegKey = RegKey.CreateSubKey("Tt welteRix");
+                RegKey = RegKey.CreateSubKey("PelbeRex");
                 RegKey = Microsoft.Win32.Registry.CurrentUser;
                 RegKey = RegKey.OpenSubKey("Software", true);
-                RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+                RegKey = RegKey.OpenSubKey("PelbeRex", true);
                 RegKey = RegKey.CreateSubKey("GAMING MOUSE");
                 RegKey = Microsoft.Win32.Registry.CurrentUser;
                 RegKey = RegKey.OpenSubKey("Software", true);
-                RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+                RegKey = RegKey.OpenSubKey("PelbeRex", true);
                 RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
                 RegKey = RegKey.CreateSubKey(MainPage.Define.ModelName);
 
                 RegKey = Microsoft.Win32.Registry.CurrentUser;
                 RegKey = RegKey.OpenSubKey("Software", true);
-                RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+                RegKey = RegKey.OpenSubKey("PelbeRex", true);
                 RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
                 RegKey = RegKey.OpenSubKey(MainPage.Define.ModelName, true);
 
@@ -1005,14 +1005,14 @@ namespace PritaTix.WindowControl.THERON
 
             Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.CreateSubKey("Tt welteRix");
+            RegKey = RegKey.CreateSubKey("PelbeRex");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.CreateSubKey("GAMING MOUSE");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             // Publishes the handle for senders of the messages WndProc handles. SetValue stores an
             // IntPtr as its string form.
@@ -2022,20 +2022,20 @@ namespace PritaTix.WindowControl.THERON
         {
             Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.CreateSubKey("Tt welteRix");
+            RegKey = RegKey.CreateSubKey("PelbeRex");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.CreateSubKey("GAMING MOUSE");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.CreateSubKey(MainPage.Define.ModelName);
 
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.OpenSubKey(MainPage.Define.ModelName, true);
 
@@ -2544,20 +2544,20 @@ namespace PritaTix.WindowControl.THERON
         {
             Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.CreateSubKey("Tt welteRix");
+            RegKey = RegKey.CreateSubKey("PelbeRex");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.CreateSubKey("GAMING MOUSE");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.CreateSubKey(MainPage.Define.ModelName);
 
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.OpenSubKey(MainPage.Define.ModelName, true);
 
@@ -2589,20 +2589,20 @@ namespace PritaTix.WindowControl.THERON
         {
             Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.CreateSubKey("Tt welteRix");
+            RegKey = RegKey.CreateSubKey("PelbeRex");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.CreateSubKey("GAMING MOUSE");
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.CreateSubKey(MainPage.Define.ModelName);
 
             RegKey = Microsoft.Win32.Registry.CurrentUser;
             RegKey = RegKey.OpenSubKey("Software", true);
-            RegKey = RegKey.OpenSubKey("Tt welteRix", true);
+            RegKey = RegKey.OpenSubKey("PelbeRex", true);
             RegKey = RegKey.OpenSubKey("GAMING MOUSE", true);
             RegKey = RegKey.OpenSubKey(MainPage.Define.ModelName, true);
 
@@ -2725,7 +2725,7 @@ namespace PritaTix.WindowControl.THERON
                 {
                     P = new System.Diagnostics.Process();
                     System.Diagnostics.ProcessStartInfo Tri = new System.Diagnostics.ProcessStartInfo();
-                    Tri.FileName = System.Windows.Forms.Application.StartupPath + @"\PLUS+\Tt welteRix PLUS+.exe";
+                    Tri.FileName = System.Windows.Forms.Application.StartupPath + @"\PLUS+\PelbeRex PLUS+.exe";
                     Tri.WorkingDirectory = System.Windows.Forms.Application.StartupPath + @"\PLUS+\";
                     Tri.CreateNoWindow = true;
                     // Exited is raised only when EnableRaisingEvents is set.

@@ -656,13 +656,13 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // OpenSubKey does not return null on first use. The values written are the launch
             // entry as read when the dialog loaded.
             RegistryKey rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).CreateSubKey("Tt welteRix");
+            rkApp = rkApp.OpenSubKey("Software", true).CreateSubKey("PelbeRex");
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).CreateSubKey("GAMING MOUSE");
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).CreateSubKey("GAMING MOUSE");
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).OpenSubKey("GAMING MOUSE", true).CreateSubKey(Define.ModelName);
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).OpenSubKey("GAMING MOUSE", true).CreateSubKey(Define.ModelName);
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).OpenSubKey("GAMING MOUSE", true).OpenSubKey(Define.ModelName, true);
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).OpenSubKey("GAMING MOUSE", true).OpenSubKey(Define.ModelName, true);
             rkApp.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             rkApp.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
             // Sends the low hex digit of ProfileData[0]. Example: 0x23 formats as "23", character
@@ -1417,13 +1417,13 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // Cancel. The chosen program goes into the registry right away, before OK or Apply.
             string[] LaunchApp = WinFormControls.SelectLinkFile(false);
             RegistryKey rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).CreateSubKey("Tt welteRix");
+            rkApp = rkApp.OpenSubKey("Software", true).CreateSubKey("PelbeRex");
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).CreateSubKey("GAMING MOUSE");
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).CreateSubKey("GAMING MOUSE");
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).OpenSubKey("GAMING MOUSE", true).CreateSubKey(Define.ModelName);
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).OpenSubKey("GAMING MOUSE", true).CreateSubKey(Define.ModelName);
             rkApp = Registry.CurrentUser;
-            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("Tt welteRix", true).OpenSubKey("GAMING MOUSE", true).OpenSubKey(Define.ModelName, true);
+            rkApp = rkApp.OpenSubKey("Software", true).OpenSubKey("PelbeRex", true).OpenSubKey("GAMING MOUSE", true).OpenSubKey(Define.ModelName, true);
             rkApp.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             rkApp.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
             ApplyB.IsEnabled = true;
