@@ -14,6 +14,8 @@ using System.Management;
 
 namespace PritaTix.WindowControl.VOLOS
 {
+    // VOLOS shares VENTUS Z's 256-byte profile record, level byte 6 and DPI encoding.
+    using LevelSetting = PritaTix.WindowControl.VENTUSZ.LevelSetting;
     /// <summary>
     /// ButtonAssBackGround.xaml 的互動邏輯
     /// </summary>
@@ -699,8 +701,8 @@ namespace PritaTix.WindowControl.VOLOS
             //Restore the original launch application
             WriteAppReg(LaunchApp[0], LaunchApp[1]);
 
-            //Write ‘Current Configuration’
-            Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", BProfileData[0]).Substring(1, 1), 16) }, MainPage.Define.MouseDevice, 9);
+            //Write ‘Current Configuration’: the active level, the low digit of byte 6
+            Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", BProfileData[256 * MainPage.Define.NowProfile + 6]).Substring(1, 1), 16) }, MainPage.Define.MouseDevice, 9);
 
             // Setting DialogResult closes the window. It is only allowed when the window was
             // opened with ShowDialog.

@@ -16,6 +16,8 @@ using System.Text;
 
 namespace PritaTix.WindowControl.VOLOS
 {
+    // VOLOS shares VENTUS Z's 256-byte profile record, level byte 6 and DPI encoding.
+    using Performace = PritaTix.WindowControl.VENTUSZ.Performace;
     /// <summary>
     /// VOLOS.xaml 的互動邏輯
     /// </summary>
@@ -866,24 +868,24 @@ namespace PritaTix.WindowControl.VOLOS
                             {
                                 if (CheckCode.Substring(CheckCode.Length - 4, 4) == "A303")
                                 {
-                                    // Only the low hex digit of ProfileData[7] is replaced; the
-                                    // high digit is kept. With ProfileData[7] = 0x52 and a code of
-                                    // 3, the string becomes "5" + "3", which is 0x53. Codes other
-                                    // than 0 to 3 leave the byte unchanged.
-                                    string Ste = string.Format("{0:X2}", EEPROM.EEPROMAddress.ProfileData[7]);
+                                    // Only the low hex digit of the level byte, offset 6 of the
+                                    // current profile, is replaced; the high digit is kept. With
+                                    // 0x52 and a code of 3, the string becomes "5" + "3", which
+                                    // is 0x53. Codes other than 0 to 3 leave the byte unchanged.
+                                    string Ste = string.Format("{0:X2}", EEPROM.EEPROMAddress.ProfileData[256 * MainPage.Define.NowProfile + 6]);
                                     switch (Convert.ToInt16(CheckCode.Substring(4, 2), 16))
                                     {
                                         case 0:
-                                            EEPROM.EEPROMAddress.ProfileData[7] = Convert.ToByte((Ste.Substring(0, 1)) + "0", 16);
+                                            EEPROM.EEPROMAddress.ProfileData[256 * MainPage.Define.NowProfile + 6] = Convert.ToByte((Ste.Substring(0, 1)) + "0", 16);
                                             break;
                                         case 1:
-                                            EEPROM.EEPROMAddress.ProfileData[7] = Convert.ToByte((Ste.Substring(0, 1)) + "1", 16);
+                                            EEPROM.EEPROMAddress.ProfileData[256 * MainPage.Define.NowProfile + 6] = Convert.ToByte((Ste.Substring(0, 1)) + "1", 16);
                                             break;
                                         case 2:
-                                            EEPROM.EEPROMAddress.ProfileData[7] = Convert.ToByte((Ste.Substring(0, 1)) + "2", 16);
+                                            EEPROM.EEPROMAddress.ProfileData[256 * MainPage.Define.NowProfile + 6] = Convert.ToByte((Ste.Substring(0, 1)) + "2", 16);
                                             break;
                                         case 3:
-                                            EEPROM.EEPROMAddress.ProfileData[7] = Convert.ToByte((Ste.Substring(0, 1)) + "3", 16);
+                                            EEPROM.EEPROMAddress.ProfileData[256 * MainPage.Define.NowProfile + 6] = Convert.ToByte((Ste.Substring(0, 1)) + "3", 16);
                                             break;
 
 
@@ -1095,43 +1097,18 @@ namespace PritaTix.WindowControl.VOLOS
         //MouseButton - DStyle - ButtonAssi - OpenWindow
         private void MButtomLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // When the clicked label shows Text001, the eight slots at profile offsets 27 + 5k and
-            // 28 + 5k (k = 0 to 7) are checked. If exactly one slot has both bytes equal to 1, the
-            // editor is not opened and a popup is shown.
+            // When the clicked label shows Text001, the 19 button slots at profile offsets 54 + 5k
+            // and 55 + 5k (k = 0 to 18) are checked. If exactly one slot has both bytes equal to 1,
+            // the editor is not opened and a popup is shown.
             if (((Label)sender).Content.ToString() == MainPage.Language.Text001)
             {
                 int ContentPlus = 0;
-                if (EEPROM.EEPROMAddress.ProfileData[27 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[28 + (256 * MainPage.Define.NowProfile)] == 1)
+                for (int k = 0; k < 19; k++)
                 {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[32 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[33 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[37 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[38 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[42 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[43 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[47 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[48 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[52 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[53 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[57 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[58 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
-                }
-                if (EEPROM.EEPROMAddress.ProfileData[62 + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[63 + (256 * MainPage.Define.NowProfile)] == 1)
-                {
-                    ContentPlus++;
+                    if (EEPROM.EEPROMAddress.ProfileData[B1Byte[0] + 5 * k + (256 * MainPage.Define.NowProfile)] == 1 && EEPROM.EEPROMAddress.ProfileData[B1Byte[1] + 5 * k + (256 * MainPage.Define.NowProfile)] == 1)
+                    {
+                        ContentPlus++;
+                    }
                 }
                 if (ContentPlus == 1)
                 {
@@ -1953,46 +1930,35 @@ namespace PritaTix.WindowControl.VOLOS
                         for (int i = 4; 65 > i; i++)
                         {
                             EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i -4];
-                            //Profile1Data
-                            EEPROM.EEPROMAddress.Profile1Data[i] = EEPROM.EEPROMAddress.ProfileData[i];
                         }
                         break;
                     case 1:
                         for (int i = 4; 65 > i; i++)
                         {
                             EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
-                            //Profile2Data
-                            EEPROM.EEPROMAddress.Profile2Data[i] = EEPROM.EEPROMAddress.ProfileData[i];
                         }
                         break;
                     case 2:
                         for (int i = 4; 65 > i; i++)
                         {
                             EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
-                            //Profile3Data
-                            EEPROM.EEPROMAddress.Profile3Data[i] = EEPROM.EEPROMAddress.ProfileData[i];
                         }
                         break;
                     case 3:
                         for (int i = 4; 65 > i; i++)
                         {
                             EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
-                            //Profile4Data
-                            EEPROM.EEPROMAddress.Profile4Data[i] = EEPROM.EEPROMAddress.ProfileData[i];
                         }
                         break;
                     case 4:
                         for (int i = 4; 65 > i; i++)
                         {
                             EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
-                            //Profile5Data
-                            EEPROM.EEPROMAddress.Profile5Data[i] = EEPROM.EEPROMAddress.ProfileData[i];
                         }
                         break;
                 }
                 // The restore copies 61 bytes, Restore[0..60], into ProfileData[4..64]. Every case
-                // writes that same range and differs only in the mirror array. WriteProfileData
-                // then sends just the bytes that changed.
+                // writes that same range. WriteProfileData then sends just the bytes that changed.
                 WriteProfileData(ApplyB, false);
                 // Sent after the write pass and before the labels are refreshed from the restored
                 // data.
