@@ -326,9 +326,9 @@ namespace PritaTix.WindowControl.L10M
             B9.ToolTip = B9.Content;
             B8.Content = LoadKey(EEPROM.EEPROMAddress.ProfileData[B9Byte[0] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B9Byte[1] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B9Byte[2] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B9Byte[3] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B9Byte[4] + Define.NowProfile * 80], 8);
             B8.ToolTip = B8.Content;
-            B6.Content = LoadKey(EEPROM.EEPROMAddress.ProfileData[B10Byte[0] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[1] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[2] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[3] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[4] + Define.NowProfile * 80], 8);
+            B6.Content = LoadKey(EEPROM.EEPROMAddress.ProfileData[B10Byte[0] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[1] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[2] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[3] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B10Byte[4] + Define.NowProfile * 80], 9);
             B6.ToolTip = B6.Content;
-            B10.Content = LoadKey(EEPROM.EEPROMAddress.ProfileData[B11Byte[0] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[1] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[2] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[3] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[4] + Define.NowProfile * 80], 8);
+            B10.Content = LoadKey(EEPROM.EEPROMAddress.ProfileData[B11Byte[0] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[1] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[2] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[3] + Define.NowProfile * 80], EEPROM.EEPROMAddress.ProfileData[B11Byte[4] + Define.NowProfile * 80], 10);
             B10.ToolTip = B10.Content;
 
             Profile1B.ToolTip = MainPage.Language.Text042;
