@@ -333,7 +333,11 @@ namespace PritaTix.WindowControl.VOLOS
                     // 0x06 and clears bytes 1 to 4.
                     Function.SelectedIndex = 1;
                     this.Cursor = System.Windows.Input.Cursors.Wait;
-                    String[] MacroValue = MainPage.Functions.THERONGetMacro(MainPage.Define.NowProfile, ButtonNum);
+                    // The macro is read back from the button's slot, where WriteMacro stores it and
+                    // VOLOS's LoadKey reads it: repeat mode at +0, name length at +5, UTF-16 name
+                    // (up to 50 bytes) from +6.
+                    int Slot = 1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum);
+                    String[] MacroValue = { System.Text.Encoding.Unicode.GetString(BProfileData, Slot + 6, Math.Min(BProfileData[Slot + 5] & ~1, 50)), BProfileData[Slot].ToString() };
                     // Matching uses each item's displayed text, which ListMacro shortens to 28
                     // characters. Selecting an item raises MAssign_SelectionChanged, which loads
                     // that .mac file into MacroData and resets MRepeat to -1. That is why the
