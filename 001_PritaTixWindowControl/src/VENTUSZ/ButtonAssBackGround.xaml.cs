@@ -1439,12 +1439,8 @@ namespace PritaTix.WindowControl.VENTUSZ
 
                         try
                         {
-                            // Both reads come before either slider is set, because setting a
-                            // slider rewrites the flag byte.
-                            int SenX = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
-                            int SenY = Functions.A95_225PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 1));
-                            SenSliderX.Value = SenX;
-                            SenSliderY.Value = SenY;
+                            SenSliderX.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
+                            SenSliderY.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 1));
                         }
                         catch (SystemException)
                         {

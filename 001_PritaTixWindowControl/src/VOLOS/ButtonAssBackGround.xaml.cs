@@ -1374,12 +1374,12 @@ namespace PritaTix.WindowControl.VOLOS
 
                         try
                         {
-                            SenSlider.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
+                            SenSlider.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
                         }
                         catch (SystemException)
                         {
-                            // If A95PathSliderValue cannot convert a byte, both axes are reset to
-                            // 1.
+                            // If A95_225PathSliderValue cannot convert a byte, both axes are reset
+                            // to 1.
                             BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile] = 0x01;
                             BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile] = 0x01;
                         }
@@ -1396,8 +1396,8 @@ namespace PritaTix.WindowControl.VOLOS
 
                         try
                         {
-                            SenSliderX.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
-                            SenSliderY.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
+                            SenSliderX.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
+                            SenSliderY.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 1));
                         }
                         catch (SystemException)
                         {
