@@ -14,6 +14,9 @@ using System.IO;
 
 namespace PritaTix.WindowControl.FVENTUSX
 {
+    // VENTUS X shares the VENTUS X PLUS profile layout, so it uses that model's dialogs.
+    using Performace = PritaTix.WindowControl.VENTUSXBLUE.Performace;
+    using LightOption = PritaTix.WindowControl.VENTUSXBLUE.LightOption;
     public partial class VENTUSX : System.Windows.Window
     {
         #region 函數
@@ -71,6 +74,7 @@ namespace PritaTix.WindowControl.FVENTUSX
             // ModelName must be set before any registry access, because ShowDeviceSetting, the
             // link handlers and LoadKey use it as a subkey name.
             MainPage.Define.ModelName = "VENTUSX";
+            MainPage.Define.MacroFolder = MacroFolder;
             MainPage.Define.CommandDelay = 12;
             PathUIString();
             // The file image is 2101 bytes long. It holds this six-byte header, the settings at

@@ -18,7 +18,10 @@ using System.Windows.Threading;
 
 namespace PritaTix.WindowControl.VENTUS
 {
-  public class VENTUS : Window, IComponentConnector
+  // VENTUS keeps the BLACK V2 profile layout, so it shares BLACK V2's performance window.
+  using Performace = PritaTix.WindowControl.FBLACKV2.Performace;
+
+  public partial class VENTUS : Window
   {
     private DispatcherTimer LIMG = new DispatcherTimer();
     private const string ModelName = "VENTUS";
@@ -35,54 +38,6 @@ namespace PritaTix.WindowControl.VENTUS
     private int Conuter;
     private int filecount = 1;
     private Process P;
-    internal Grid MainG;
-    internal Label MouseLine;
-    internal Label B1;
-    internal Label B2;
-    internal Label B3;
-    internal Label B4;
-    internal Label B5;
-    internal Label WU;
-    internal Label WD;
-    internal Label B6;
-    internal Label ExportB;
-    internal Label ImportB;
-    internal Label CopyB;
-    internal Label DeleteB;
-    internal Label FileB;
-    internal Label PerformaceB;
-    internal Label LightOptionB;
-    internal RadioButton Profile1B;
-    internal RadioButton Profile2B;
-    internal RadioButton Profile3B;
-    internal RadioButton Profile4B;
-    internal RadioButton Profile5B;
-    internal CheckBox Profile1BT;
-    internal CheckBox Profile2BT;
-    internal CheckBox Profile3BT;
-    internal CheckBox Profile4BT;
-    internal CheckBox Profile5BT;
-    internal Label LinkToPB;
-    internal Label ApplyB;
-    internal Label CancelB;
-    internal Label OKB;
-    internal RadioButton NormalB;
-    internal RadioButton BattleB;
-    internal ComboBox ProfileList;
-    internal TextBox ProTextBox;
-    internal Label Cu;
-    internal Label MacroP;
-    internal CheckBox LinkB;
-    internal Label B7;
-    internal Image Limg;
-    internal ComboBox Lan;
-    internal Label CloseB;
-    internal Label HelpB;
-    internal Label WebB;
-    internal Label RestoreB;
-    internal Label Setting;
-    internal Button FP;
-    private bool _contentLoaded;
 
     public VENTUS()
     {
@@ -92,6 +47,8 @@ namespace PritaTix.WindowControl.VENTUS
       this.PathUIString();
       MainPage.Define.CommandDelay = (byte) 12;
       this.MacroFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VENTUS\\Macro\\";
+      MainPage.Define.ModelName = ModelName;
+      MainPage.Define.MacroFolder = this.MacroFolder;
       this.ProfileFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VENTUS\\Profile\\";
       this.ProfileAllData = new byte[2809];
       this.ProfileAllData[0] = (byte) 109;
@@ -2524,10 +2481,10 @@ namespace PritaTix.WindowControl.VENTUS
           MainPage.Language.LanguageSelect(1042, false);
           break;
       }
-      MainWindow.MainWindow.OSD.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.MainWindow.OSD.Text, LanNumber);
-      MainWindow.MainWindow.AppStart.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.MainWindow.AppStart.Text, LanNumber);
-      MainWindow.MainWindow.Exit.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.MainWindow.Exit.Text, LanNumber);
-      MainWindow.MainWindow.Web.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.MainWindow.Web.Text, LanNumber);
+      MainWindow.OSD.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.OSD.Text, LanNumber);
+      MainWindow.AppStart.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.AppStart.Text, LanNumber);
+      MainWindow.Exit.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.Exit.Text, LanNumber);
+      MainWindow.Web.Text = MainPage.Language.ReturnToolTipMultiLanEX(MainWindow.Web.Text, LanNumber);
       MainPage.Language.SetTextEX(this.MainG.Children, LanNumber);
     }
 
@@ -2550,318 +2507,6 @@ namespace PritaTix.WindowControl.VENTUS
     {
       this.P.Close();
       this.P = (Process) null;
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
-      this._contentLoaded = true;
-      Uri resourceLocator = new Uri("/PelbeRex Command Center;component/windowcontrol/ventus/ventus.xaml", UriKind.Relative);
-      Application.LoadComponent((object) this, resourceLocator);
-    }
-
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          ((Window) target).MouseMove += new MouseEventHandler(this.Window_MouseMove);
-          ((UIElement) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.Window_MouseLeftButtonDown);
-          ((Window) target).Activated += new EventHandler(this.Window_Activated);
-          ((FrameworkElement) target).Loaded += new RoutedEventHandler(this.Window_Loaded);
-          ((Window) target).Closing += new CancelEventHandler(this.Window_Closing);
-          ((Window) target).Deactivated += new EventHandler(this.Window_Deactivated);
-          ((Window) target).Closed += new EventHandler(this.Window_Closed);
-          break;
-        case 2:
-          this.MainG = (Grid) target;
-          break;
-        case 3:
-          this.MouseLine = (Label) target;
-          break;
-        case 4:
-          this.B1 = (Label) target;
-          this.B1.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B1.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B1.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B1.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 5:
-          this.B2 = (Label) target;
-          this.B2.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B2.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B2.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B2.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 6:
-          this.B3 = (Label) target;
-          this.B3.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B3.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B3.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B3.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 7:
-          this.B4 = (Label) target;
-          this.B4.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B4.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B4.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B4.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 8:
-          this.B5 = (Label) target;
-          this.B5.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B5.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B5.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B5.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 9:
-          this.WU = (Label) target;
-          this.WU.MouseEnter += new MouseEventHandler(this.WU_MouseEnter);
-          this.WU.MouseLeave += new MouseEventHandler(this.WU_MouseLeave);
-          this.WU.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.WU.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 10:
-          this.WD = (Label) target;
-          this.WD.MouseEnter += new MouseEventHandler(this.WD_MouseEnter);
-          this.WD.MouseLeave += new MouseEventHandler(this.WD_MouseLeave);
-          this.WD.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.WD.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 11:
-          this.B6 = (Label) target;
-          this.B6.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B6.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B6.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B6.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 12:
-          this.ExportB = (Label) target;
-          this.ExportB.MouseEnter += new MouseEventHandler(this.FileB_MouseEnter);
-          this.ExportB.MouseLeave += new MouseEventHandler(this.FileB_MouseLeave);
-          this.ExportB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.ExportB.MouseLeftButtonUp += new MouseButtonEventHandler(this.ExportB_MouseLeftButtonUp);
-          break;
-        case 13:
-          this.ImportB = (Label) target;
-          this.ImportB.MouseEnter += new MouseEventHandler(this.FileB_MouseEnter);
-          this.ImportB.MouseLeave += new MouseEventHandler(this.FileB_MouseLeave);
-          this.ImportB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.ImportB.MouseLeftButtonUp += new MouseButtonEventHandler(this.ImportB_MouseLeftButtonUp);
-          break;
-        case 14:
-          this.CopyB = (Label) target;
-          this.CopyB.MouseEnter += new MouseEventHandler(this.FileB_MouseEnter);
-          this.CopyB.MouseLeave += new MouseEventHandler(this.FileB_MouseLeave);
-          this.CopyB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.CopyB.MouseLeftButtonUp += new MouseButtonEventHandler(this.CopyB_MouseLeftButtonUp);
-          break;
-        case 15:
-          this.DeleteB = (Label) target;
-          this.DeleteB.MouseEnter += new MouseEventHandler(this.FileB_MouseEnter);
-          this.DeleteB.MouseLeave += new MouseEventHandler(this.FileB_MouseLeave);
-          this.DeleteB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.DeleteB.MouseLeftButtonUp += new MouseButtonEventHandler(this.DeleteB_MouseLeftButtonUp);
-          break;
-        case 16:
-          this.FileB = (Label) target;
-          this.FileB.MouseEnter += new MouseEventHandler(this.FileB_MouseEnter);
-          this.FileB.MouseLeave += new MouseEventHandler(this.FileB_MouseLeave);
-          this.FileB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.FileB.MouseLeftButtonUp += new MouseButtonEventHandler(this.FileB_MouseLeftButtonUp);
-          break;
-        case 17:
-          this.PerformaceB = (Label) target;
-          this.PerformaceB.MouseEnter += new MouseEventHandler(this.PerformaceB_MouseEnter);
-          this.PerformaceB.MouseLeave += new MouseEventHandler(this.PerformaceB_MouseLeave);
-          this.PerformaceB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.PerformaceB.MouseLeftButtonUp += new MouseButtonEventHandler(this.PerformaceB_MouseLeftButtonUp);
-          break;
-        case 18:
-          this.LightOptionB = (Label) target;
-          this.LightOptionB.MouseEnter += new MouseEventHandler(this.PerformaceB_MouseEnter);
-          this.LightOptionB.MouseLeave += new MouseEventHandler(this.PerformaceB_MouseLeave);
-          this.LightOptionB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.LightOptionB.MouseLeftButtonUp += new MouseButtonEventHandler(this.LightOptionB_MouseLeftButtonUp);
-          break;
-        case 19:
-          this.Profile1B = (RadioButton) target;
-          this.Profile1B.Checked += new RoutedEventHandler(this.Profile1B_Checked);
-          break;
-        case 20:
-          this.Profile2B = (RadioButton) target;
-          this.Profile2B.Checked += new RoutedEventHandler(this.Profile1B_Checked);
-          break;
-        case 21:
-          this.Profile3B = (RadioButton) target;
-          this.Profile3B.Checked += new RoutedEventHandler(this.Profile1B_Checked);
-          break;
-        case 22:
-          this.Profile4B = (RadioButton) target;
-          this.Profile4B.Checked += new RoutedEventHandler(this.Profile1B_Checked);
-          break;
-        case 23:
-          this.Profile5B = (RadioButton) target;
-          this.Profile5B.Checked += new RoutedEventHandler(this.Profile1B_Checked);
-          break;
-        case 24:
-          this.Profile1BT = (CheckBox) target;
-          this.Profile1BT.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.Profile1BT.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.Profile1BT.Checked += new RoutedEventHandler(this.Profile1BT_Checked);
-          this.Profile1BT.Unchecked += new RoutedEventHandler(this.Profile1BT_Unchecked);
-          break;
-        case 25:
-          this.Profile2BT = (CheckBox) target;
-          this.Profile2BT.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.Profile2BT.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.Profile2BT.Checked += new RoutedEventHandler(this.Profile1BT_Checked);
-          this.Profile2BT.Unchecked += new RoutedEventHandler(this.Profile1BT_Unchecked);
-          break;
-        case 26:
-          this.Profile3BT = (CheckBox) target;
-          this.Profile3BT.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.Profile3BT.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.Profile3BT.Checked += new RoutedEventHandler(this.Profile1BT_Checked);
-          this.Profile3BT.Unchecked += new RoutedEventHandler(this.Profile1BT_Unchecked);
-          break;
-        case 27:
-          this.Profile4BT = (CheckBox) target;
-          this.Profile4BT.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.Profile4BT.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.Profile4BT.Checked += new RoutedEventHandler(this.Profile1BT_Checked);
-          this.Profile4BT.Unchecked += new RoutedEventHandler(this.Profile1BT_Unchecked);
-          break;
-        case 28:
-          this.Profile5BT = (CheckBox) target;
-          this.Profile5BT.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.Profile5BT.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.Profile5BT.Checked += new RoutedEventHandler(this.Profile1BT_Checked);
-          this.Profile5BT.Unchecked += new RoutedEventHandler(this.Profile1BT_Unchecked);
-          break;
-        case 29:
-          this.LinkToPB = (Label) target;
-          this.LinkToPB.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.LinkToPB.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.LinkToPB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.LinkToPB.MouseLeftButtonUp += new MouseButtonEventHandler(this.LinkToPB_MouseLeftButtonUp);
-          break;
-        case 30:
-          this.ApplyB = (Label) target;
-          this.ApplyB.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.ApplyB.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.ApplyB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.ApplyB.MouseLeftButtonUp += new MouseButtonEventHandler(this.ApplyB_MouseLeftButtonUp);
-          break;
-        case 31:
-          this.CancelB = (Label) target;
-          this.CancelB.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.CancelB.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.CancelB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.CancelB.MouseLeftButtonUp += new MouseButtonEventHandler(this.CloseB_MouseLeftButtonUp);
-          break;
-        case 32:
-          this.OKB = (Label) target;
-          this.OKB.MouseEnter += new MouseEventHandler(this.Profile1BT_MouseEnter);
-          this.OKB.MouseLeave += new MouseEventHandler(this.Profile1BT_MouseLeave);
-          this.OKB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.OKB.MouseLeftButtonUp += new MouseButtonEventHandler(this.ApplyB_MouseLeftButtonUp);
-          break;
-        case 33:
-          this.NormalB = (RadioButton) target;
-          this.NormalB.Checked += new RoutedEventHandler(this.BattleB_Checked);
-          break;
-        case 34:
-          this.BattleB = (RadioButton) target;
-          this.BattleB.Checked += new RoutedEventHandler(this.BattleB_Checked);
-          break;
-        case 35:
-          this.ProfileList = (ComboBox) target;
-          this.ProfileList.SelectionChanged += new SelectionChangedEventHandler(this.ProfileList_SelectionChanged);
-          break;
-        case 36:
-          this.ProTextBox = (TextBox) target;
-          this.ProTextBox.KeyDown += new KeyEventHandler(this.ProTextBox_KeyDown);
-          this.ProTextBox.TextChanged += new TextChangedEventHandler(this.ProTextBox_TextChanged);
-          break;
-        case 37:
-          this.Cu = (Label) target;
-          break;
-        case 38:
-          this.MacroP = (Label) target;
-          this.MacroP.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.MacroP.MouseEnter += new MouseEventHandler(this.MacroP_MouseEnter);
-          this.MacroP.MouseLeave += new MouseEventHandler(this.MacroP_MouseLeave);
-          this.MacroP.MouseLeftButtonUp += new MouseButtonEventHandler(this.MacroP_MouseLeftButtonUp);
-          break;
-        case 39:
-          this.LinkB = (CheckBox) target;
-          this.LinkB.Checked += new RoutedEventHandler(this.LinkB_Checked);
-          this.LinkB.Unchecked += new RoutedEventHandler(this.LinkB_Unchecked);
-          break;
-        case 40:
-          this.B7 = (Label) target;
-          this.B7.MouseEnter += new MouseEventHandler(this.MButtonEnter);
-          this.B7.MouseLeave += new MouseEventHandler(this.MButtonLeave);
-          this.B7.MouseLeftButtonUp += new MouseButtonEventHandler(this.MButtomLeftButtonUp);
-          this.B7.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 41:
-          this.Limg = (Image) target;
-          break;
-        case 42:
-          this.Lan = (ComboBox) target;
-          this.Lan.SelectionChanged += new SelectionChangedEventHandler(this.Lan_SelectionChanged);
-          break;
-        case 43:
-          this.CloseB = (Label) target;
-          this.CloseB.MouseEnter += new MouseEventHandler(this.CloseB_MouseEnter);
-          this.CloseB.MouseLeave += new MouseEventHandler(this.CloseB_MouseLeave);
-          this.CloseB.MouseLeftButtonUp += new MouseButtonEventHandler(this.CloseB_MouseLeftButtonUp);
-          this.CloseB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 44:
-          this.HelpB = (Label) target;
-          this.HelpB.MouseEnter += new MouseEventHandler(this.CloseB_MouseEnter);
-          this.HelpB.MouseLeave += new MouseEventHandler(this.CloseB_MouseLeave);
-          this.HelpB.MouseLeftButtonUp += new MouseButtonEventHandler(this.HelpB_MouseLeftButtonUp);
-          this.HelpB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 45:
-          this.WebB = (Label) target;
-          this.WebB.MouseEnter += new MouseEventHandler(this.CloseB_MouseEnter);
-          this.WebB.MouseLeave += new MouseEventHandler(this.CloseB_MouseLeave);
-          this.WebB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.WebB.MouseLeftButtonUp += new MouseButtonEventHandler(this.WebB_MouseLeftButtonUp);
-          break;
-        case 46:
-          this.RestoreB = (Label) target;
-          this.RestoreB.MouseEnter += new MouseEventHandler(this.CloseB_MouseEnter);
-          this.RestoreB.MouseLeave += new MouseEventHandler(this.CloseB_MouseLeave);
-          this.RestoreB.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          this.RestoreB.MouseLeftButtonUp += new MouseButtonEventHandler(this.RestoreB_MouseLeftButtonUp);
-          break;
-        case 47:
-          this.Setting = (Label) target;
-          this.Setting.MouseEnter += new MouseEventHandler(this.CloseB_MouseEnter);
-          this.Setting.MouseLeave += new MouseEventHandler(this.CloseB_MouseLeave);
-          this.Setting.MouseLeftButtonUp += new MouseButtonEventHandler(this.Setting_MouseLeftButtonUp);
-          this.Setting.MouseDown += new MouseButtonEventHandler(this.MouseDownHandle);
-          break;
-        case 48:
-          this.FP = (Button) target;
-          this.FP.Click += new RoutedEventHandler(this.Button_Click);
-          break;
-        default:
-          this._contentLoaded = true;
-          break;
-      }
     }
   }
 }
