@@ -14,6 +14,8 @@ using System.Management;
 
 namespace PritaTix.WindowControl.VOLOS
 {
+    // VOLOS shares VENTUS Z's 256-byte profile record, level byte 6 and DPI encoding.
+    using LevelSetting = PritaTix.WindowControl.VENTUSZ.LevelSetting;
     /// <summary>
     /// ButtonAssBackGround.xaml 的互動邏輯
     /// </summary>
@@ -331,7 +333,11 @@ namespace PritaTix.WindowControl.VOLOS
                     // 0x06 and clears bytes 1 to 4.
                     Function.SelectedIndex = 1;
                     this.Cursor = System.Windows.Input.Cursors.Wait;
-                    String[] MacroValue = MainPage.Functions.THERONGetMacro(MainPage.Define.NowProfile, ButtonNum);
+                    // The macro is read back from the button's slot, where WriteMacro stores it and
+                    // VOLOS's LoadKey reads it: repeat mode at +0, name length at +5, UTF-16 name
+                    // (up to 50 bytes) from +6.
+                    int Slot = 1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum);
+                    String[] MacroValue = { System.Text.Encoding.Unicode.GetString(BProfileData, Slot + 6, Math.Min(BProfileData[Slot + 5] & ~1, 50)), BProfileData[Slot].ToString() };
                     // Matching uses each item's displayed text, which ListMacro shortens to 28
                     // characters. Selecting an item raises MAssign_SelectionChanged, which loads
                     // that .mac file into MacroData and resets MRepeat to -1. That is why the
@@ -699,8 +705,8 @@ namespace PritaTix.WindowControl.VOLOS
             //Restore the original launch application
             WriteAppReg(LaunchApp[0], LaunchApp[1]);
 
-            //Write ‘Current Configuration’
-            Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", BProfileData[0]).Substring(1, 1), 16) }, MainPage.Define.MouseDevice, 9);
+            //Write ‘Current Configuration’: the active level, the low digit of byte 6
+            Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", BProfileData[256 * MainPage.Define.NowProfile + 6]).Substring(1, 1), 16) }, MainPage.Define.MouseDevice, 9);
 
             // Setting DialogResult closes the window. It is only allowed when the window was
             // opened with ShowDialog.
@@ -1368,12 +1374,12 @@ namespace PritaTix.WindowControl.VOLOS
 
                         try
                         {
-                            SenSlider.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
+                            SenSlider.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
                         }
                         catch (SystemException)
                         {
-                            // If A95PathSliderValue cannot convert a byte, both axes are reset to
-                            // 1.
+                            // If A95_225PathSliderValue cannot convert a byte, both axes are reset
+                            // to 1.
                             BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile] = 0x01;
                             BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile] = 0x01;
                         }
@@ -1390,8 +1396,8 @@ namespace PritaTix.WindowControl.VOLOS
 
                         try
                         {
-                            SenSliderX.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
-                            SenSliderY.Value = Functions.A95PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile]);
+                            SenSliderX.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[1] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 0));
+                            SenSliderY.Value = Functions.A95_225PathSliderValue(BProfileData[B1Byte[2] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], Functions.ReturnBitData(BProfileData[B1Byte[4] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile], 1));
                         }
                         catch (SystemException)
                         {
