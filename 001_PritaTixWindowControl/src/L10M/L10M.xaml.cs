@@ -224,19 +224,19 @@ namespace PritaTix.WindowControl.L10M
                 // of the model key only where it is absent, then opens the model key writable.
                 RegistryKey Folder = Registry.CurrentUser;
                 Folder = Folder.OpenSubKey("Software", true);
-                Folder = Folder.CreateSubKey("Tt welteRix");
+                Folder = Folder.CreateSubKey("PelbeRex");
                 Folder = Microsoft.Win32.Registry.CurrentUser;
                 Folder = Folder.OpenSubKey("Software", true);
-                Folder = Folder.OpenSubKey("Tt welteRix", true);
+                Folder = Folder.OpenSubKey("PelbeRex", true);
                 Folder = Folder.CreateSubKey("GAMING MOUSE");
                 Folder = Microsoft.Win32.Registry.CurrentUser;
                 Folder = Folder.OpenSubKey("Software", true);
-                Folder = Folder.OpenSubKey("Tt welteRix", true);
+                Folder = Folder.OpenSubKey("PelbeRex", true);
                 Folder = Folder.OpenSubKey("GAMING MOUSE", true);
                 Folder = Folder.CreateSubKey(Define.ModelName);
                 Folder = Microsoft.Win32.Registry.CurrentUser;
                 Folder = Folder.OpenSubKey("Software", true);
-                Folder = Folder.OpenSubKey("Tt welteRix", true);
+                Folder = Folder.OpenSubKey("PelbeRex", true);
                 Folder = Folder.OpenSubKey("GAMING MOUSE", true);
                 Folder = Folder.OpenSubKey(Define.ModelName, true);
                 switch (Define.NowProfile)
@@ -835,14 +835,14 @@ namespace PritaTix.WindowControl.L10M
             // model key.
             RegistryKey Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.CreateSubKey("Tt welteRix");
+            Folder = Folder.CreateSubKey("PelbeRex");
             Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.CreateSubKey("GAMING MOUSE");
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             // Stores this window's handle under the model's registry key; WndProc handles the
             // messages posted to that handle.
@@ -1806,19 +1806,19 @@ namespace PritaTix.WindowControl.L10M
         {
             RegistryKey Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.CreateSubKey("Tt welteRix");
+            Folder = Folder.CreateSubKey("PelbeRex");
             Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.CreateSubKey("GAMING MOUSE");
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.CreateSubKey(Define.ModelName);
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.OpenSubKey(Define.ModelName, true);
             string[] LinkFile = WinFormControls.SelectLinkFile(true);
@@ -2315,19 +2315,19 @@ namespace PritaTix.WindowControl.L10M
         {
             RegistryKey Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.CreateSubKey("Tt welteRix");
+            Folder = Folder.CreateSubKey("PelbeRex");
             Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.CreateSubKey("GAMING MOUSE");
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.CreateSubKey(Define.ModelName);
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.OpenSubKey(Define.ModelName, true);
             switch (Define.NowProfile)
@@ -2354,19 +2354,19 @@ namespace PritaTix.WindowControl.L10M
         {
             RegistryKey Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.CreateSubKey("Tt welteRix");
+            Folder = Folder.CreateSubKey("PelbeRex");
             Folder = Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.CreateSubKey("GAMING MOUSE");
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.CreateSubKey(Define.ModelName);
             Folder = Microsoft.Win32.Registry.CurrentUser;
             Folder = Folder.OpenSubKey("Software", true);
-            Folder = Folder.OpenSubKey("Tt welteRix", true);
+            Folder = Folder.OpenSubKey("PelbeRex", true);
             Folder = Folder.OpenSubKey("GAMING MOUSE", true);
             Folder = Folder.OpenSubKey(Define.ModelName, true);
             switch (Define.NowProfile)
@@ -2469,7 +2469,7 @@ namespace PritaTix.WindowControl.L10M
                 {
                     P = new System.Diagnostics.Process();
                     System.Diagnostics.ProcessStartInfo ExeInfo = new ProcessStartInfo();
-                    ExeInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\PLUS+" + "\\Tt welteRix PLUS+.exe";
+                    ExeInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\PLUS+" + "\\PelbeRex PLUS+.exe";
                     ExeInfo.WorkingDirectory = System.Windows.Forms.Application.StartupPath + "\\PLUS+\\";
                     ExeInfo.CreateNoWindow = true;
                     // Exited is raised only with EnableRaisingEvents set.

@@ -1812,6 +1812,20 @@ namespace PritaTix {
                                     }
                                 }
                                 break;
+                            default:
+                                // VOLOS is known by its version (2200/2201) and so by its name.
+                                if (Device[4][y].ToString() == VOLOS) {
+                                    Data = GetLinkProfileData("VOLOS", NowApp);
+                                    if (Data[1] == "TRUE") {
+                                        if (CurrentApp != NowApp) {
+                                            MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x07, Convert.ToByte(Data[2]) }, Device[0][y], 9);
+                                        }
+                                    }
+                                    else {
+                                        CurrentApp = Data[0];
+                                    }
+                                }
+                                break;
                         }
                         // After the last mouse, the current foreground name is remembered, so the
                         // next tick with the same foreground writes nothing.
