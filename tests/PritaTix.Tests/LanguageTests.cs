@@ -5,6 +5,9 @@ using Microsoft.Win32;
 using PritaTix.MainPage;
 using Xunit;
 
+// The library keeps its state in statics (current language, EEPROMAddress slots): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PritaTix.Tests
 {
     [Collection("Language")]
