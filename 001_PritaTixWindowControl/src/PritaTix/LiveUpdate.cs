@@ -66,20 +66,21 @@ namespace PritaTix {
                         Url = Value;
                     }
                 }
-                if (new Version(NewVersion) > new Version(CenterVersion) && Url.StartsWith("http")) {
-                    Warning.Warning Ask = new Warning.Warning("Live Update", "A new version " + NewVersion + " is available. To download it now, click''OK''.");
-                    Ask.ShowDialog();
-                    if (Ask.DialogResult.Value) {
-                        Process.Start(Url);
-                        using (RegistryKey Key = Registry.CurrentUser.CreateSubKey(@"Software\PelbeRex\Command Center")) {
-                            Key.SetValue("LiveUpdate", "TRUE");
-                            Key.SetValue("CurrentVersion", CenterVersion);
-                        }
+                if (new Version(NewVersion) > new Version(CenterVersion) && Url.StartsWith("http")
+                    && AskUser(NewVersion)) {
+                    Process.Start(Url);
+                    using (RegistryKey Key = Registry.CurrentUser.CreateSubKey(@"Software\PelbeRex\Command Center")) {
+                        Key.SetValue("LiveUpdate", "TRUE");
+                        Key.SetValue("CurrentVersion", CenterVersion);
                     }
                 }
             }
             catch (Exception) {//伺服器連不上或回覆不對就不更新
             }
+        }
+
+        private static bool AskUser(string NewVersion) {
+            return MainPage.Functions.ShowPopWindow("Live Update", "A new version " + NewVersion + " is available. To download it now, click''OK''.", null);
         }
     }
 }
