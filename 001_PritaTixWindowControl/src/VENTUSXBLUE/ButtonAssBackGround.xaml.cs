@@ -696,12 +696,12 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             RK = RK.OpenSubKey("Software", true);
             RK = RK.OpenSubKey("PelbeRex", true);
             RK = RK.OpenSubKey("GAMING MOUSE", true);
-            RK = RK.CreateSubKey("VENTUSX");
+            RK = RK.CreateSubKey(Define.ModelName);
             RK = Registry.CurrentUser;
             RK = RK.OpenSubKey("Software", true);
             RK = RK.OpenSubKey("PelbeRex", true);
             RK = RK.OpenSubKey("GAMING MOUSE", true);
-            RK = RK.OpenSubKey("VENTUSX", true);
+            RK = RK.OpenSubKey(Define.ModelName, true);
             // This writes back the launch path and name read when the record was loaded. The
             // Launch picker stores its choice in the registry at once, not on OK.
             RK.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
@@ -2120,12 +2120,12 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             RK = RK.OpenSubKey("Software", true);
             RK = RK.OpenSubKey("PelbeRex", true);
             RK = RK.OpenSubKey("GAMING MOUSE", true);
-            RK = RK.CreateSubKey("VENTUSX");
+            RK = RK.CreateSubKey(Define.ModelName);
             RK = Registry.CurrentUser;
             RK = RK.OpenSubKey("Software", true);
             RK = RK.OpenSubKey("PelbeRex", true);
             RK = RK.OpenSubKey("GAMING MOUSE", true);
-            RK = RK.OpenSubKey("VENTUSX", true);
+            RK = RK.OpenSubKey(Define.ModelName, true);
             RK.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "App", select[0]);
             RK.SetValue("Profile" + Define.NowProfile + "Button" + ButtonNum + "AppName", select[1]);
             ApplyB.IsEnabled = true;
