@@ -1654,7 +1654,7 @@ namespace PritaTix {
                 if (myProcess != null && Device[0].Count > 0) {
                     string[] Data;
                     for (int y = 0; Device[0].Count > y; y++) {
-                        switch (Convert.ToInt32(Device[7][y].ToString(), 16)) {//DevicePID
+                        switch (Device[4][y].ToString() == VOLOS ? -1 : Convert.ToInt32(Device[7][y].ToString(), 16)) {//DevicePID (VOLOS 以名稱判斷)
                             case 0x1007:
                                 Data = GetLinkProfileData("VENTUSX", NowApp);
                                 if (Data[1] == "TRUE") {
@@ -1693,6 +1693,7 @@ namespace PritaTix {
                                 break;
                             case 0x1002:
                             case 0x1008:
+                            case 0x7300://版本 0001 的接收器,ListDevice 也命名為 L10MWiress
                                 Data = GetLinkProfileData("Level 10 M Wireless", NowApp);
                                 if (Data[1] == "TRUE") {
                                     if (CurrentApp != NowApp) {
@@ -1813,7 +1814,9 @@ namespace PritaTix {
                                 }
                                 break;
                             default:
-                                // VOLOS is known by its version (2200/2201) and so by its name.
+                                // VOLOS is known by its version (2200/2201) and so by its name;
+                                // its PID is VENTUS X's (1007, which its window listens to), so
+                                // the switch sends it here by name before any PID case.
                                 if (Device[4][y].ToString() == VOLOS) {
                                     Data = GetLinkProfileData("VOLOS", NowApp);
                                     if (Data[1] == "TRUE") {

@@ -10,8 +10,9 @@ namespace PritaTix.MainPage
     {
         /// <summary>
         /// Returns four slots, of which [2] holds the chosen file name and [3] the full path; with
-        /// ShowName false, [0] holds the path and [1] the name as well. They are null when nothing
-        /// is picked, and the whole result is null if building the dialog throws.
+        /// ShowName false, [0] holds the path and [1] the name as well. They are "" when nothing is
+        /// picked, which the callers store (an empty link name turns the link off), and the whole
+        /// result is null if building the dialog throws.
         /// </summary>
         public static string[] SelectLinkFile(bool ShowName)
         {
@@ -39,8 +40,8 @@ namespace PritaTix.MainPage
                 }
                 else
                 {
-                    source[2] = null;
-                    source[3] = null;
+                    source[2] = "";
+                    source[3] = "";
                 }
                 if (!ShowName)
                 {
