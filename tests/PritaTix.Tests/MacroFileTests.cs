@@ -44,6 +44,17 @@ namespace PritaTix.Tests
             }
         }
 
+        /// <summary>
+        /// Level 10 M's WriteMacro sends MacroData[0x28..0xF7] as the steps, so every step the
+        /// editor can record must end by byte 248.
+        /// </summary>
+        [Fact]
+        public void Level10MStepsEndWhereItsButtonWindowStopsSending()
+        {
+            int Length = MacroFile.FileLength("Level 10 M");
+            Assert.Equal(0x28 + 208, MacroFile.StepStart + MacroFile.StepSize * MacroFile.MaxSteps(Length));
+        }
+
         [Theory]
         [InlineData("Copy", true)]
         [InlineData("12345678901234567", true)]

@@ -26,8 +26,9 @@ namespace PritaTix.WindowControl
 
         /// <summary>
         /// File length the current model's button window sends whole: 240 for VENTUS X and
-        /// VENTUS X PLUS (one 240-byte report), 292 for BLACK V2, VENTUS, THERON and Level 10 M,
-        /// 256 for the models with 256-byte macro slots.
+        /// VENTUS X PLUS (one 240-byte report), 292 for BLACK V2, VENTUS and THERON, 248 for
+        /// Level 10 M (its button window sends bytes 0 to 247 only), 256 for the models with
+        /// 256-byte macro slots.
         /// </summary>
         public static int FileLength(string ModelName)
         {
@@ -39,8 +40,9 @@ namespace PritaTix.WindowControl
                 case "BLACK V2":
                 case "VENTUS":
                 case "THERON":
-                case "Level 10 M":
                     return 292;
+                case "Level 10 M":
+                    return 248;
                 default:
                     return 256;
             }
