@@ -806,7 +806,7 @@ namespace PritaTix.WindowControl.VENTUSZ
                 // OK compares with the shared copy in EEPROM.EEPROMAddress.ProfileData and updates
                 // it, which Apply never does. Only the current profile's 256 bytes are checked.
                 // The offset sent is inside that profile and fits one byte: the type byte of
-                // button 2 goes out as 54 + 10 = 64.
+                // button 2 goes out as 55 + 10 = 65.
                 if (BProfileData[i + 256 * MainPage.Define.NowProfile]
                     !=
                     EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])

@@ -736,6 +736,9 @@ namespace PritaTix.WindowControl.VOLOS
                     // first. For profile 0, button 1, i = 0, the address is 8192 + 256 = 8448,
                     // sent as 0x00 then 0x21. Each report carries one data byte.
                     BProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    // The shared copy is updated as well: VOLOS's LoadKey and switchProfile read
+                    // the macro name from it, and Cancel then finds no macro byte to send back.
+                    EEPROM.EEPROMAddress.ProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     Functions.SetFeature(new byte[] { 0, 0xDE,
                             (Byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) % 256),
                             (Byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) / 256),
