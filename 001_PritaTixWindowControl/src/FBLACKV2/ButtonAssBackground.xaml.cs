@@ -2212,7 +2212,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                 {
                     X.Visibility = Visibility.Visible;
                     // The label follows the thumb at 5.7 pixels per step from 11 pixels. Value 1
-                    // gives 11, and value 10, the default Maximum, gives 62.3.
+                    // gives 11, and value 57, the Maximum, gives 330.2.
                     X.Margin = new Thickness(11 + (((Slider)sender).Value - 1) * 5.7, 4, 0, 0);
                     X.Content = Functions.PathDPIValue(((Slider)sender).Value);
                     BProfileData[25 + 4 * ButtonNum] = Functions.A95PathDPIValue(((Slider)sender).Value);
@@ -2673,8 +2673,8 @@ namespace PritaTix.WindowControl.FBLACKV2
                         XY.Visibility = Visibility.Hidden;
 
                         // Separate-slider path: only a stored type 16 keeps the existing values.
-                        // Both axis sliders are loaded from byte 25, and their ValueChanged
-                        // handlers write bytes 25 and 26.
+                        // The X and Y sliders are loaded from bytes 25 and 26, and their
+                        // ValueChanged handlers write them back.
                         if (BProfileData[14 + ButtonNum] == 16)
                         {
                             try
@@ -2682,7 +2682,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                                 SenSliderX.Value =
                                     Functions.A95PathSliderValue(BProfileData[25 + 4 * ButtonNum]);
                                 SenSliderY.Value =
-                                    Functions.A95PathSliderValue(BProfileData[25 + 4 * ButtonNum]);
+                                    Functions.A95PathSliderValue(BProfileData[26 + 4 * ButtonNum]);
                             }
                             catch (SystemException)
                             {

@@ -166,7 +166,7 @@ namespace PritaTix.WindowControl.THERON
             switch (switchKey)
             {
                 case 0:
-                    switchKey = this.ButtonNum + 64 * MainPage.Define.NowProfile;
+                    switchKey = this.ButtonNum;
                     // Standard click: buttons 0 to 4 get code 1 with the bit mask 1 << ButtonNum,
                     // so button 3 gets 8. Buttons 5 and 6 get codes 9 and 10, and buttons 7 and 8
                     // get 255. Code offsets 14 to 22 end just before the first parameter byte at

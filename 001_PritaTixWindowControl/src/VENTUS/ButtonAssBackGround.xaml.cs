@@ -576,7 +576,7 @@ namespace PritaTix.WindowControl.VENTUS {
                     break;
                 case 11:
                     Function.SelectedIndex = 3;
-                    SenFunction.SelectedIndex = 3;
+                    SenFunction.SelectedIndex = 4;
                     SingleKey.Visibility = System.Windows.Visibility.Hidden;
                     SenGrid.Visibility = System.Windows.Visibility.Visible;
                     Launch.Visibility = System.Windows.Visibility.Hidden;
@@ -2398,7 +2398,7 @@ namespace PritaTix.WindowControl.VENTUS {
                             try
                             {
                                 SenSliderX.Value = MainPage.Functions.A95PathSliderValue(BProfileData[25 + 4 * ButtonNum]);
-                                SenSliderY.Value = MainPage.Functions.A95PathSliderValue(BProfileData[25 + 4 * ButtonNum]);
+                                SenSliderY.Value = MainPage.Functions.A95PathSliderValue(BProfileData[26 + 4 * ButtonNum]);
                             }
                             catch (SystemException)
                             {
