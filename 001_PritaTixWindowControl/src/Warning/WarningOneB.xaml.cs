@@ -11,9 +11,10 @@ namespace PritaTix.Warning
         public WarningOneB(string Title, string Message)
         {
             InitializeComponent();
-            this.Title = Title;
             TitleT.Text = Title;
             MessageT.Text = Message;
+            Functions.PathUIString(MainG.Children);
+            this.Title = TitleT.Text;
         }
 
         private void OKB_Click(object sender, RoutedEventArgs e)
