@@ -674,7 +674,7 @@ namespace PritaTix {
                         }
                         SystemIcoMenu.Items.Clear();
                         MouseX.MouseUp += new System.Windows.Forms.MouseEventHandler(Mouse2_Click);
-                        SystemIcoMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { MouseX, AppStart, OSD, Exit });
+                        SystemIcoMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { MouseX, AppStart, OSD, Web, Exit });
                     }
                     else if (Device[0].Count > 1 && Update != null && Update.IsActive == false) {
                         Update = null;
