@@ -82,13 +82,6 @@ namespace PritaTix.WindowControl
             return Data;
         }
 
-        public static string Name(byte[] Data)
-        {
-            if (Data.Length < 6)
-                return "";
-            return Encoding.Unicode.GetString(Data, 6, Math.Min(Data[5], Data.Length - 6) & ~1);
-        }
-
         public static List<byte[]> Steps(byte[] Data)
         {
             List<byte[]> Steps = new List<byte[]>();
