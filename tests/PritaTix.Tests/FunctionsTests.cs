@@ -97,6 +97,8 @@ namespace PritaTix.Tests
         public void RunApp_ReadsTheButtonsProgramFromRegistry()
         {
             const string Model = "PritaTixTestModel";
+            // Deletes the test model's key, and the PelbeRex keys above it that were not there.
+            RegistryRestore Saved = new RegistryRestore("Software\\PelbeRex\\GAMING MOUSE\\" + Model, "Profile2Button4App");
             using (RegistryKey Key = Registry.CurrentUser.CreateSubKey("Software\\PelbeRex\\GAMING MOUSE\\" + Model))
             {
                 Key.SetValue("Profile2Button4App", "C:\\Games\\game.exe");
@@ -110,7 +112,7 @@ namespace PritaTix.Tests
             }
             finally
             {
-                Registry.CurrentUser.DeleteSubKeyTree("Software\\PelbeRex\\GAMING MOUSE\\" + Model);
+                Saved.Dispose();
             }
         }
     }

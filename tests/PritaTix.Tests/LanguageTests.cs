@@ -11,8 +11,16 @@ using Xunit;
 namespace PritaTix.Tests
 {
     [Collection("Language")]
-    public class LanguageTests
+    public class LanguageTests : IDisposable
     {
+        // LanguageSelect(id, false) writes the user's start-up language; each test puts it back.
+        private readonly RegistryRestore Saved = new RegistryRestore(@"Software\PelbeRex\GAMING MOUSE", "Language");
+
+        public void Dispose()
+        {
+            Saved.Dispose();
+        }
+
         [Fact]
         public void LoadedTranslationIsUsedAndReturnsToEnglish()
         {
