@@ -160,6 +160,13 @@ namespace PritaTix.WindowControl.BLACKV2FP
             EEPROM.EEPROMAddress.Profile3Data = null;
             EEPROM.EEPROMAddress.Profile4Data = null;
             EEPROM.EEPROMAddress.Profile5Data = null;
+            // Name buffers, 64 bytes as Import and the rename allocate them.
+            EEPROM.EEPROMAddress.ProfileName = new byte[64];
+            EEPROM.EEPROMAddress.Profile1Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile2Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile3Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile4Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile5Name = new byte[64];
 
             // Reads device address 0x008C (low 0x8C, high 0x00). LIMG_Tick later writes 0x50 +
             // profile index to this same address.
