@@ -2160,10 +2160,10 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     break;
             }
 
+            ShowDeviceSetting();
             // ApplyB is passed as the sender so the window stays open.
             WriteProfileData(ApplyB, false);
             Functions.SetFeature(new byte[] {0x00, 0xC4, 0x00}, Define.MouseDevice, 9);
-            ShowDeviceSetting();
             Cursor = null;
         }
 
