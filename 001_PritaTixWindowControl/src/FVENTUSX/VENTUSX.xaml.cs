@@ -137,6 +137,13 @@ namespace PritaTix.WindowControl.FVENTUSX
             EEPROM.EEPROMAddress.Profile5Macro6 = new byte[256];
             EEPROM.EEPROMAddress.Profile5Macro7 = new byte[256];
             EEPROM.EEPROMAddress.Profile5Macro8 = new byte[256];
+            // Name buffers, 46 bytes as Import and the rename size them.
+            EEPROM.EEPROMAddress.ProfileName = new byte[46];
+            EEPROM.EEPROMAddress.Profile1Name = new byte[46];
+            EEPROM.EEPROMAddress.Profile2Name = new byte[46];
+            EEPROM.EEPROMAddress.Profile3Name = new byte[46];
+            EEPROM.EEPROMAddress.Profile4Name = new byte[46];
+            EEPROM.EEPROMAddress.Profile5Name = new byte[46];
 
             // Both folders are created before ListProfile, because Directory.GetFiles throws when
             // the folder is missing. CreateDirectory does nothing if the folder already exists.
