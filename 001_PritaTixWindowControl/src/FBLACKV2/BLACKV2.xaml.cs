@@ -162,6 +162,12 @@ namespace PritaTix.WindowControl.FBLACKV2
             EEPROM.EEPROMAddress.Profile3Data = null;
             EEPROM.EEPROMAddress.Profile4Data = null;
             EEPROM.EEPROMAddress.Profile5Data = null;
+            EEPROM.EEPROMAddress.ProfileName = new byte[64];
+            EEPROM.EEPROMAddress.Profile1Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile2Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile3Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile4Name = new byte[64];
+            EEPROM.EEPROMAddress.Profile5Name = new byte[64];
             // ============================================================            
             byte[] Feature = new byte[5] { 0, 0xDF, 0x8C, 0x00, 0x00 };
 
