@@ -942,7 +942,7 @@ namespace PritaTix.WindowControl.VOLOS
                 default:
                     break;
                 case 0://Keyboard
-                    switch (ButtonNum + 256 * MainPage.Define.NowProfile)
+                    switch (ButtonNum)
                     {
                         case 0:
                             BProfileData[B1Byte[0] + 5 * ButtonNum + 256 * MainPage.Define.NowProfile] = 0x01;
