@@ -336,7 +336,7 @@ namespace PritaTix.WindowControl.VOLOS
                     // The macro is read back from the button's slot, where WriteMacro stores it and
                     // VOLOS's LoadKey reads it: repeat mode at +0, name length at +5, UTF-16 name
                     // (up to 50 bytes) from +6.
-                    int Slot = 1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum);
+                    int Slot = 2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum);
                     String[] MacroValue = { System.Text.Encoding.Unicode.GetString(BProfileData, Slot + 6, Math.Min(BProfileData[Slot + 5] & ~1, 50)), BProfileData[Slot].ToString() };
                     // Matching uses each item's displayed text, which ListMacro shortens to 28
                     // characters. Selecting an item raises MAssign_SelectionChanged, which loads
@@ -731,14 +731,15 @@ namespace PritaTix.WindowControl.VOLOS
                 //更新宏
                 for (int i = 0; i < MacroData.Length; i++)
                 {
-                    // Macros sit 256 bytes apart with 12 slots per profile, at 1280 in
-                    // BProfileData and at 8192 on the device. The device address goes low byte
-                    // first. For profile 0, button 1, i = 0, the address is 8192 + 256 = 8448,
-                    // sent as 0x00 then 0x21. Each report carries one data byte.
-                    BProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    // Macros sit 256 bytes apart with 12 slots per profile, at 2560 in
+                    // BProfileData (past the ten profile records) and at 8192 on the device.
+                    // The device address goes low byte first. For profile 0, button 1, i = 0,
+                    // the address is 8192 + 256 = 8448, sent as 0x00 then 0x21. Each report
+                    // carries one data byte.
+                    BProfileData[2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     // The shared copy is updated as well: VOLOS's LoadKey and switchProfile read
                     // the macro name from it, and Cancel then finds no macro byte to send back.
-                    EEPROM.EEPROMAddress.ProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    EEPROM.EEPROMAddress.ProfileData[2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     Functions.SetFeature(new byte[] { 0, 0xDE,
                             (Byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) % 256),
                             (Byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) / 256),

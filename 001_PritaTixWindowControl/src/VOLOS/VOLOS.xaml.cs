@@ -74,7 +74,7 @@ namespace PritaTix.WindowControl.VOLOS
 
             // Both buffers must exist before ReadP starts the worker that fills them.
             // ShowDeviceSetting also indexes them at NowProfile * 256 plus offsets up to
-            // 0x0500-based macro blocks.
+            // 0x0A00-based macro blocks.
             EEPROM.EEPROMAddress.ProfileData = new byte[391680];
             EEPROM.EEPROMAddress.ProfileDataTemp = new byte[391680];
             MainPage.Define.MacroFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VOLOS\\Macro\\";
@@ -750,14 +750,15 @@ namespace PritaTix.WindowControl.VOLOS
                     //宏指令
 
 
-                    int Loa = EEPROM.EEPROMAddress.ProfileData[(0x0500 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0005)];
-                    // The macro block for a button is at 0x0500 + 0x0100 × (12 × profile +
-                    // ButtonNum). Byte +5 holds the name length in bytes, and +6 starts 50 bytes
-                    // of UTF-16 text. For profile 1, button 3: 0x0500 + 0x0100 × 15 = 0x1400.
+                    int Loa = EEPROM.EEPROMAddress.ProfileData[(0x0A00 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0005)];
+                    // The macro block for a button is at 0x0A00 + 0x0100 × (12 × profile +
+                    // ButtonNum), past the ten profile records. Byte +5 holds the name length
+                    // in bytes, and +6 starts 50 bytes of UTF-16 text. For profile 1, button 3:
+                    // 0x0A00 + 0x0100 × 15 = 0x1900.
                     byte[] Mb = new byte[50];
                     for (int i = 0; i < 50; i++)
                     {
-                        Mb[i] = EEPROM.EEPROMAddress.ProfileData[(0x0500 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0006) + i];
+                        Mb[i] = EEPROM.EEPROMAddress.ProfileData[(0x0A00 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0006) + i];
                     }
 
                     // The stored length counts bytes, so Loa / 2 is the character count. For
