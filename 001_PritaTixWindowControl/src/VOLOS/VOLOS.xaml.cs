@@ -399,9 +399,11 @@ namespace PritaTix.WindowControl.VOLOS
             {
                 // The four bytes at profile offsets 38, 42, 46 and 50 hold the mode. A value below
                 // 3 at offset 38 means normal; all four equal to 3 means battle. Any other mix
-                // checks neither radio. Checking a radio that was unchecked raises
-                // BattleB_Checked, whose writes then run as well.
+                // checks neither radio. The radios are set with BattleB_Checked detached, so
+                // showing stored data neither rewrites nor sends the zone modes.
+                NormalB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 NormalB.IsChecked = true;
+                NormalB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
 
             else if ((EEPROM.EEPROMAddress.ProfileData[38 + MainPage.Define.NowProfile * 256] == 3) &&
@@ -411,7 +413,9 @@ namespace PritaTix.WindowControl.VOLOS
             {
                 // Battle is shown only when all four mode bytes are 3. BattleB_Checked writes
                 // exactly that combination.
+                BattleB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 BattleB.IsChecked = true;
+                BattleB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
             #endregion
 
@@ -1639,7 +1643,6 @@ namespace PritaTix.WindowControl.VOLOS
             if (((RadioButton)sender).Name == "BattleB")
             {
                 // The warning appears only when the profile is not already in battle mode.
-                // Re-checking BattleB from ShowDeviceSetting then causes no prompt and no writes.
                 if (EEPROM.EEPROMAddress.ProfileData[38 + 256 * MainPage.Define.NowProfile] != 3)
                 {
                     if (MainPage.Functions.ShowPopWindow("Warning!", "When switched to battle mode, the illumination effects will change according to the clicking frequency", this))
@@ -1682,8 +1685,8 @@ namespace PritaTix.WindowControl.VOLOS
             // written.
             MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x03, 0x03, 0x03 }, MainPage.Define.MouseDevice, 9);
 
-            // Apply/OK are enabled even when nothing changed, so a refresh that re-checks a radio
-            // also marks the profile as edited.
+            // Apply/OK are enabled even when nothing changed, for example when battle was
+            // already active.
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
