@@ -1933,36 +1933,41 @@ namespace PritaTix.WindowControl.VOLOS
                     case 0:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i -4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i -4];
                         }
                         break;
                     case 1:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 2:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 3:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 4:
+                    case 5:
+                    case 6:
+                    case 7:
+                    case 8:
+                    case 9:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                 }
-                // The restore copies 61 bytes, Restore[0..60], into ProfileData[4..64]. Every case
-                // writes that same range. WriteProfileData then sends just the bytes that changed.
+                // The restore copies 61 bytes, Restore[0..60], into offsets 4..64 of the current
+                // profile's record. WriteProfileData then sends just the bytes that changed.
                 WriteProfileData(ApplyB, false);
                 // Sent after the write pass and before the labels are refreshed from the restored
                 // data.
