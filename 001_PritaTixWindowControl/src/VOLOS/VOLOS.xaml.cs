@@ -451,9 +451,7 @@ namespace PritaTix.WindowControl.VOLOS
                         // A missing value makes GetValue return null, and ToString then throws
                         // NullReferenceException. That is a SystemException, so the catch below
                         // treats a missing value as "not linked". Setting LinkB raises
-                        // LinkB_Checked or LinkB_Unchecked, which writes the value back. Only
-                        // profiles 0 to 4 have a case here; for the others LinkB keeps its
-                        // previous state.
+                        // LinkB_Checked or LinkB_Unchecked, which writes the value back.
                         if (aKey.GetValue("Profile0LinkON").ToString() == "TRUE")
                         {
                             LinkB.IsChecked = true;
@@ -495,6 +493,56 @@ namespace PritaTix.WindowControl.VOLOS
                         break;
                     case 4:
                         if (aKey.GetValue("Profile4LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 5:
+                        if (aKey.GetValue("Profile5LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 6:
+                        if (aKey.GetValue("Profile6LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 7:
+                        if (aKey.GetValue("Profile7LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 8:
+                        if (aKey.GetValue("Profile8LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 9:
+                        if (aKey.GetValue("Profile9LinkON").ToString() == "TRUE")
                         {
                             LinkB.IsChecked = true;
                         }
@@ -903,8 +951,7 @@ namespace PritaTix.WindowControl.VOLOS
                                     byte OldProfile = MainPage.Define.NowProfile;
                                     // The device reports its own profile change. Checking a radio
                                     // below raises Profile1B_Checked, which sends the switch
-                                    // command for that profile and redraws the button labels. Only
-                                    // profiles 0 to 4 have a case here.
+                                    // command for that profile and redraws the button labels.
                                     MainPage.Define.NowProfile = Convert.ToByte(CheckCode.Substring(4, 2), 16);
                                     // When the reported profile equals the current one, nothing is
                                     // re-checked and no command is sent back.
@@ -927,6 +974,21 @@ namespace PritaTix.WindowControl.VOLOS
                                                 break;
                                             case 4:
                                                 Profile5B.IsChecked = true;
+                                                break;
+                                            case 5:
+                                                Profile6B.IsChecked = true;
+                                                break;
+                                            case 6:
+                                                Profile7B.IsChecked = true;
+                                                break;
+                                            case 7:
+                                                Profile8B.IsChecked = true;
+                                                break;
+                                            case 8:
+                                                Profile9B.IsChecked = true;
+                                                break;
+                                            case 9:
+                                                Profile10B.IsChecked = true;
                                                 break;
 
 
@@ -2001,8 +2063,7 @@ namespace PritaTix.WindowControl.VOLOS
             aKey = aKey.OpenSubKey("PelbeRex", true);
             aKey = aKey.OpenSubKey("GAMING MOUSE", true);
             aKey = aKey.OpenSubKey(MainPage.Define.ModelName, true);
-            // Entry [2] of the result is stored as this profile's link name. Only profiles 0 to 4
-            // have a case.
+            // Entry [2] of the result is stored as this profile's link name.
             string[] Link = MainPage.WinFormControls.SelectLinkFile(true);
             switch (MainPage.Define.NowProfile)
             {
@@ -2020,6 +2081,21 @@ namespace PritaTix.WindowControl.VOLOS
                     break;
                 case 4:
                     aKey.SetValue("Profile4LinkName", Link[2]);
+                    break;
+                case 5:
+                    aKey.SetValue("Profile5LinkName", Link[2]);
+                    break;
+                case 6:
+                    aKey.SetValue("Profile6LinkName", Link[2]);
+                    break;
+                case 7:
+                    aKey.SetValue("Profile7LinkName", Link[2]);
+                    break;
+                case 8:
+                    aKey.SetValue("Profile8LinkName", Link[2]);
+                    break;
+                case 9:
+                    aKey.SetValue("Profile9LinkName", Link[2]);
                     break;
             }
 
@@ -2321,6 +2397,19 @@ namespace PritaTix.WindowControl.VOLOS
                         {
                             EEPROM.EEPROMAddress.ProfileName[i] = ChangeProfileName[i];
                             EEPROM.EEPROMAddress.Profile5Name[i] = ChangeProfileName[i];
+                        }
+                        break;
+                    case 5:
+                    case 6:
+                    case 7:
+                    case 8:
+                    case 9:
+                        // EEPROMAddress keeps per-profile name copies for five profiles only, and
+                        // VOLOS reads none of them; the name goes to the mouse below.
+                        MouseData[4] = (byte)((ProTextBox.Text.Length) * 2);
+                        for (int i = 0; ChangeProfileName.Length > i; i++)
+                        {
+                            EEPROM.EEPROMAddress.ProfileName[i] = ChangeProfileName[i];
                         }
                         break;
                 }
