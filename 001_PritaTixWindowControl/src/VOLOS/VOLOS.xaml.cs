@@ -2557,9 +2557,30 @@ namespace PritaTix.WindowControl.VOLOS
             TfB.Select(TfB.Text.Length, 0);
         }
 
+        /// <summary>
+        /// Selecting a file loads it into the current profile's record and writes the result to
+        /// the device. Index -1, which also follows clearing the list, does nothing.
+        /// </summary>
         private void ProfileList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            if (ProfileList.SelectedIndex > -1)
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+                ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
+                ProTextBox.Text = ProfileList.ToolTip.ToString();
+                ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
+                byte[] ProfileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                // VOLOS's .pf files are the Default template with the name at 87 to 180 (NewFile,
+                // SaveProfileName). The template keeps record offsets 4 to 64, the range Restore
+                // writes, at file bytes 6 to 66.
+                for (int i = 4; 65 > i; i++)
+                {
+                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = ProfileByte[6 + (i - 4)];
+                }
+                WriteProfileData(ApplyB, false);
+                ShowDeviceSetting();
+                Mouse.OverrideCursor = Cursors.Arrow;
+            }
         }
 
         private void MacroP_MouseEnter(object sender, MouseEventArgs e)
