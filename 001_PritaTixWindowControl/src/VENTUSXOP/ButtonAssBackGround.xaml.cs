@@ -688,14 +688,14 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 // Each macro byte is written at once to the working copy, the shared EEPROM copy
                 // and the mouse, so it never shows up in the later 256-byte comparison. The local
                 // slot is 1280 + 256 × (12 × profile + button). The device address is 6144 + 256 ×
-                // (8 × profile + button), sent as low byte then high byte. Example: profile 1,
-                // button 2, byte 0 gives local 4864 and device 8704, sent as 0 and 34. The byte
+                // (12 × profile + button), sent as low byte then high byte. Example: profile 1,
+                // button 2, byte 0 gives local 4864 and device 9728, sent as 0 and 38. The byte
                 // count is MacroData's length, which after a macro is picked is the file's length.
                 for (int X = 0; X < MacroData.Length; X++)
                 {
                     BProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X] = MacroData[X];
                     EEPROM.EEPROMAddress.ProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X] = this.BProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X];
-                    Functions.SetFeature(new byte[] { 0, 222, (byte)((6144 + (256 * (8 * Define.NowProfile + ButtonNum)) + X) % 256), (byte)((6144 + (256 * (8 * Define.NowProfile + ButtonNum)) + X) / 256), this.MacroData[X] }, Define.MouseDevice, 9);
+                    Functions.SetFeature(new byte[] { 0, 222, (byte)((6144 + (256 * (12 * Define.NowProfile + ButtonNum)) + X) % 256), (byte)((6144 + (256 * (12 * Define.NowProfile + ButtonNum)) + X) / 256), this.MacroData[X] }, Define.MouseDevice, 9);
                 }
             }
             Functions.SetFeature(new byte[] { 0, 196, 2, 0, 0 }, Define.MouseDevice, 9);
