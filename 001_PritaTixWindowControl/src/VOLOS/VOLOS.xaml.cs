@@ -74,7 +74,7 @@ namespace PritaTix.WindowControl.VOLOS
 
             // Both buffers must exist before ReadP starts the worker that fills them.
             // ShowDeviceSetting also indexes them at NowProfile * 256 plus offsets up to
-            // 0x0500-based macro blocks.
+            // 0x0A00-based macro blocks.
             EEPROM.EEPROMAddress.ProfileData = new byte[391680];
             EEPROM.EEPROMAddress.ProfileDataTemp = new byte[391680];
             MainPage.Define.MacroFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PelbeRex\\GAMING MOUSE\\VOLOS\\Macro\\";
@@ -399,9 +399,11 @@ namespace PritaTix.WindowControl.VOLOS
             {
                 // The four bytes at profile offsets 38, 42, 46 and 50 hold the mode. A value below
                 // 3 at offset 38 means normal; all four equal to 3 means battle. Any other mix
-                // checks neither radio. Checking a radio that was unchecked raises
-                // BattleB_Checked, whose writes then run as well.
+                // checks neither radio. The radios are set with BattleB_Checked detached, so
+                // showing stored data neither rewrites nor sends the zone modes.
+                NormalB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 NormalB.IsChecked = true;
+                NormalB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
 
             else if ((EEPROM.EEPROMAddress.ProfileData[38 + MainPage.Define.NowProfile * 256] == 3) &&
@@ -411,7 +413,9 @@ namespace PritaTix.WindowControl.VOLOS
             {
                 // Battle is shown only when all four mode bytes are 3. BattleB_Checked writes
                 // exactly that combination.
+                BattleB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 BattleB.IsChecked = true;
+                BattleB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
             #endregion
 
@@ -447,9 +451,7 @@ namespace PritaTix.WindowControl.VOLOS
                         // A missing value makes GetValue return null, and ToString then throws
                         // NullReferenceException. That is a SystemException, so the catch below
                         // treats a missing value as "not linked". Setting LinkB raises
-                        // LinkB_Checked or LinkB_Unchecked, which writes the value back. Only
-                        // profiles 0 to 4 have a case here; for the others LinkB keeps its
-                        // previous state.
+                        // LinkB_Checked or LinkB_Unchecked, which writes the value back.
                         if (aKey.GetValue("Profile0LinkON").ToString() == "TRUE")
                         {
                             LinkB.IsChecked = true;
@@ -491,6 +493,56 @@ namespace PritaTix.WindowControl.VOLOS
                         break;
                     case 4:
                         if (aKey.GetValue("Profile4LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 5:
+                        if (aKey.GetValue("Profile5LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 6:
+                        if (aKey.GetValue("Profile6LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 7:
+                        if (aKey.GetValue("Profile7LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 8:
+                        if (aKey.GetValue("Profile8LinkON").ToString() == "TRUE")
+                        {
+                            LinkB.IsChecked = true;
+                        }
+                        else
+                        {
+                            LinkB.IsChecked = false;
+                        }
+                        break;
+                    case 9:
+                        if (aKey.GetValue("Profile9LinkON").ToString() == "TRUE")
                         {
                             LinkB.IsChecked = true;
                         }
@@ -750,14 +802,15 @@ namespace PritaTix.WindowControl.VOLOS
                     //宏指令
 
 
-                    int Loa = EEPROM.EEPROMAddress.ProfileData[(0x0500 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0005)];
-                    // The macro block for a button is at 0x0500 + 0x0100 × (12 × profile +
-                    // ButtonNum). Byte +5 holds the name length in bytes, and +6 starts 50 bytes
-                    // of UTF-16 text. For profile 1, button 3: 0x0500 + 0x0100 × 15 = 0x1400.
+                    int Loa = EEPROM.EEPROMAddress.ProfileData[(0x0A00 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0005)];
+                    // The macro block for a button is at 0x0A00 + 0x0100 × (12 × profile +
+                    // ButtonNum), past the ten profile records. Byte +5 holds the name length
+                    // in bytes, and +6 starts 50 bytes of UTF-16 text. For profile 1, button 3:
+                    // 0x0A00 + 0x0100 × 15 = 0x1900.
                     byte[] Mb = new byte[50];
                     for (int i = 0; i < 50; i++)
                     {
-                        Mb[i] = EEPROM.EEPROMAddress.ProfileData[(0x0500 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0006) + i];
+                        Mb[i] = EEPROM.EEPROMAddress.ProfileData[(0x0A00 + (0x0100 * ((12 * MainPage.Define.NowProfile) + ButtonNum))) + (0x0006) + i];
                     }
 
                     // The stored length counts bytes, so Loa / 2 is the character count. For
@@ -898,8 +951,7 @@ namespace PritaTix.WindowControl.VOLOS
                                     byte OldProfile = MainPage.Define.NowProfile;
                                     // The device reports its own profile change. Checking a radio
                                     // below raises Profile1B_Checked, which sends the switch
-                                    // command for that profile and redraws the button labels. Only
-                                    // profiles 0 to 4 have a case here.
+                                    // command for that profile and redraws the button labels.
                                     MainPage.Define.NowProfile = Convert.ToByte(CheckCode.Substring(4, 2), 16);
                                     // When the reported profile equals the current one, nothing is
                                     // re-checked and no command is sent back.
@@ -922,6 +974,21 @@ namespace PritaTix.WindowControl.VOLOS
                                                 break;
                                             case 4:
                                                 Profile5B.IsChecked = true;
+                                                break;
+                                            case 5:
+                                                Profile6B.IsChecked = true;
+                                                break;
+                                            case 6:
+                                                Profile7B.IsChecked = true;
+                                                break;
+                                            case 7:
+                                                Profile8B.IsChecked = true;
+                                                break;
+                                            case 8:
+                                                Profile9B.IsChecked = true;
+                                                break;
+                                            case 9:
+                                                Profile10B.IsChecked = true;
                                                 break;
 
 
@@ -1638,7 +1705,6 @@ namespace PritaTix.WindowControl.VOLOS
             if (((RadioButton)sender).Name == "BattleB")
             {
                 // The warning appears only when the profile is not already in battle mode.
-                // Re-checking BattleB from ShowDeviceSetting then causes no prompt and no writes.
                 if (EEPROM.EEPROMAddress.ProfileData[38 + 256 * MainPage.Define.NowProfile] != 3)
                 {
                     if (MainPage.Functions.ShowPopWindow("Warning!", "When switched to battle mode, the illumination effects will change according to the clicking frequency", this))
@@ -1681,8 +1747,8 @@ namespace PritaTix.WindowControl.VOLOS
             // written.
             MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x03, 0x03, 0x03 }, MainPage.Define.MouseDevice, 9);
 
-            // Apply/OK are enabled even when nothing changed, so a refresh that re-checks a radio
-            // also marks the profile as edited.
+            // Apply/OK are enabled even when nothing changed, for example when battle was
+            // already active.
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
@@ -1929,36 +1995,41 @@ namespace PritaTix.WindowControl.VOLOS
                     case 0:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i -4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i -4];
                         }
                         break;
                     case 1:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 2:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 3:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                     case 4:
+                    case 5:
+                    case 6:
+                    case 7:
+                    case 8:
+                    case 9:
                         for (int i = 4; 65 > i; i++)
                         {
-                            EEPROM.EEPROMAddress.ProfileData[i] = Properties.Resources.Restore[i - 4];
+                            EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = Properties.Resources.Restore[i - 4];
                         }
                         break;
                 }
-                // The restore copies 61 bytes, Restore[0..60], into ProfileData[4..64]. Every case
-                // writes that same range. WriteProfileData then sends just the bytes that changed.
+                // The restore copies 61 bytes, Restore[0..60], into offsets 4..64 of the current
+                // profile's record. WriteProfileData then sends just the bytes that changed.
                 WriteProfileData(ApplyB, false);
                 // Sent after the write pass and before the labels are refreshed from the restored
                 // data.
@@ -1992,8 +2063,7 @@ namespace PritaTix.WindowControl.VOLOS
             aKey = aKey.OpenSubKey("PelbeRex", true);
             aKey = aKey.OpenSubKey("GAMING MOUSE", true);
             aKey = aKey.OpenSubKey(MainPage.Define.ModelName, true);
-            // Entry [2] of the result is stored as this profile's link name. Only profiles 0 to 4
-            // have a case.
+            // Entry [2] of the result is stored as this profile's link name.
             string[] Link = MainPage.WinFormControls.SelectLinkFile(true);
             switch (MainPage.Define.NowProfile)
             {
@@ -2011,6 +2081,21 @@ namespace PritaTix.WindowControl.VOLOS
                     break;
                 case 4:
                     aKey.SetValue("Profile4LinkName", Link[2]);
+                    break;
+                case 5:
+                    aKey.SetValue("Profile5LinkName", Link[2]);
+                    break;
+                case 6:
+                    aKey.SetValue("Profile6LinkName", Link[2]);
+                    break;
+                case 7:
+                    aKey.SetValue("Profile7LinkName", Link[2]);
+                    break;
+                case 8:
+                    aKey.SetValue("Profile8LinkName", Link[2]);
+                    break;
+                case 9:
+                    aKey.SetValue("Profile9LinkName", Link[2]);
                     break;
             }
 
@@ -2314,6 +2399,19 @@ namespace PritaTix.WindowControl.VOLOS
                             EEPROM.EEPROMAddress.Profile5Name[i] = ChangeProfileName[i];
                         }
                         break;
+                    case 5:
+                    case 6:
+                    case 7:
+                    case 8:
+                    case 9:
+                        // EEPROMAddress keeps per-profile name copies for five profiles only, and
+                        // VOLOS reads none of them; the name goes to the mouse below.
+                        MouseData[4] = (byte)((ProTextBox.Text.Length) * 2);
+                        for (int i = 0; ChangeProfileName.Length > i; i++)
+                        {
+                            EEPROM.EEPROMAddress.ProfileName[i] = ChangeProfileName[i];
+                        }
+                        break;
                 }
                 EEPROM.EEPROMAddress.PL = MouseData[4];
                 if (ProfileList.SelectedIndex > -1)
@@ -2459,9 +2557,30 @@ namespace PritaTix.WindowControl.VOLOS
             TfB.Select(TfB.Text.Length, 0);
         }
 
+        /// <summary>
+        /// Selecting a file loads it into the current profile's record and writes the result to
+        /// the device. Index -1, which also follows clearing the list, does nothing.
+        /// </summary>
         private void ProfileList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            if (ProfileList.SelectedIndex > -1)
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+                ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
+                ProTextBox.Text = ProfileList.ToolTip.ToString();
+                ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
+                byte[] ProfileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                // VOLOS's .pf files are the Default template with the name at 87 to 180 (NewFile,
+                // SaveProfileName). The template keeps record offsets 4 to 64, the range Restore
+                // writes, at file bytes 6 to 66.
+                for (int i = 4; 65 > i; i++)
+                {
+                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = ProfileByte[6 + (i - 4)];
+                }
+                WriteProfileData(ApplyB, false);
+                ShowDeviceSetting();
+                Mouse.OverrideCursor = Cursors.Arrow;
+            }
         }
 
         private void MacroP_MouseEnter(object sender, MouseEventArgs e)
