@@ -155,6 +155,13 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			EEPROM.EEPROMAddress.Profile3Data = null;
 			EEPROM.EEPROMAddress.Profile4Data = null;
 			EEPROM.EEPROMAddress.Profile5Data = null;
+			// The 46-byte names that LoadProfileData fills.
+			EEPROM.EEPROMAddress.ProfileName = new byte[46];
+			EEPROM.EEPROMAddress.Profile1Name = new byte[46];
+			EEPROM.EEPROMAddress.Profile2Name = new byte[46];
+			EEPROM.EEPROMAddress.Profile3Name = new byte[46];
+			EEPROM.EEPROMAddress.Profile4Name = new byte[46];
+			EEPROM.EEPROMAddress.Profile5Name = new byte[46];
 
 			//讀Profile
 			MainPage.Functions.SetFeature(
