@@ -421,6 +421,9 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
                     // type back with its parameters zeroed.
                     Function.SelectedIndex = 5;
                     break;
+                case 0x0E:
+                    Function.SelectedIndex = 6;
+                    break;
                 case 0x0F:
                     Function.SelectedIndex = 4;
                     break;
