@@ -735,10 +735,13 @@ namespace PritaTix.WindowControl.FBLACKV2
                     Macro.Visibility = Visibility.Hidden;
                     Launch.Visibility = Visibility.Hidden;
                     break;
-                // Types 13 and 15 go through ComboBox cases 5 and 4, which clear the four
+                // Types 13, 14 and 15 go through ComboBox cases 5, 6 and 4, which clear the four
                 // parameter bytes.
                 case 13:
                     Function.SelectedIndex = 5;
+                    break;
+                case 14:
+                    Function.SelectedIndex = 6;
                     break;
                 case 15:
                     Function.SelectedIndex = 4;

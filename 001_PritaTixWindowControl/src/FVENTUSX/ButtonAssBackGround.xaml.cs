@@ -454,6 +454,9 @@ namespace PritaTix.WindowControl.FVENTUSX
                 case 0x0D:
                     Function.SelectedIndex = 5;
                     break;
+                case 0x0E:
+                    Function.SelectedIndex = 6;
+                    break;
                 case 0x0F:
                     Function.SelectedIndex = 4;
                     break;
