@@ -119,6 +119,12 @@ namespace PritaTix.WindowControl.VENTUS
       EEPROM.EEPROMAddress.Profile3Data = (byte[]) null;
       EEPROM.EEPROMAddress.Profile4Data = (byte[]) null;
       EEPROM.EEPROMAddress.Profile5Data = (byte[]) null;
+      EEPROM.EEPROMAddress.ProfileName = new byte[64];
+      EEPROM.EEPROMAddress.Profile1Name = new byte[64];
+      EEPROM.EEPROMAddress.Profile2Name = new byte[64];
+      EEPROM.EEPROMAddress.Profile3Name = new byte[64];
+      EEPROM.EEPROMAddress.Profile4Name = new byte[64];
+      EEPROM.EEPROMAddress.Profile5Name = new byte[64];
     }
 
     private void PathUIString()
