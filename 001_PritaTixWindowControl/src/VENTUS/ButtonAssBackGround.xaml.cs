@@ -601,6 +601,9 @@ namespace PritaTix.WindowControl.VENTUS {
                 case 13:
                     Function.SelectedIndex = 5;
                     break;
+                case 14:
+                    Function.SelectedIndex = 6;
+                    break;
                 case 15:
                     Function.SelectedIndex = 4;
                     break;
