@@ -259,12 +259,14 @@ namespace PritaTix.WindowControl.VOLOS
 
                 // Selects the file entry whose displayed name equals the profile name box. If none
                 // matches, the list is left with no selection. The override cursor is reset only
-                // on a match.
+                // on a match. The file is not loaded: VOLOS keeps no settings in its .pf files.
                 for (int i = 0; ProfileList.Items.Count > i; i++)
                 {
                     if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                     {
+                        ProfileList.SelectionChanged -= new SelectionChangedEventHandler(ProfileList_SelectionChanged);
                         ProfileList.SelectedIndex = i;
+                        ProfileList.SelectionChanged += new SelectionChangedEventHandler(ProfileList_SelectionChanged);
                         ApplyB.IsEnabled = false;
                         OKB.IsEnabled = false;
                         Mouse.OverrideCursor = Cursors.Arrow;
@@ -322,13 +324,15 @@ namespace PritaTix.WindowControl.VOLOS
                 ProfileList.Items.Add(TOnITEM);
                 TOnITEM = null;
             }
-            // Only an entry whose displayed name equals the name box is selected. Otherwise there
-            // is no selection.
+            // Only an entry whose displayed name equals the name box is selected, without loading
+            // it. Otherwise there is no selection.
             for (int i = 0; ProfileList.Items.Count > i; i++)
             {
                 if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                 {
+                    ProfileList.SelectionChanged -= new SelectionChangedEventHandler(ProfileList_SelectionChanged);
                     ProfileList.SelectedIndex = i;
+                    ProfileList.SelectionChanged += new SelectionChangedEventHandler(ProfileList_SelectionChanged);
                     return;
                 }
                 else if (ProfileList.Items.Count == i + 1)
