@@ -384,13 +384,17 @@ namespace PritaTix.WindowControl.FVENTUSX
             // other combination leaves both radios as they are.
             if (EEPROM.EEPROMAddress.ProfileData[23] == 0x01 || EEPROM.EEPROMAddress.ProfileData[23] == 0x02 || EEPROM.EEPROMAddress.ProfileData[23] == 0x00)
             {
-                // Checking a radio here raises BattleB_Checked. That handler enables Apply and OK
-                // whenever the checked radio actually changes.
+                // The radios are set with BattleB_Checked detached, so showing stored data neither
+                // sends bytes 23 and 25 nor enables Apply and OK.
+                NormalB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 NormalB.IsChecked = true;
+                NormalB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
             else if (EEPROM.EEPROMAddress.ProfileData[23] == 0x03 && EEPROM.EEPROMAddress.ProfileData[25] == 0x03)
             {
+                BattleB.Checked -= new RoutedEventHandler(BattleB_Checked);
                 BattleB.IsChecked = true;
+                BattleB.Checked += new RoutedEventHandler(BattleB_Checked);
             }
             try
             {
@@ -2095,8 +2099,7 @@ namespace PritaTix.WindowControl.FVENTUSX
         {
             if (((RadioButton)sender).Name == "BattleB")
             {
-                // Nothing is sent when both bytes already hold 3, which is the case when
-                // ShowDeviceSetting checks the radio.
+                // Nothing is sent when both bytes already hold 3.
                 if (EEPROM.EEPROMAddress.ProfileData[23] != 0x03 || EEPROM.EEPROMAddress.ProfileData[25] != 0x03)
                 {
                     if (MainPage.Functions.ShowPopWindow("Warning!", "When switched to battle mode, the illumination effects will change according to the clicking frequency", this))

@@ -332,17 +332,25 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 
 		/// <summary>
 		/// Rebuilds the controls from ProfileData. Byte 23 of 0, 1 or 2 shows Normal; bytes 23 and
-		/// 25 both equal to 3 show Battle; any other pair leaves the radios as they are. Checking
-		/// NormalB here raises BattleB_Checked, which may send bytes 23 and 25 and enables ApplyB
-		/// and OKB.
+		/// 25 both equal to 3 show Battle; any other pair leaves the radios as they are. The radios
+		/// are set with BattleB_Checked detached, so showing stored data neither sends bytes 23 and
+		/// 25 nor enables ApplyB and OKB.
 		/// </summary>
 		private void ShowDeviceSetting()
 		{
 			if (EEPROM.EEPROMAddress.ProfileData[23] == 2 ||
 				EEPROM.EEPROMAddress.ProfileData[23] == 0 || EEPROM.EEPROMAddress.ProfileData[23] == 1)
-			{ NormalB.IsChecked = true; }
+			{
+				NormalB.Checked -= new RoutedEventHandler(BattleB_Checked);
+				NormalB.IsChecked = true;
+				NormalB.Checked += new RoutedEventHandler(BattleB_Checked);
+			}
 			else if (EEPROM.EEPROMAddress.ProfileData[23] == 3 && EEPROM.EEPROMAddress.ProfileData[25] == 3)
-			{ BattleB.IsChecked = true; }
+			{
+				BattleB.Checked -= new RoutedEventHandler(BattleB_Checked);
+				BattleB.IsChecked = true;
+				BattleB.Checked += new RoutedEventHandler(BattleB_Checked);
+			}
 
 			try
 			{
