@@ -1988,8 +1988,8 @@ namespace PritaTix.WindowControl.BLACKV2FP
             else if (CK.Name == "Profile5BT")
                 ProfileOFF = ProfileOFF.Substring(0, 3) + "1" + ProfileOFF.Substring(4, 4);
 
-            // No write happens before the first load ends, which keeps the constructor's IsChecked
-            // assignments from echoing the mask back to the device.
+            // No write happens before the first load ends. That load runs from the constructor's
+            // first IsChecked assignment, so the later ones echo the unchanged mask back.
             if (LoadDone)
             {
                 // The mask goes to address 0x008B, where the constructor read it. The 100 ms wait

@@ -199,8 +199,9 @@ namespace PritaTix.WindowControl.FBLACKV2
                 ProCount++;
             }
             // Checking a box here raises Profile1BT_Checked, which rewrites the same flag into
-            // ProfileOFF. It sends nothing to the device because LoadDone is still false. Setting
-            // an already unchecked box to false raises no event.
+            // ProfileOFF. The first checked box loads the profile through switchProfile, so each
+            // later box sends the unchanged flags back. Setting an already unchecked box to false
+            // raises no event.
             if (ProfileOFF.Substring(7, 1) == "1")
             {
                 this.Profile1BT.IsChecked = true;
@@ -2258,8 +2259,8 @@ namespace PritaTix.WindowControl.FBLACKV2
             {
                 // Convert.ToByte(…, 2) turns the eight-character flag string back into the byte
                 // read from address 0x8B; "00010101" sends 0x15. The write is skipped while
-                // LoadDone is false, which covers the checks the constructor makes from the value
-                // it has just read.
+                // LoadDone is false, which covers only the first check the constructor makes from
+                // the value it has just read; the later ones send that value back unchanged.
                 MainPage.Functions.SetFeature(new byte[5] { 0, 0xDE, 0x8B, Convert.ToByte((this.ProfileOFF), 2), 0x00 }, MainPage.Define.MouseDevice, 9);
                 MainPage.Functions.DelayTime(100);
             }
