@@ -2247,8 +2247,10 @@ namespace PritaTix.WindowControl.VOLOS
 
                 LoV = null;
             }
-            // Runs even when nothing was deleted.
+            // Runs even when nothing was deleted. The entry is selected without loading it.
+            ProfileList.SelectionChanged -= new SelectionChangedEventHandler(ProfileList_SelectionChanged);
             ProfileList.SelectedIndex = 0;
+            ProfileList.SelectionChanged += new SelectionChangedEventHandler(ProfileList_SelectionChanged);
         }
 
 
