@@ -2575,7 +2575,7 @@ namespace PritaTix.WindowControl.VOLOS
                 ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
                 ProTextBox.Text = ProfileList.ToolTip.ToString();
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
-                byte[] ProfileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ProfileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 // VOLOS's .pf files are the Default template with the name at 87 to 180 (NewFile,
                 // SaveProfileName). The template keeps record offsets 4 to 64, the range Restore
                 // writes, at file bytes 6 to 66.
