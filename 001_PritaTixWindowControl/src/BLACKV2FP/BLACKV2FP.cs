@@ -197,8 +197,8 @@ namespace PritaTix.WindowControl.BLACKV2FP
             }
 
             // Profile n reads character 8 - n. The boxes start unchecked, so only a true
-            // assignment raises an event, and Profile1BT_Checked sends nothing to the device while
-            // LoadDone is still false.
+            // assignment raises Profile1BT_Checked. The first one loads the profile through
+            // switchProfile, so each later box sends the unchanged mask back.
             if (ProfileOFF.Substring(7, 1) == "1")
                 Profile1BT.IsChecked = true;
             else
@@ -2388,7 +2388,7 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     Buffer[i + 88] = EEPROM.EEPROMAddress.ProfileName[i];
                 }
 
-                File.WriteAllBytes(ProfileFolder + ProTextBox.Text + ".pf", Buffer);
+                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", Buffer);
                 File.Move(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
             }
             else
@@ -2712,9 +2712,8 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 {
                     #region //##### Read Profile #####
 
-                    // The path is built from Content, which equals the file name for names of up
-                    // to 28 characters.
-                    var Buffer = File.ReadAllBytes(ProfileFolder + ProTextBox.Text + ".pf");
+                    // The path is built from the item's ToolTip, which holds the full file name.
+                    var Buffer = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     // ProfileData[i] comes from file offset 6 + i and ProfileName[i] from 88 + i.
                     for (var i = 0; EEPROM.EEPROMAddress.ProfileData.Length > i; i++)
                         EEPROM.EEPROMAddress.ProfileData[i] = Buffer[6 + i];
@@ -2869,13 +2868,14 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     #endregion
 
 
-                    // WriteProfileData runs before SaveProfileName and pushes the data bytes.
-                    // Their ListProfile calls re-select with windowactive cleared, so neither
-                    // re-enters this load.
+                    // The controls are set first, as in Restore, so a mode radio that changes
+                    // cannot enable Apply after the save. WriteProfileData runs before
+                    // SaveProfileName and pushes the data bytes. Their ListProfile calls re-select
+                    // with windowactive cleared, so neither re-enters this load.
+                    ShowDeviceSetting();
                     WriteProfileData(ApplyB, true);
                     SaveProfileName(ProTextBox, "Return");
                     Functions.SetFeature(new byte[] {0x00, 0xC4, 0x00}, Define.MouseDevice, 9);
-                    ShowDeviceSetting();
                 }
             }
 

@@ -3062,7 +3062,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                 {
                     // Same layout as in WriteProfileData: ProfileData from offset 6, name from
                     // offset 88. Nothing here catches a missing or too-short file.
-                    byte[] ProfileData = File.ReadAllBytes(ProfileFolder + ProTextBox.Text + ".pf");
+                    byte[] ProfileData = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip + ".pf");
                     for (int i = 0; i < EEPROM.EEPROMAddress.ProfileData.Length; i++)
                     {
                         EEPROM.EEPROMAddress.ProfileData[i] = ProfileData[6 + i];
@@ -3323,13 +3323,15 @@ namespace PritaTix.WindowControl.FBLACKV2
                             }
                             break;
                     }
-                    // Passing ApplyB writes the loaded file to the active profile on the device
-                    // and saves it. The SaveProfileName call then writes the name from ProTextBox,
-                    // set above from the selected item, to the device and the file.
+                    // The controls are set first, as in Restore, so a mode radio that changes
+                    // cannot enable Apply after the save. Passing ApplyB writes the loaded file to
+                    // the active profile on the device and saves it. The SaveProfileName call then
+                    // writes the name from ProTextBox, set above from the selected item, to the
+                    // device and the file.
+                    this.ShowDeviceSetting();
                     this.WriteProfileData(this.ApplyB, true);
                     this.SaveProfileName(this.ProTextBox, "Return");
                     MainPage.Functions.SetFeature(new byte[3] { 0, 0xC4, 0x00 }, MainPage.Define.MouseDevice, 9);
-                    this.ShowDeviceSetting();
                 }
             }
             Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;

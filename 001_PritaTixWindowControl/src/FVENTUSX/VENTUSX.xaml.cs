@@ -3014,8 +3014,8 @@ namespace PritaTix.WindowControl.FVENTUSX
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
                 if (windowactive == true)
                 {
-                    // The file is named after the item's Content, which the text box now holds.
-                    byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ProTextBox.Text + ".pf");
+                    // The file is named after the item's ToolTip, which holds the full name.
+                    byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     
                     // File bytes from 6 onward go into ProfileData from 4 onward, reversing the
                     // two-byte shift used when saving. Bytes 0..3 keep their packet header.

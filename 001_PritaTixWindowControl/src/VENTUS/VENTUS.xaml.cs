@@ -1959,7 +1959,7 @@ namespace PritaTix.WindowControl.VENTUS
           bytes1[index + 135] = EEPROM.EEPROMAddress.ProfileName[index];
           bytes1[index + 88] = EEPROM.EEPROMAddress.ProfileName[index];
         }
-        File.WriteAllBytes(this.ProfileFolder + this.ProTextBox.Text + ".pf", bytes1);
+        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", bytes1);
         System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
       }
       else
@@ -2136,7 +2136,7 @@ namespace PritaTix.WindowControl.VENTUS
           bytes1[index + 135] = EEPROM.EEPROMAddress.ProfileName[index];
           bytes1[index + 88] = EEPROM.EEPROMAddress.ProfileName[index];
         }
-        File.WriteAllBytes(this.ProfileFolder + this.ProTextBox.Text + ".pf", bytes1);
+        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", bytes1);
         System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
       }
       else
@@ -2201,7 +2201,7 @@ namespace PritaTix.WindowControl.VENTUS
         this.ProTextBox.ToolTip = (object) this.ProfileList.ToolTip.ToString();
         if (this.windowactive)
         {
-          byte[] bytes = File.ReadAllBytes(this.ProfileFolder + this.ProTextBox.Text + ".pf");
+          byte[] bytes = File.ReadAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf");
           for (int index = 0; EEPROM.EEPROMAddress.ProfileData.Length > index; ++index)
             EEPROM.EEPROMAddress.ProfileData[index] = bytes[6 + index];
           for (int index = 0; EEPROM.EEPROMAddress.ProfileName.Length > index; ++index)
@@ -2340,10 +2340,10 @@ namespace PritaTix.WindowControl.VENTUS
                 EEPROM.EEPROMAddress.Profile5Macro8[index] = EEPROM.EEPROMAddress.ProfileMacro8[index];
               break;
           }
+          this.ShowDeviceSetting();
           this.WriteProfileData((object) this.ApplyB, true);
           this.SaveProfileName((object) this.ProTextBox, "Return");
           MainPage.Functions.SetFeature(new byte[3] { (byte) 0, (byte) 196, (byte) 0 }, MainPage.Define.MouseDevice, 9U);
-          this.ShowDeviceSetting();
         }
       }
       Mouse.OverrideCursor = Cursors.Arrow;

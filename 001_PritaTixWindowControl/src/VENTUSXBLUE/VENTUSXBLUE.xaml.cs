@@ -2677,15 +2677,15 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 
 			if (ProfileList.SelectedIndex > -1)
 			{
-				// Content is the shown name, possibly shortened by SmallerString, and the file is
-				// opened by that text.
+				// Content is the shown name, possibly shortened by SmallerString; the file is
+				// opened by the item's ToolTip, which holds the full name.
 				ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
 				ProTextBox.Text = ProfileList.ToolTip.ToString(); ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
 				// Files are loaded only while windowactive is true. ListProfile, LoadProfileData
 				// and SaveProfileName clear it around their own selection changes.
 				if (windowactive)
 				{
-					byte[] TempData = File.ReadAllBytes(ProfileFolder + ProTextBox.Text + ".pf");
+					byte[] TempData = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
 
 					// Inverse of WriteProfileData: ProfileData[i] = file[i + 2] from i = 4, e.g.
 					// ProfileData[4] comes from byte 6. The name comes from the first copy at 88.
