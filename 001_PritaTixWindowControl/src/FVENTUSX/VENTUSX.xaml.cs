@@ -3283,8 +3283,9 @@ namespace PritaTix.WindowControl.FVENTUSX
                     // before the name packet.
                     WriteProfileData(this.ApplyB, true);
                     MainPage.Functions.DelayTime(500);
-                    // Calling with "Return" reuses the rename-and-send path. The name box already
-                    // equals the file name, so the file's name is what the device receives.
+                    // Calling with "Return" reuses the rename-and-send path. The name box holds the
+                    // file name, cut to 14 characters, so that is what the device receives and
+                    // what the file is renamed to.
                     SaveProfileName(this.ProTextBox, "Return");
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x00 }, MainPage.Define.MouseDevice, 9);
                     ShowDeviceSetting();
