@@ -261,9 +261,9 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 item.Style = (Style) TryFindResource("TtComboBoxItemII");
                 item.FontSize = 14;
                 // Content is shortened to 28 characters by SmallerString; ToolTip keeps the full
-                // name relative to ProfileFolder. Export, Copy and Delete build paths from
-                // ToolTip. WriteProfileData, the name save and ProfileList_SelectionChanged build
-                // them from Content.
+                // name relative to ProfileFolder. Export, Copy, Delete and the file pick in
+                // ProfileList_SelectionChanged build paths from ToolTip. WriteProfileData and the
+                // name save build them from Content.
                 item.Content = Functions.SmallerString(sf[sri].Replace("\\\\", "\\").Replace(ProfileFolder, "").Replace(".pf", ""), 28);
                 item.ToolTip = sf[sri].Replace("\\\\", "\\").Replace(ProfileFolder, "").Replace(".pf", "");
 
