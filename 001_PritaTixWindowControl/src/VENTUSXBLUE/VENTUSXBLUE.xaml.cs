@@ -236,8 +236,9 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 				Pro.Style = (Style)TryFindResource("TtComboBoxItemII"); Pro.FontSize = 14;
 				// The shown text is the path relative to ProfileFolder without ".pf", cut to 28
 				// characters by SmallerString; files in subfolders show as "sub\name". The ToolTip
-				// keeps the full text. ExportB, CopyB and DeleteB build paths from the ToolTip;
-				// the other code uses Content.
+				// keeps the full text. ExportB, CopyB, DeleteB and the file pick in
+				// ProfileList_SelectionChanged build paths from the ToolTip; the other code uses
+				// Content.
 				Pro.Content = MainPage.Functions.SmallerString(
 					Profiles[i].Replace(@"\\", @"\").Replace(ProfileFolder, "").Replace(".pf", ""), 28);
 				Pro.ToolTip = Profiles[i].Replace(@"\\", @"\").Replace(ProfileFolder, "").Replace(".pf", "");
