@@ -3284,8 +3284,8 @@ namespace PritaTix.WindowControl.FVENTUSX
                     WriteProfileData(this.ApplyB, true);
                     MainPage.Functions.DelayTime(500);
                     // Calling with "Return" reuses the rename-and-send path. The name box holds the
-                    // file name, cut to 14 characters, so that is what the device receives and
-                    // what the file is renamed to.
+                    // file name, cut to 14 characters, so that is what the device receives. The
+                    // list was re-selected by that text, so a longer file name is left as it is.
                     SaveProfileName(this.ProTextBox, "Return");
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x00 }, MainPage.Define.MouseDevice, 9);
                     ShowDeviceSetting();
