@@ -1984,7 +1984,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                 ProfileAllData[Count] = EEPROM.EEPROMAddress.ProfileName[Count - 0x87];
             }
 
-            for (Int32 Count = 0xB5; Count < 0xB5 + 202; Count++)
+            for (Int32 Count = 0xB5; Count < 0xB5 + 292; Count++)
             {
                 ProfileAllData[Count] = EEPROM.EEPROMAddress.ProfileMacro1[Count - 0xB5];
             }
@@ -2592,7 +2592,15 @@ namespace PritaTix.WindowControl.FBLACKV2
                 }
                 catch (System.SystemException)
                 {
+                    if (!String.Equals(Path.GetFullPath(openFileDialog.FileName), Path.GetFullPath(ProfileFolder + openFileDialog.SafeFileName), StringComparison.OrdinalIgnoreCase))
+                    {
+                        return;
+                    }
                 }
+            }
+            else
+            {
+                return;
             }
             // Unlike the parameterless ListProfile, this overload leaves windowactive as it is.
             // Selecting the imported file therefore runs ProfileList_SelectionChanged, which loads
@@ -3071,37 +3079,45 @@ namespace PritaTix.WindowControl.FBLACKV2
                     {
                         EEPROM.EEPROMAddress.ProfileName[i] = ProfileData[88 + i];
                     }
-                    for (int i = 0xB5; i < 0x14B; i++)
+                    // Files saved by WriteProfileData hold nine 292-byte macro slots and are as
+                    // long as ProfileAllData. Files made by NewFile from V2DefauleProfile (2101
+                    // bytes) hold eight 240-byte slots and no macro 9, which is cleared for them.
+                    int Stride = ProfileData.Length < ProfileAllData.Length ? 0xF0 : 292;
+                    for (int i = 0xB5; i < 0xB5 + Stride; i++)
                     {
                         EEPROM.EEPROMAddress.ProfileMacro1[i - 0xB5] = ProfileData[i];
                     }
-                    for (int i = 0x1A5; i < 0x295; i++)
+                    for (int i = 0xB5 + Stride; i < 0xB5 + Stride * 2; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro2[i - 0xB5 - 0xF0] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro2[i - 0xB5 - Stride] = ProfileData[i];
                     }
-                    for (int i = 0x295; i < 0x385; i++)
+                    for (int i = 0xB5 + Stride * 2; i < 0xB5 + Stride * 3; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro3[i - 0xB5 - 0xF0 * 2] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro3[i - 0xB5 - Stride * 2] = ProfileData[i];
                     }
-                    for (int i = 0x385; i < 0x475; i++)
+                    for (int i = 0xB5 + Stride * 3; i < 0xB5 + Stride * 4; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro4[i - 0xB5 - 0xF0 * 3] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro4[i - 0xB5 - Stride * 3] = ProfileData[i];
                     }
-                    for (int i = 0x475; i < 0x565; i++)
+                    for (int i = 0xB5 + Stride * 4; i < 0xB5 + Stride * 5; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro5[i - 0xB5 - 0xF0 * 4] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro5[i - 0xB5 - Stride * 4] = ProfileData[i];
                     }
-                    for (int i = 0x565; i < 0x655; i++)
+                    for (int i = 0xB5 + Stride * 5; i < 0xB5 + Stride * 6; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro6[i - 0xB5 - 0xF0 * 5] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro6[i - 0xB5 - Stride * 5] = ProfileData[i];
                     }
-                    for (int i = 0x655; i < 0x745; i++)
+                    for (int i = 0xB5 + Stride * 6; i < 0xB5 + Stride * 7; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro7[i - 0xB5 - 0xF0 * 6] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro7[i - 0xB5 - Stride * 6] = ProfileData[i];
                     }
-                    for (int i = 0x745; i < 0x835; i++)
+                    for (int i = 0xB5 + Stride * 7; i < 0xB5 + Stride * 8; i++)
                     {
-                        EEPROM.EEPROMAddress.ProfileMacro8[i - 0xB5 - 0xF0 * 7] = ProfileData[i];
+                        EEPROM.EEPROMAddress.ProfileMacro8[i - 0xB5 - Stride * 7] = ProfileData[i];
+                    }
+                    for (int i = 0x9D5; i < 0x9D5 + 292; i++)
+                    {
+                        EEPROM.EEPROMAddress.ProfileMacro9[i - 0xB5 - 292 * 8] = Stride == 292 ? ProfileData[i] : (byte)0;
                     }                    
                     switch (NowProfile)
                     {
