@@ -476,7 +476,7 @@ namespace PritaTix.WindowControl.FVENTUSX
         /// <summary>
         /// This copies into two fresh arrays, so the caller's array is never written. BProfileData
         /// is the copy that gets edited, and BProfileRawData is the Apply baseline. It is called
-        /// again after LevelSetting and on message 0xA203, and each time it drops unapplied edits.
+        /// again on message 0xA203, where it drops unapplied edits, and after LevelSetting.
         /// </summary>
         private void initData(byte[] Data)
         {
@@ -2255,7 +2255,8 @@ namespace PritaTix.WindowControl.FVENTUSX
         {
             // LevelSetting receives the baseline copy, not the working copy. When it reports true,
             // both copies are reloaded from the shared EEPROM copy from index 4 on, which drops
-            // edits not yet applied in this dialog.
+            // edits not yet applied in this dialog. On Cancel it has sent the shared copy back to
+            // the device, so only the baseline takes it, and Apply sends the edits kept here.
             LevelSet = new LevelSetting(BProfileRawData);
             LevelSet.ShowDialog();
             if ((bool)LevelSet.DialogResult)
@@ -2266,10 +2267,19 @@ namespace PritaTix.WindowControl.FVENTUSX
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                 }
             }
+            else
+            {
+                for (int i = 4; BProfileData.Length > i; i++)
+                {
+                    BProfileRawData[i] = EEPROM.EEPROMAddress.ProfileData[i];
+                }
+            }
             // initData allocates new arrays and copies from the one passed in, so passing
             // BProfileData itself is fine. Its selection handlers rebuild the panels for the
-            // reloaded record.
+            // reloaded record. The baseline set above is kept.
+            byte[] RawData = BProfileRawData;
             initData(BProfileData);
+            BProfileRawData = RawData;
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
@@ -2328,10 +2338,10 @@ namespace PritaTix.WindowControl.FVENTUSX
         {
             if(MAssign.SelectedIndex>-1)
             {
-                // The path is rebuilt from Content, the relative name without .mac that ListMacro
-                // set. The file replaces MacroData whole, so MacroData takes the file's length,
-                // and the send path copies its first 240 bytes.
-                MacroData=System.IO.File.ReadAllBytes(MacroFolder+((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content+".mac");
+                // The path is rebuilt from ToolTip, the full relative name without .mac that
+                // ListMacro set. The file replaces MacroData whole, so MacroData takes the file's
+                // length, and the send path copies its first 240 bytes.
+                MacroData=System.IO.File.ReadAllBytes(MacroFolder+((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip+".mac");
                 MRepeat.IsEnabled = true;
                 // Clears the repeat choice so a mode must be picked for the new macro. Until then,
                 // Apply and OK stay disabled.
