@@ -469,6 +469,8 @@ namespace PritaTix.WindowControl.L10M
                     Function.SelectedIndex = 6;
                     break;
             }
+            // Kept so that Cancel can write these two values back to the registry.
+            LaunchApp = MainPage.Functions.RunApp(MainPage.Define.NowProfile, ButtonNum, false, MainPage.Define.ModelName);
         }
 
         private void initData(byte[] Data)
@@ -730,8 +732,8 @@ namespace PritaTix.WindowControl.L10M
             Reg = Reg.OpenSubKey(MainPage.Define.ModelName, true);
 
 
-            // Writes the two values held in LaunchApp, which start as empty strings, over the App
-            // and AppName values that Level_Copy_MouseLeftButtonUp may have stored.
+            // Writes the App and AppName values that switchProfile read into LaunchApp back over
+            // any that Level_Copy_MouseLeftButtonUp may have stored.
             Reg.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "App", LaunchApp[0]);
             Reg.SetValue("Profile" + MainPage.Define.NowProfile + "Button" + ButtonNum + "AppName", LaunchApp[1]);
             // Sends the low nibble of byte 0: for 0x2B the hex text is "2B", character 1 is "B",
@@ -1361,8 +1363,8 @@ namespace PritaTix.WindowControl.L10M
                             {
                                 if (BProfileData[B1Byte[1] + 4 * ButtonNum + 80 * MainPage.Define.NowProfile] != 0x00)
                                 {
-                                    SenSlider.Value = (double)(BProfileData[B1Byte[1] + 4 * ButtonNum + 80 * MainPage.Define.NowProfile] / 2);
-                                    SenSlider.Value = (double)(BProfileData[B1Byte[2] + 4 * ButtonNum + 80 * MainPage.Define.NowProfile] / 2);
+                                    SenSliderX.Value = (double)(BProfileData[B1Byte[1] + 4 * ButtonNum + 80 * MainPage.Define.NowProfile] / 2);
+                                    SenSliderY.Value = (double)(BProfileData[B1Byte[2] + 4 * ButtonNum + 80 * MainPage.Define.NowProfile] / 2);
                                 }
                                 else
                                 {
@@ -1726,8 +1728,9 @@ namespace PritaTix.WindowControl.L10M
             if (MAssign.SelectedIndex > -1)
             {
                 // The file replaces MacroData whole, so its length decides what WriteMacro can
-                // read. The path is rebuilt from the item's text plus ".mac" under MacroFolder.
-                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                // read. The path is rebuilt from the item's full-name tooltip plus ".mac" under
+                // MacroFolder.
+                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // The file's own bytes 0 and 1 take the place of any earlier repeat choice, so the
                 // choice is cleared and must be made again.
