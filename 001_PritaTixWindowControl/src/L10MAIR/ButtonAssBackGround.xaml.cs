@@ -1664,10 +1664,10 @@ namespace PritaTix.WindowControl.L10MAIR
         {
             if (MAssign.SelectedIndex > -1)
             {
-                // The path is MacroFolder, then the displayed entry text, then ".mac". The file
-                // replaces MacroData entirely, and its length decides how many bytes WriteMacro
-                // sends.
-                MacroData = File.ReadAllBytes(MainPage.Define.MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                // The path is MacroFolder, then the entry's full name kept in its tooltip, then
+                // ".mac". The file replaces MacroData entirely, and its length decides how many
+                // bytes WriteMacro sends.
+                MacroData = File.ReadAllBytes(MainPage.Define.MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // Clearing the repeat choice disables Apply and OK until a mode is picked. Picking
                 // one overwrites bytes 0 and 1 of the loaded data.
