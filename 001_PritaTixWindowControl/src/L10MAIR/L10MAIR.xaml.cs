@@ -526,10 +526,9 @@ namespace PritaTix.WindowControl.L10MAIR
         /// </summary>
         private void LIMG_Tick(object sender, EventArgs e)
         {
-            // ThreadState is compared for equality, so only the plain Running state animates. Any
-            // other state, such as WaitSleepJoin, skips both branches and goes straight to the
-            // teardown below.
-            if (ReadWriteThread.ThreadState == System.Threading.ThreadState.Running)
+            // The animation continues while the thread is alive in any state, such as
+            // WaitSleepJoin. Once it has ended, the teardown below runs.
+            if (ReadWriteThread.IsAlive)
             {
                 switch (Conuter)
                 {
@@ -2286,7 +2285,8 @@ namespace PritaTix.WindowControl.L10MAIR
             ImportP.InitialDirectory = MainPage.Define.ProfileFolder;
 
             ImportP.Filter = "Profile File(*.Pf)|*.pf";
-            ImportP.ShowDialog();
+            if (ImportP.ShowDialog() != true)
+                return;
             if (ImportP.FileName != string.Empty)
             {
                 try
@@ -2298,8 +2298,8 @@ namespace PritaTix.WindowControl.L10MAIR
                 }
             }
             // Selecting the imported entry raises ProfileList_SelectionChanged, which loads it
-            // into the current profile and writes it to the device. A cancelled dialog gives an
-            // empty name, which matches no entry.
+            // into the current profile and writes it to the device. A cancelled dialog returns
+            // before this point.
             ListProfile(ImportP.SafeFileName.Replace(".pf", ""));
             this.Cursor = System.Windows.Input.Cursors.Wait;
             // The ProTextBox text (at most 14 characters, 28 bytes) becomes the profile name. The
@@ -2577,7 +2577,7 @@ namespace PritaTix.WindowControl.L10MAIR
                 ProfileList.ToolTip = ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
                 ProTextBox.Text = ProfileList.ToolTip.ToString();
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
-                Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 Byte[] Profile_Name = System.Text.Encoding.Unicode.GetBytes(ProTextBox.Text);
                 EEPROM.EEPROMAddress.ProfileData[ProfileLength * MainPage.Define.NowProfile + 209] = (byte)Profile_Name.Length;
                 for (int i = 0; ProfileLength > i; i++)
