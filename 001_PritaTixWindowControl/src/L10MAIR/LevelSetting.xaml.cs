@@ -601,12 +601,12 @@ namespace PritaTix.WindowControl.L10MAIR
                 if (this.BProfileData[i + (0x100 * Define.NowProfile)] != EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)])
                 {
                     this.BProfileData[i + (0x100 * Define.NowProfile)] = EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)];
-                    Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i - 0x04), this.BProfileData[i + (0x100 * Define.NowProfile)] }, Define.MouseDevice, 9u);
+                    Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i), this.BProfileData[i + (0x100 * Define.NowProfile)] }, Define.MouseDevice, 9u);
                 }
 
             }
 
-            Functions.SetFeature(new byte[] { 0x00, 0xC5, 0x00, 0x2e, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[0x02 + (0x100 * Define.NowProfile)]).Substring(1, 1), 16) }, Define.MouseDevice, 9u);
+            Functions.SetFeature(new byte[] { 0x00, 0xC5, 0x00, 0x2e, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[0x01 + (0x100 * Define.NowProfile)]).Substring(1, 1), 16) }, Define.MouseDevice, 9u);
             Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[0x05 + (0x100 * Define.NowProfile)]).Substring(1, 1), 16) }, Define.MouseDevice, 9u);
 
             // Setting DialogResult closes the window, and it requires the window to have been
