@@ -43,6 +43,9 @@ namespace PritaTix.WindowControl.L10MAIR
         private Bitmap ColorBitmap1 = new Bitmap(168,168);
         byte[] colorarray = new byte[651];
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
 		private DispatcherTimer ShowLEDMode = new DispatcherTimer();
 
         private byte[] Data;
@@ -660,7 +663,7 @@ namespace PritaTix.WindowControl.L10MAIR
 		{
             try
             {
-                if (LOGOB.IsChecked.Value)
+                if (LOGOB.IsChecked.Value && Data[BaseAddress + 21] < 8)
                 {
                     Data[BaseAddress + 22 + Data[BaseAddress + 21] * 3] = Data[BaseAddress + 22];
                     Data[BaseAddress + 23 + Data[BaseAddress + 21] * 3] = Data[BaseAddress + 23];
@@ -2033,8 +2036,10 @@ namespace PritaTix.WindowControl.L10MAIR
                 }
             }
             ImageBrush backBrush = new ImageBrush();
+            IntPtr hBitmap = ColorBitmap1.GetHbitmap();
             backBrush.ImageSource = (System.Windows.Media.ImageSource)System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                ColorBitmap1.GetHbitmap(),IntPtr.Zero,Int32Rect.Empty,BitmapSizeOptions.FromEmptyOptions());
+                hBitmap,IntPtr.Zero,Int32Rect.Empty,BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
             colorbg.Background = backBrush;
             backBrush = null;
             if (slider.IsMouseOver)
