@@ -620,10 +620,10 @@ namespace PritaTix.WindowControl.L10MAIR
 				if (this.BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
 				{
 					this.BProfileData[i + 256 * MainPage.Define.NowProfile] = EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile];
-					MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i - 4), this.BProfileData[i + 256 * MainPage.Define.NowProfile] }, Define.MouseDevice, 9);
+					MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i), this.BProfileData[i + 256 * MainPage.Define.NowProfile] }, Define.MouseDevice, 9);
 				}
 			}
-			MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC5, 0x00, 0x2E, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[2 + 256 * MainPage.Define.NowProfile]).Substring(1, 1), 16) }, Define.MouseDevice, 9);
+			MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC5, 0x00, 0x2E, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[1 + 256 * MainPage.Define.NowProfile]).Substring(1, 1), 16) }, Define.MouseDevice, 9);
 			MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x01, Convert.ToByte(string.Format("{0:X2}", this.BProfileData[5 + 256 * MainPage.Define.NowProfile]).Substring(1, 1), 16) }, Define.MouseDevice, 9);
 			#endregion
 
@@ -863,8 +863,8 @@ namespace PritaTix.WindowControl.L10MAIR
 					this.LinkB2.IsChecked = false;
 					this.LinkB2.IsChecked = true;
 					windowisactive = true;
-					this.SenSliderX.Value = this.BProfileData[6 + 256 * MainPage.Define.NowProfile];
-					this.SenSliderY.Value = this.BProfileData[7 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderY.Value = this.BProfileData[6 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderX.Value = this.BProfileData[7 + 256 * MainPage.Define.NowProfile];
 				}
 				#endregion
 			}
@@ -897,8 +897,8 @@ namespace PritaTix.WindowControl.L10MAIR
 					this.LinkB2.IsChecked = false;
 					this.LinkB2.IsChecked = true;
 					windowisactive = true;
-					this.SenSliderX.Value = this.BProfileData[8 + 256 * MainPage.Define.NowProfile];
-					this.SenSliderY.Value = this.BProfileData[9 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderY.Value = this.BProfileData[8 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderX.Value = this.BProfileData[9 + 256 * MainPage.Define.NowProfile];
 				}
 				#endregion
 			}
@@ -931,8 +931,8 @@ namespace PritaTix.WindowControl.L10MAIR
 					this.LinkB2.IsChecked = false;
 					this.LinkB2.IsChecked = true;
 					windowisactive = true;
-					this.SenSliderX.Value = this.BProfileData[10 + 256 * MainPage.Define.NowProfile];
-					this.SenSliderY.Value = this.BProfileData[11 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderY.Value = this.BProfileData[10 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderX.Value = this.BProfileData[11 + 256 * MainPage.Define.NowProfile];
 				}
 				#endregion
 			}
@@ -965,8 +965,8 @@ namespace PritaTix.WindowControl.L10MAIR
 					this.LinkB2.IsChecked = false;
 					this.LinkB2.IsChecked = true;
 					windowisactive = true;
-					this.SenSliderX.Value = this.BProfileData[12 + 256 * MainPage.Define.NowProfile];
-					this.SenSliderY.Value = this.BProfileData[13 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderY.Value = this.BProfileData[12 + 256 * MainPage.Define.NowProfile];
+					this.SenSliderX.Value = this.BProfileData[13 + 256 * MainPage.Define.NowProfile];
 				}
 				#endregion
 			}
