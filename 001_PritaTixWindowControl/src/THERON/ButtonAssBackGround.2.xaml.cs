@@ -474,8 +474,8 @@ namespace PritaTix.WindowControl.THERON
                                     break;
                             }
                             break;
-                        // Profile index 3: the setting bytes for button b start at 676 + 4b.
-                        // Example, button 0: 676, sent as low byte 164 and high byte 2.
+                        // Profile index 3: the setting bytes for button b start at 684 + 4b.
+                        // Example, button 0: 684, sent as low byte 172 and high byte 2.
                         case 3:
                             switch (ButtonNum)
                             {
@@ -484,10 +484,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[8524].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro1[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro1[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro1[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -498,10 +498,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[8816].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro2[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro2[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro2[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -512,10 +512,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[9108].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro3[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro3[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro3[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -526,10 +526,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[9400].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro4[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro4[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro4[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -540,10 +540,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[9692].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro5[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro5[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro5[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -554,10 +554,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[9984].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro6[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro6[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro6[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -568,10 +568,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[10276].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro7[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro7[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro7[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -582,10 +582,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[10568].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro8[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro8[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro8[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
@@ -596,10 +596,10 @@ namespace PritaTix.WindowControl.THERON
                                     // BProfileData[10860].
                                     for (int i = 0; i < MacroData.Length; i++)
                                         EEPROM.EEPROMAddress.Profile4Macro9[i] = MacroData[i];
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((676 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[3], (byte)((676 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((677 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[2], (byte)((677 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((678 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[1], (byte)((678 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
-                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((679 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[0], (byte)((679 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((684 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[3], (byte)((684 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);//recordmacrosetting
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((685 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[2], (byte)((685 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((686 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[1], (byte)((686 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
+                                    MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((687 + (ButtonNum * 4)) % 256), EEPROM.EEPROMAddress.Profile4Macro9[0], (byte)((687 + (ButtonNum * 4)) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 35; i++)
                                         MainPage.Functions.SetFeature(new byte[] { 0, 222, (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) % 256), EEPROM.EEPROMAddress.Profile4Macro9[5 + i], (byte)((12288 + 48 * (ButtonNum + (MainPage.Define.NowProfile * 9)) + i) / 256) }, MainPage.Define.MouseDevice, 9);
                                     for (int i = 0; i < 252; i++)
