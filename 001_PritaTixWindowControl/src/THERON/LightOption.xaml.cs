@@ -444,7 +444,7 @@ namespace PritaTix.WindowControl.THERON
                             default:
                                 MainPage.LabelSet.BackGround(SG, new Uri("pack://application:,,,/Resources/THERON/S1_line.png", UriKind.Absolute), Color1);
                                 MainPage.LabelSet.BackGround(SC, new Uri("pack://application:,,,/Resources/THERON/S1.png", UriKind.Absolute), Color1);
-                                Data[12 + (64 * MainPage.Define.NowProfile)] = 0x21;
+                                Data[12 + (64 * MainPage.Define.NowProfile)] = 0x11;
                                 break;
                         }
                     }
