@@ -1657,13 +1657,17 @@ namespace PritaTix.WindowControl.THERON
 
                     // Selecting the matching entry raises ProfileList_SelectionChanged if the
                     // index changes, and that loads the file into the active profile and writes it
-                    // to the device. On a match the method returns here, so the 0xC4 report and
-                    // ShowDeviceSetting below run only when no entry matched or the name could not
-                    // be read.
+                    // to the device. On a match that changes the index the method returns here, so
+                    // the 0xC4 report and ShowDeviceSetting below run only when no entry matched,
+                    // the match was already selected, or the name could not be read.
                     for (int i = 0; i < ProfileList.Items.Count; i++)
                     {
                         if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                         {
+                            if (ProfileList.SelectedIndex == i)
+                            {
+                                break;
+                            }
                             windowactive = false;
                             ProfileList.SelectedIndex = i;
                             windowactive = true;
@@ -1692,6 +1696,7 @@ namespace PritaTix.WindowControl.THERON
             {
                 if (MainPage.Functions.ShowPopOneWindow("Warning!", "Please save the setting by each individual game profile", this))
                 {
+                    var PrevProfile = MainPage.Define.NowProfile;
                     // Re-checks the button of the profile that is still active, undoing the click.
                     switch (MainPage.Define.NowProfile)
                     {
@@ -1721,6 +1726,7 @@ namespace PritaTix.WindowControl.THERON
                         default:
                             break;
                     }
+                    MainPage.Define.NowProfile = PrevProfile;
                 }
             }
         }
@@ -2225,10 +2231,14 @@ namespace PritaTix.WindowControl.THERON
                 try
                 {
                     // Everything from the first "_" is dropped, so copying "Game_1" makes "Game_2"
-                    // rather than "Game_1_1". A name without "_" makes Remove(-1) throw, and a
-                    // missing base file makes Copy throw. Either way, the catch copies under the
-                    // full name.
-                    CopyFile(MainPage.Define.ProfileFolder + P.ToolTip.ToString().Remove(P.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    // rather than "Game_1_1"; the copy is always made from the selected file. A
+                    // missing base file keeps the full name, and a name without "_" makes
+                    // Remove(-1) throw, and the catch then copies under the full name.
+                    string Base = MainPage.Define.ProfileFolder + P.ToolTip.ToString().Remove(P.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + P.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(MainPage.Define.ProfileFolder + P.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
@@ -2496,7 +2506,7 @@ namespace PritaTix.WindowControl.THERON
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
 
                 // A file shorter than 2756 bytes makes the macro copy below throw.
-                byte[] ProFrof = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ProFrof = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 byte[] Data = Encoding.Unicode.GetBytes(ProTextBox.Text);
                 EEPROM.EEPROMAddress.ProfileData[(64) * (MainPage.Define.NowProfile) + 320] = (byte)(Data.Length);
                 for (int i = 0; i < Data.Length; i++)
