@@ -2727,7 +2727,7 @@ namespace PritaTix.WindowControl.VENTUS {
         {
             if (MAssign.SelectedIndex > -1)
             {
-                MacroData = System.IO.File.ReadAllBytes(MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                MacroData = System.IO.File.ReadAllBytes(MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 MRepeat.SelectedIndex = -1;
             }
