@@ -331,9 +331,9 @@ namespace PritaTix.WindowControl.VENTUSR
                     // MRepeat is set only after MAssign. MAssign_SelectionChanged loads the macro
                     // file and resets MRepeat to -1, so the reverse order would lose the repeat
                     // mode. The mode is the first byte of this button's macro block in the EEPROM
-                    // copy, at 0x500 + 0x100 * (12 * profile + button). For profile 1, button 2
-                    // that is 0x500 + 0x100 * 14 = 0x1300.
-                    switch (EEPROM.EEPROMAddress.ProfileData[0x500 + (0x100 * ((12 * Define.NowProfile) + (ButtonNum)))])
+                    // copy, at 0x500 + 0x100 * (7 * profile + button). For profile 1, button 2
+                    // that is 0x500 + 0x100 * 9 = 0xE00.
+                    switch (EEPROM.EEPROMAddress.ProfileData[0x500 + (0x100 * ((7 * Define.NowProfile) + (ButtonNum)))])
                     {
                         // These codes match what MRepeat_SelectionChanged writes to MacroData[0]:
                         // 0x05 Play Once, 0x0C Repeat Specific Count, 0x07 Repeat While Holding,
@@ -1485,10 +1485,10 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             if (MAssign.SelectedIndex > -1)
             {
-                // The file path is rebuilt from the item's text, so the text must stay the
+                // The file path is rebuilt from the item's ToolTip, so the ToolTip must stay the
                 // relative name that ListMacro produced. Reading the file replaces MacroData, and
                 // its length decides how many bytes WriteMacro sends.
-                MacroData = File.ReadAllBytes(Define.MacroFolder + ((ComboBoxItem)(MAssign.Items[MAssign.SelectedIndex])).Content + ".mac");
+                MacroData = File.ReadAllBytes(Define.MacroFolder + ((ComboBoxItem)(MAssign.Items[MAssign.SelectedIndex])).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // A newly loaded file needs a repeat mode, so the old choice is cleared. This
                 // raises MRepeat_SelectionChanged with -1.
