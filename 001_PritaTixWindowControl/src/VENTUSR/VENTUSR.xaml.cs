@@ -2233,7 +2233,10 @@ namespace PritaTix.WindowControl.VENTUSR
                 InitialDirectory = MainPage.Define.ProfileFolder,
                 Filter = "Profile File(*.Pf)|*.pf"
             };
-            OV.ShowDialog();
+            if (OV.ShowDialog() != true)
+            {
+                return;
+            }
 
             if (OV.FileName != string.Empty)
             {
@@ -2282,7 +2285,7 @@ namespace PritaTix.WindowControl.VENTUSR
                 for (int i = 0; 0xC00 > i; i++)
                 {
                     File2S[i + ProfileLength] =
-                        EEPROM.EEPROMAddress.ProfileData[i + 1280 + 0xC00 * MainPage.Define.NowProfile];
+                        EEPROM.EEPROMAddress.ProfileData[i + 1280 + (7 * ProfileLength) * MainPage.Define.NowProfile];
                 }
                 File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", File2S);
             }
@@ -2462,7 +2465,7 @@ namespace PritaTix.WindowControl.VENTUSR
                     for (int i = 0; 0xC00 > i; i++)
                     {
                         File2S[i + ProfileLength] =
-                            EEPROM.EEPROMAddress.ProfileData[i + 1280 + 0xC00 * MainPage.Define.NowProfile];
+                            EEPROM.EEPROMAddress.ProfileData[i + 1280 + (7 * ProfileLength) * MainPage.Define.NowProfile];
                     }
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", File2S);
                 }
@@ -2555,7 +2558,7 @@ namespace PritaTix.WindowControl.VENTUSR
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
                 // The file must hold at least 2048 bytes: 256 for the profile record plus 7 × 256
                 // macro bytes. A shorter file throws here, and nothing catches it.
-                var F = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                var F = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 var TempName = Encoding.Unicode.GetBytes(ProTextBox.Text);
                 EEPROM.EEPROMAddress.ProfileData[ProfileLength * MainPage.Define.NowProfile + 209] = (byte)(TempName.Length);
                 for (int i = 0; ProfileLength > i; i++)
