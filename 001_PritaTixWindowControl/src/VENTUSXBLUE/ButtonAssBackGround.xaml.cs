@@ -2214,9 +2214,9 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             {
                 System.Windows.Controls.ComboBoxItem Item = new System.Windows.Controls.ComboBoxItem();
                 // This replaces MacroData with the whole file, and the upload and cache copies
-                // expect at least 240 bytes. The path is built from the item's shown text plus
-                // ".mac".
-                MacroData = File.ReadAllBytes(MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                // expect at least 240 bytes. The path is built from the item's tooltip, the whole
+                // relative name, plus ".mac".
+                MacroData = File.ReadAllBytes(MacroFolder + ((System.Windows.Controls.ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // A fresh repeat choice is forced because the file bytes just overwrote the type
                 // and value in MacroData[0..1].
