@@ -631,12 +631,12 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
         //Cancel_MOUSEUP
         private void CancelB_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            // Starts at byte 4, the first byte this dialog edits. Every byte that differs from the
-            // saved profile is restored and sent to the device with offset i − 4, so byte 8 goes
-            // out as offset 4.
+            // Starts at byte 4, the first byte this dialog edits. Every byte whose edited or last
+            // applied value differs from the saved profile is restored and sent to the device with
+            // offset i − 4, so byte 8 goes out as offset 4.
             for (int i = 4; i < BProfileData.Length; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     MainPage.Functions.SetFeature(new byte[6] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i - 4), BProfileData[i] }, MainPage.Define.MouseDevice, 9);
