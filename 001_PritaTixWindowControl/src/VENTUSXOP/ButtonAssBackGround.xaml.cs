@@ -1503,7 +1503,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 // Loading replaces MacroData whole, so the repeat mode has to be chosen after the
                 // macro. Resetting MRepeat to -1 forces that and switches Apply and OK off until a
                 // mode is picked.
-                MacroData = File.ReadAllBytes(Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                MacroData = File.ReadAllBytes(Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 MRepeat.SelectedIndex = -1;
             }
