@@ -133,7 +133,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
         {
             // The data is copied element by element so that edits in this dialog never touch the
             // caller's array until OK. Cancel and OK compare against
-            // EEPROM.EEPROMAddress.ProfileData, not against these copies.
+            // EEPROM.EEPROMAddress.ProfileData and also against the Apply copy BProfileRawData.
             BProfileData = new byte[Data.Length];
             BProfileRawData = new byte[Data.Length];
             for (int i = 0; Data.Length > i; i++)
@@ -575,7 +575,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
         {
             for (int i = 0; 256 > i; i++)
             {
-                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                if ((BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                    || (BProfileRawData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile]))
                 {
                     BProfileData[i + 256 * MainPage.Define.NowProfile] = EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile];
                     // One report is sent per changed byte. It carries the byte's offset within the
@@ -596,7 +597,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
         {
             for (int i = 0; 256 > i; i++)
             {
-                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                if ((BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                    || (BProfileData[i + 256 * MainPage.Define.NowProfile] != BProfileRawData[i + 256 * MainPage.Define.NowProfile]))
                 {
                     EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] = BProfileData[i + 256 * MainPage.Define.NowProfile];
                     MainPage.Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x00, (byte)(i), (byte)BProfileData[i + 256 * MainPage.Define.NowProfile] }, MainPage.Define.MouseDevice, 9);
