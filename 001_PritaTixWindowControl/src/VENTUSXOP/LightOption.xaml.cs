@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using System.Windows.Media.Animation;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -39,6 +40,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
         /// It has the same 168 x 168 size as the colorbg label it is drawn into.
         /// </summary>
         Bitmap ColorBitmap1 = new Bitmap(168, 168);
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// This is the hue table: 217 RGB triples, with hue i at [3i .. 3i + 2], matching slider
         /// positions 0 to 216.
@@ -462,8 +465,13 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 // example, 20 minutes is 1,200,000 ms, and 1,200,000 / 512 = 2343 after integer
                 // division. So byte 4 gets 2343 % 256 = 39 and byte 5 gets 9. Two bytes hold at
                 // most 65535 units, about 559 minutes.
-                Data[4 + BaseAddress] = (byte)((Convert.ToInt32(STime.Text) * 1000 * 60) / 512 % 256);
-                Data[5 + BaseAddress] = (byte)((Convert.ToInt32(STime.Text) * 1000 * 60) / 512 / 256);
+                int Minutes;
+                if (int.TryParse(STime.Text, out Minutes))
+                {
+                    long Units = Math.Min((long)Minutes * 1000 * 60 / 512, 65535);
+                    Data[4 + BaseAddress] = (byte)(Units % 256);
+                    Data[5 + BaseAddress] = (byte)(Units / 256);
+                }
 
                 for (int i = 0; i < Data.Length; i++)
                 {
@@ -1786,11 +1794,15 @@ namespace PritaTix.WindowControl.VENTUSXOP
                     }
                 }
             }
-            // A change here runs slider_ValueChanged, which redraws the picker and rewrites
-            // RGBText with the bare hue.
+            // A change here runs slider_ValueChanged, which redraws the picker; RGBText is kept
+            // as it was and no colour is stored.
             if (slider.Value != Guag)
             {
+                string KeepText = RGBText.Text;
+                RGBText.TextChanged -= new TextChangedEventHandler(RGBText_TextChanged);
                 slider.Value = Guag;
+                RGBText.Text = KeepText;
+                RGBText.TextChanged += new TextChangedEventHandler(RGBText_TextChanged);
             }
             // The 50-pixel difference follows the ColorSelect top margin: 87 in static mode, 137
             // otherwise.
@@ -1829,7 +1841,9 @@ namespace PritaTix.WindowControl.VENTUSXOP
             }
 
             ImageBrush LabelColor = new ImageBrush();
-            LabelColor.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(ColorBitmap1.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            IntPtr HBitmap = ColorBitmap1.GetHbitmap();
+            LabelColor.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(HBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(HBitmap);
             colorbg.Background = LabelColor;
             LabelColor = null;
             // Assigning RGBText runs RGBText_TextChanged, which hands the bare hue to PathColor.
@@ -2118,7 +2132,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
             TextBox MyButton = (TextBox)sender;
             try
             {
-                // Only digits are kept, because OK reads this text with Convert.ToInt32 as whole
+                // Only digits are kept, because OK reads this text with int.TryParse as whole
                 // minutes.
                 MyButton.Text = new Regex("[^0-9]").Replace(MyButton.Text, "");
             }
