@@ -591,15 +591,16 @@ namespace PritaTix.WindowControl.VENTUSXOP
         }
 
         /// <summary>
-        /// Apply may already have changed the device. So every byte that differs from the stored
-        /// profile is restored in the working copy and sent again, one byte per report, with its
-        /// offset a (0 to 255) within the profile. The stored copy is not changed.
+        /// Apply may already have changed the device. So every byte whose working copy or Apply
+        /// baseline differs from the stored profile is restored in the working copy and sent again,
+        /// one byte per report, with its offset a (0 to 255) within the profile. The stored copy is
+        /// not changed.
         /// </summary>
         private void CancelB_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             for (int a = 0; 256 > a; a++)
             {
-                if (BProfileData[a + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[a + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile] || BProfileRawData[a + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile])
                 {
                     BProfileData[a + 256 * MainPage.Define.NowProfile] = EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile];
                     MainPage.Functions.SetFeature(new byte[] { 0, 196, 15, 0, (byte)(a), BProfileData[a + 256 * MainPage.Define.NowProfile] }, MainPage.Define.MouseDevice, 9);
@@ -615,14 +616,14 @@ namespace PritaTix.WindowControl.VENTUSXOP
         }
 
         /// <summary>
-        /// Compares against the stored copy rather than the Apply baseline. Bytes already sent by
+        /// Compares against the stored copy and the Apply baseline. Bytes already sent by
         /// Apply are therefore sent again, and all changes are committed to the store.
         /// </summary>
         private void OKB_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             for (int a = 0; 256 > a; a++)
             {
-                if (BProfileData[a + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[a + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile] || BProfileRawData[a + 256 * MainPage.Define.NowProfile] != BProfileData[a + 256 * MainPage.Define.NowProfile])
                 {
                     EEPROM.EEPROMAddress.ProfileData[a + 256 * MainPage.Define.NowProfile] = BProfileData[a + 256 * MainPage.Define.NowProfile];
                     MainPage.Functions.SetFeature(new byte[] { 0, 196, 15, 0, (byte)(a), BProfileData[a + 256 * MainPage.Define.NowProfile] }, MainPage.Define.MouseDevice, 9);
