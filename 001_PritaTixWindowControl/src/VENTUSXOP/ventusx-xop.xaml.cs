@@ -861,7 +861,10 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 // load here.
                 N = MainPage.Functions.HIDSetFeature(new byte[5] { 0x0C, 0xC4, 0x13, 0, 0 }, MainPage.Define.HIDDevice, MainPage.Define.HIDDevice, 2053, 14, 0, 2053, 500);
                 if (N[0] == 255)
+                {
+                    LoadDone = true;
                     return;
+                }
                 for (int i = 0; i < 1280; i++)
                 {
                     // ProfileData and ProfileDataTemp get identical copies, so WriteProfileData
@@ -876,7 +879,10 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 {
                     N = MainPage.Functions.HIDSetFeature(new byte[5] { 0x0C, 0xC4, 0x13, (byte)Block, 0 }, MainPage.Define.HIDDevice, MainPage.Define.HIDDevice, 2053, 14, 0, 2053, 500);
                     if (N[0] == 255)
+                    {
+                        LoadDone = true;
                         return;
+                    }
                     for (int i = 0; i < 2048; i++)
                     {
                         EEPROM.EEPROMAddress.ProfileData[1280 + i + 2048 * (Block - 3)] = N[4 + i];
@@ -1690,7 +1696,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // code 6, the code LoadKey shows as a macro name.
             if (EEPROM.EEPROMAddress.ProfileData[B1Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 || EEPROM.EEPROMAddress.ProfileData[B2Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 ||
                EEPROM.EEPROMAddress.ProfileData[B3Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 || EEPROM.EEPROMAddress.ProfileData[B4Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 ||
-               EEPROM.EEPROMAddress.ProfileData[B5Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 || EEPROM.EEPROMAddress.ProfileData[B11Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 ||
+               EEPROM.EEPROMAddress.ProfileData[B5Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 || EEPROM.EEPROMAddress.ProfileData[B6Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 ||
+               EEPROM.EEPROMAddress.ProfileData[B11Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6 ||
                EEPROM.EEPROMAddress.ProfileData[B12Byte[0] + MainPage.Define.NowProfile * ProfileLength] == 6)
                 WriteMacro = true;
 
@@ -2100,9 +2107,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
 
                 ListProfile();
                 aa = null;
-
+                ProfileList.SelectedIndex = 0;
             }
-            ProfileList.SelectedIndex = 0;
         }
         /// <summary>
         /// Creates FileFloder\ + FileName + FileCount + FileExtension from the given bytes, with
@@ -2276,7 +2282,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 // The file's first 256 bytes replace the current profile and the next 3072 replace
                 // its twelve macro slots. WriteProfileData below then sends every byte that
                 // changed to the device.
-                byte[] temp =File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] temp =File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 byte[] Profile_Name = Encoding.Unicode.GetBytes(ProTextBox.Text);
 
                 EEPROM.EEPROMAddress.ProfileData[MainPage.Define.NowProfile * ProfileLength + 209] = (byte)Profile_Name.Length;
