@@ -664,8 +664,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = false;
                     LinkB2.IsChecked = true;
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[8 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[7 + 256 * MainPage.Define.NowProfile]));
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[9 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[7 + 256 * MainPage.Define.NowProfile]));
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[8 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[7 + 256 * MainPage.Define.NowProfile]), 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[9 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[7 + 256 * MainPage.Define.NowProfile]), 1));
                 }
             }
             else if (((Grid)sender).Name == "D2")
@@ -690,8 +690,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = false;
                     LinkB2.IsChecked = true;
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[11 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[10 + 256 * MainPage.Define.NowProfile]));
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[12 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[10 + 256 * MainPage.Define.NowProfile]));
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[11 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[10 + 256 * MainPage.Define.NowProfile]), 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[12 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[10 + 256 * MainPage.Define.NowProfile]), 1));
                 }
             }
             else if (((Grid)sender).Name == "D3")
@@ -716,8 +716,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = false;
                     LinkB2.IsChecked = true;
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[14 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[13 + 256 * MainPage.Define.NowProfile]));
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[15 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[13 + 256 * MainPage.Define.NowProfile]));
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[14 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[13 + 256 * MainPage.Define.NowProfile]), 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[15 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[13 + 256 * MainPage.Define.NowProfile]), 1));
                 }
             }
             else if (((Grid)sender).Name == "D4")
@@ -742,8 +742,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = false;
                     LinkB2.IsChecked = true;
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[17 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[16 + 256 * MainPage.Define.NowProfile]));
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[18 + 256 * MainPage.Define.NowProfile]), (byte)(BProfileData[16 + 256 * MainPage.Define.NowProfile]));
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[17 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[16 + 256 * MainPage.Define.NowProfile]), 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue((byte)(BProfileData[18 + 256 * MainPage.Define.NowProfile]), MainPage.Functions.ReturnBitData((byte)(BProfileData[16 + 256 * MainPage.Define.NowProfile]), 1));
                 }
             }
             ApplyB.IsEnabled = true;
