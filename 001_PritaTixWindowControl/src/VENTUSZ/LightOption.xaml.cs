@@ -2,6 +2,7 @@ using MainPage;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -29,6 +30,9 @@ namespace PritaTix.WindowControl.VENTUSZ
         System.Windows.Threading.DispatcherTimer ShowLEDMode = new System.Windows.Threading.DispatcherTimer();
         bool LedReverse = true;
         byte LEDCount = 0; byte LEDLoop = 0;
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         private void PathUIString()
         {
@@ -228,8 +232,12 @@ namespace PritaTix.WindowControl.VENTUSZ
             Label L1 = (Label)sender;
             if (L1.Name == "OK")
             {
-                this.Data[4 + this.BaseAddress] = (Byte)((Convert.ToInt32(this.STime.Text) * 1000 * 60 / 512) % 256);
-                this.Data[5 + this.BaseAddress] = (Byte)((Convert.ToInt32(this.STime.Text) * 1000 * 60 / 512) / 256);
+                int sleepTime;
+                if (int.TryParse(this.STime.Text, out sleepTime))
+                {
+                    this.Data[4 + this.BaseAddress] = (Byte)((sleepTime * 1000 * 60 / 512) % 256);
+                    this.Data[5 + this.BaseAddress] = (Byte)((sleepTime * 1000 * 60 / 512) / 256);
+                }
                 for (int I = 0; I < this.Data.Length; I++)
                 {
                     EEPROM.EEPROMAddress.ProfileData[I] = this.Data[I];
@@ -867,7 +875,15 @@ namespace PritaTix.WindowControl.VENTUSZ
 
 
             System.Windows.Media.ImageBrush pickerBrush = new System.Windows.Media.ImageBrush();
-            pickerBrush.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(ColorBitmap1.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = ColorBitmap1.GetHbitmap();
+            try
+            {
+                pickerBrush.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
             colorbg.Background = pickerBrush;
             pickerBrush = null;
 
