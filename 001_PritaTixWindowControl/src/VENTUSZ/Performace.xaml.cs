@@ -774,8 +774,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = true;
 
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[8 + (MainPage.Define.NowProfile * 256)], BProfileData[7 + (MainPage.Define.NowProfile * 256)]);
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[9 + (MainPage.Define.NowProfile * 256)], BProfileData[7 + (MainPage.Define.NowProfile * 256)]);
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[8 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[7 + (MainPage.Define.NowProfile * 256)], 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[9 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[7 + (MainPage.Define.NowProfile * 256)], 1));
                 }
 
             }
@@ -806,8 +806,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = true;
 
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[11 + (MainPage.Define.NowProfile * 256)], BProfileData[10 + (MainPage.Define.NowProfile * 256)]);
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[12 + (MainPage.Define.NowProfile * 256)], BProfileData[10 + (MainPage.Define.NowProfile * 256)]);
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[11 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[10 + (MainPage.Define.NowProfile * 256)], 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[12 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[10 + (MainPage.Define.NowProfile * 256)], 1));
                 }
 
             }
@@ -838,8 +838,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = true;
 
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[14 + (MainPage.Define.NowProfile * 256)], BProfileData[13 + (MainPage.Define.NowProfile * 256)]);
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[15 + (MainPage.Define.NowProfile * 256)], BProfileData[13 + (MainPage.Define.NowProfile * 256)]);
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[14 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[13 + (MainPage.Define.NowProfile * 256)], 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[15 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[13 + (MainPage.Define.NowProfile * 256)], 1));
                 }
 
             }
@@ -870,8 +870,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                     LinkB2.IsChecked = true;
 
                     windowisactive = true;
-                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[17 + (MainPage.Define.NowProfile * 256)], BProfileData[16 + (MainPage.Define.NowProfile * 256)]);
-                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[18 + (MainPage.Define.NowProfile * 256)], BProfileData[16 + (MainPage.Define.NowProfile * 256)]);
+                    SenSliderX.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[17 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[16 + (MainPage.Define.NowProfile * 256)], 0));
+                    SenSliderY.Value = MainPage.Functions.A95_225PathSliderValue(BProfileData[18 + (MainPage.Define.NowProfile * 256)], MainPage.Functions.ReturnBitData(BProfileData[16 + (MainPage.Define.NowProfile * 256)], 1));
                 }
 
             }
