@@ -2480,7 +2480,7 @@ namespace PritaTix.WindowControl.VENTUSZ
                 ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
                 ProTextBox.Text = ProfileList.ToolTip.ToString();
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
-                byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 byte[] UnicodeBpArray = Encoding.Unicode.GetBytes(ProTextBox.Text);
                 EEPROM.EEPROMAddress.ProfileData[(ProfileLength * Define.NowProfile) + 209] = (byte)UnicodeBpArray.Length;
                 for (int i = 0; ProfileLength > i; i++)
