@@ -1745,10 +1745,9 @@ namespace PritaTix.WindowControl.BLACKV2FP
             for (var i = 135; 181 > i; i++)
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileName[i - 135];
 
-            // Slot 1 fills 181..382 from the first 202 bytes of ProfileMacro1; offsets 383..472
-            // are not written here. Slots 2..9 take 292 bytes each: slot n starts at 473 + 292 ×
-            // (n - 2), so slot 9 covers 2517..2808, the end of the image.
-            for (var i = 181; 383 > i; i++)
+            // Slots 1..9 take 292 bytes each: slot n starts at 181 + 292 × (n - 1), so slot 9
+            // covers 2517..2808, the end of the image.
+            for (var i = 181; 473 > i; i++)
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileMacro1[i - 181];
             for (var i = 473; 765 > i; i++)
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileMacro2[i - 181 - 292];
@@ -2290,7 +2289,13 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 }
                 catch (SystemException)
                 {
+                    // A file picked in ProfileFolder itself cannot be copied onto itself and is
+                    // loaded as it is; any other failed copy imports nothing.
+                    if (!string.Equals(Path.GetFullPath(openFile.FileName), Path.GetFullPath(ProfileFolder + openFile.SafeFileName), StringComparison.OrdinalIgnoreCase))
+                        return;
                 }
+            else
+                return;
 
             ListProfile(openFile.SafeFileName.Replace(".pf", ""));
 
@@ -2720,22 +2725,28 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     for (var i = 0; EEPROM.EEPROMAddress.ProfileName.Length > i; i++)
                         EEPROM.EEPROMAddress.ProfileName[i] = Buffer[88 + i];
 
-                    for (var i = 181; 331 > i; i++)
+                    // Files saved by WriteProfileData hold nine 292-byte macro slots and are as
+                    // long as ProfileAllData. Files made by NewFile from V2DefauleProfile (2101
+                    // bytes) hold eight 240-byte slots and no macro 9, which is cleared for them.
+                    var Stride = ProfileAllData.Length > Buffer.Length ? 240 : 292;
+                    for (var i = 181; 181 + Stride > i; i++)
                         EEPROM.EEPROMAddress.ProfileMacro1[i - 181] = Buffer[i];
-                    for (var i = 421; 661 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro2[i - 181 - 240] = Buffer[i];
-                    for (var i = 661; 901 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro3[i - 181 - 480] = Buffer[i];
-                    for (var i = 901; 1141 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro4[i - 181 - 720] = Buffer[i];
-                    for (var i = 1141; 1381 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro5[i - 181 - 960] = Buffer[i];
-                    for (var i = 1381; 1621 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro6[i - 181 - 1200] = Buffer[i];
-                    for (var i = 1621; 1861 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro7[i - 181 - 1440] = Buffer[i];
-                    for (var i = 1861; 2101 > i; i++)
-                        EEPROM.EEPROMAddress.ProfileMacro8[i - 181 - 1680] = ProfileAllData[i];
+                    for (var i = 181 + Stride; 181 + Stride * 2 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro2[i - 181 - Stride] = Buffer[i];
+                    for (var i = 181 + Stride * 2; 181 + Stride * 3 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro3[i - 181 - Stride * 2] = Buffer[i];
+                    for (var i = 181 + Stride * 3; 181 + Stride * 4 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro4[i - 181 - Stride * 3] = Buffer[i];
+                    for (var i = 181 + Stride * 4; 181 + Stride * 5 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro5[i - 181 - Stride * 4] = Buffer[i];
+                    for (var i = 181 + Stride * 5; 181 + Stride * 6 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro6[i - 181 - Stride * 5] = Buffer[i];
+                    for (var i = 181 + Stride * 6; 181 + Stride * 7 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro7[i - 181 - Stride * 6] = Buffer[i];
+                    for (var i = 181 + Stride * 7; 181 + Stride * 8 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro8[i - 181 - Stride * 7] = Buffer[i];
+                    for (var i = 2517; 2809 > i; i++)
+                        EEPROM.EEPROMAddress.ProfileMacro9[i - 181 - 2336] = Stride == 292 ? Buffer[i] : (byte) 0;
 
                     switch (NowProfile)
                     {
