@@ -1453,7 +1453,7 @@ namespace PritaTix.WindowControl.VENTUS
         this.ProfileAllData[index] = EEPROM.EEPROMAddress.ProfileName[index - 88];
       for (int index = 135; 181 > index; ++index)
         this.ProfileAllData[index] = EEPROM.EEPROMAddress.ProfileName[index - 135];
-      for (int index = 181; 383 > index; ++index)
+      for (int index = 181; 473 > index; ++index)
         this.ProfileAllData[index] = EEPROM.EEPROMAddress.ProfileMacro1[index - 181];
       for (int index = 473; 765 > index; ++index)
         this.ProfileAllData[index] = EEPROM.EEPROMAddress.ProfileMacro2[index - 181 - 292];
@@ -1879,8 +1879,12 @@ namespace PritaTix.WindowControl.VENTUS
         }
         catch (SystemException ex)
         {
+          if (!string.Equals(Path.GetFullPath(openFileDialog.FileName), Path.GetFullPath(this.ProfileFolder + openFileDialog.SafeFileName), StringComparison.OrdinalIgnoreCase))
+            return;
         }
       }
+      else
+        return;
       this.ListProfile(openFileDialog.SafeFileName.Replace(".pf", ""));
       this.Cursor = Cursors.Wait;
       byte[] bytes = Encoding.Unicode.GetBytes(this.ProTextBox.Text);
@@ -2206,22 +2210,25 @@ namespace PritaTix.WindowControl.VENTUS
             EEPROM.EEPROMAddress.ProfileData[index] = bytes[6 + index];
           for (int index = 0; EEPROM.EEPROMAddress.ProfileName.Length > index; ++index)
             EEPROM.EEPROMAddress.ProfileName[index] = bytes[88 + index];
-          for (int index = 181; 331 > index; ++index)
+          int stride = this.ProfileAllData.Length > bytes.Length ? 240 : 292;
+          for (int index = 181; 181 + stride > index; ++index)
             EEPROM.EEPROMAddress.ProfileMacro1[index - 181] = bytes[index];
-          for (int index = 421; 661 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro2[index - 181 - 240] = bytes[index];
-          for (int index = 661; 901 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro3[index - 181 - 480] = bytes[index];
-          for (int index = 901; 1141 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro4[index - 181 - 720] = bytes[index];
-          for (int index = 1141; 1381 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro5[index - 181 - 960] = bytes[index];
-          for (int index = 1381; 1621 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro6[index - 181 - 1200] = bytes[index];
-          for (int index = 1621; 1861 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro7[index - 181 - 1440] = bytes[index];
-          for (int index = 1861; 2101 > index; ++index)
-            EEPROM.EEPROMAddress.ProfileMacro8[index - 181 - 1680] = this.ProfileAllData[index];
+          for (int index = 181 + stride; 181 + stride * 2 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro2[index - 181 - stride] = bytes[index];
+          for (int index = 181 + stride * 2; 181 + stride * 3 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro3[index - 181 - stride * 2] = bytes[index];
+          for (int index = 181 + stride * 3; 181 + stride * 4 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro4[index - 181 - stride * 3] = bytes[index];
+          for (int index = 181 + stride * 4; 181 + stride * 5 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro5[index - 181 - stride * 4] = bytes[index];
+          for (int index = 181 + stride * 5; 181 + stride * 6 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro6[index - 181 - stride * 5] = bytes[index];
+          for (int index = 181 + stride * 6; 181 + stride * 7 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro7[index - 181 - stride * 6] = bytes[index];
+          for (int index = 181 + stride * 7; 181 + stride * 8 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro8[index - 181 - stride * 7] = bytes[index];
+          for (int index = 2517; 2809 > index; ++index)
+            EEPROM.EEPROMAddress.ProfileMacro9[index - 181 - 2336] = stride == 292 ? bytes[index] : (byte) 0;
           switch (this.NowProfile)
           {
             case 0:
