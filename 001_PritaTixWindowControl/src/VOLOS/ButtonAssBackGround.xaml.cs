@@ -1258,8 +1258,8 @@ namespace PritaTix.WindowControl.VOLOS
                 ComboBoxItem temp = new ComboBoxItem();
                 temp = (ComboBoxItem)MAssign.Items[MAssign.SelectedIndex];
                 // This replaces MacroData with the whole file, whatever its length. The path is
-                // rebuilt from the displayed text.
-                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + temp.Content + ".mac");
+                // rebuilt from the tooltip, the full relative name.
+                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + temp.ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // Resetting the mode forces a new choice, which then writes its code over bytes 0
                 // and 1 of the loaded data.
