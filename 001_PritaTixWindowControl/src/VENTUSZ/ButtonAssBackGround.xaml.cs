@@ -1297,8 +1297,8 @@ namespace PritaTix.WindowControl.VENTUSZ
                 ComboBoxItem temp = new ComboBoxItem();
                 temp = (ComboBoxItem)MAssign.Items[MAssign.SelectedIndex];
                 // This replaces MacroData with the whole file, whatever its length. The path is
-                // rebuilt from the displayed text.
-                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + temp.Content + ".mac");
+                // rebuilt from the tooltip, the full relative name.
+                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + temp.ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // Resetting the mode forces a new choice, which then writes its code over bytes 0
                 // and 1 of the loaded data.
