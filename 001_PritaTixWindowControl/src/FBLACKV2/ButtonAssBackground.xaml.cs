@@ -3083,7 +3083,7 @@ namespace PritaTix.WindowControl.FBLACKV2
 
         /// <summary>
         /// Loads the chosen macro file into MacroData, replacing the array. The path is MacroFolder
-        /// + the item's Content + ".mac", so Content must equal the file's relative name.
+        /// + the item's ToolTip + ".mac", so ToolTip must equal the file's relative name.
         /// File.ReadAllBytes throws if the file is missing or cannot be read.
         /// </summary>
         private void MAssign_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -3092,7 +3092,7 @@ namespace PritaTix.WindowControl.FBLACKV2
             {
                 var MacroFileName = new ComboBoxItem();
 
-                MacroData = File.ReadAllBytes(MacroFolder + (string)((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                MacroData = File.ReadAllBytes(MacroFolder + (string)((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
 
                 MRepeat.IsEnabled = true;
                 // Resetting to -1 leaves MacroData[0] and [1] holding the file's own bytes until a
