@@ -503,7 +503,7 @@ namespace PritaTix.WindowControl.THERON
                 // The file name is made by plain concatenation, so MacroFolder must already end
                 // with a path separator. The whole file replaces MacroData, and the repeat bytes
                 // are then written into it.
-                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).Content + ".mac");
+                MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + ((ComboBoxItem)MAssign.Items[MAssign.SelectedIndex]).ToolTip + ".mac");
                 MRepeat.IsEnabled = true;
                 // Resetting to -1 after every macro load runs the -1 case above, so a repeat mode
                 // must be picked again before Apply or OK can be used.
