@@ -1601,14 +1601,14 @@ namespace PritaTix.WindowControl.L10M
                     ProfileValue[80 + 80 + b] = EEPROM.EEPROMAddress.ProfileData[400 + 320 + b + 2816 * Define.NowProfile];
                 }
                 // With no list selection the file is named after ProTextBox; otherwise the
-                // selected entry's label is used.
+                // selected entry's file, named by its tooltip, is overwritten.
                 if (ProfileList.SelectedIndex < 0)
                 {
                     File.WriteAllBytes(Define.ProfileFolder + ProTextBox.Text + ".pf", ProfileValue);
                 }
                 else
                 {
-                    File.WriteAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileValue);
+                    File.WriteAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileValue);
                 }
                 // ListProfile selects the entry matching ProTextBox again, which raises
                 // ProfileList_SelectionChanged unless the caller has detached that handler.
@@ -1925,7 +1925,7 @@ namespace PritaTix.WindowControl.L10M
             }
             if (ProfileList.SelectedIndex > -1)
             {
-                byte[] ReadF = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ReadF = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ReadF[64] = (byte)(PName.Length);
 
                 for (int x = 0; x < PName.Length; x++)
@@ -1934,7 +1934,7 @@ namespace PritaTix.WindowControl.L10M
                 }
 
                 File.WriteAllBytes(Define.ProfileFolder + ProTextBox.Text + ".pf", ReadF);
-                File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
             }
             else
@@ -2108,7 +2108,7 @@ namespace PritaTix.WindowControl.L10M
                 }
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    byte[] ReadF = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    byte[] ReadF = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ReadF[64] = (byte)(PName.Length);
 
                     for (int x = 0; x < PName.Length; x++)
@@ -2119,7 +2119,7 @@ namespace PritaTix.WindowControl.L10M
                     // The file is written under the new name before the old one is deleted.
                     // Clearing the selection makes WriteProfileData save under ProTextBox.
                     File.WriteAllBytes(Define.ProfileFolder + ProTextBox.Text + ".pf", ReadF);
-                    File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ProfileList.SelectedIndex = -1;
                 }
                 else
@@ -2255,7 +2255,7 @@ namespace PritaTix.WindowControl.L10M
                 ProfileList.ToolTip = ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content;
                 ProTextBox.Text = ProfileList.ToolTip.ToString();
                 ProTextBox.ToolTip = ProfileList.ToolTip.ToString();
-                byte[] tmpRead = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] tmpRead = System.IO.File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 // The name put into the name block comes from ProTextBox, after TextChanged has
                 // cut it to at most 14 characters. The name stored inside the file isn't used.
                 byte[] PName = UnicodeEncoding.Unicode.GetBytes(ProTextBox.Text);
