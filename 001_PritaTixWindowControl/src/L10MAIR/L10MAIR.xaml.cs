@@ -1941,14 +1941,14 @@ namespace PritaTix.WindowControl.L10MAIR
                 for (int i = 0; i < 3072; i++)
                     Buffer[i + ProfileLength] = EEPROM.EEPROMAddress.ProfileData[i + 1280 + 3072 * MainPage.Define.NowProfile];
                 // With no list selection, the file takes the typed name. Otherwise the selected
-                // entry's Content names the file, so the typed text does not rename it here.
+                // entry's tooltip names the file, so the typed text does not rename it here.
                 if (ProfileList.SelectedIndex < 0)
                 {
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Buffer);
                 }
                 else
                 {
-                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", Buffer);
+                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", Buffer);
                 }
                 // ListProfile reselects by the ProTextBox text, and that selection can raise
                 // ProfileList_SelectionChanged.
@@ -2310,12 +2310,12 @@ namespace PritaTix.WindowControl.L10MAIR
                 EEPROM.EEPROMAddress.ProfileData[208 + ProfileLength * MainPage.Define.NowProfile + 1 + i] = Name[i];
             if (ProfileList.SelectedIndex > -1)
             {
-                Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 Buffer[209] = (byte)Name.Length;
                 for (int i = 0; i < Name.Length; i++)
                     Buffer[i + 1 + 208] = Name[i];
                 File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Buffer);
-                File.Delete(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
             }
             else
@@ -2465,12 +2465,12 @@ namespace PritaTix.WindowControl.L10MAIR
                     EEPROM.EEPROMAddress.ProfileData[208 + ProfileLength * MainPage.Define.NowProfile + 1 + i] = Name[i];
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    Byte[] Buffer = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     Buffer[209] = (byte)Name.Length;
                     for (int i = 0; i < Name.Length; i++)
                         Buffer[i + 1 + 208] = Name[i];
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Buffer);
-                    File.Delete(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(MainPage.Define.ProfileFolder + ((System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ProfileList.SelectedIndex = -1;
                 }
                 else
