@@ -1792,14 +1792,14 @@ namespace PritaTix.WindowControl.THERON
 
 
                 // With no list selection the file is named from the text box. Otherwise the
-                // selected item's file is overwritten, named by its list Content.
+                // selected item's file is overwritten, named by its tooltip.
                 if (ProfileList.SelectedIndex < 0)
                 {
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + @".pf", Data);
                 }
                 else
                 {
-                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", Data);
+                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", Data);
                 }
                 // ListProfile rebuilds the list and re-selects by name, which raises
                 // ProfileList_SelectionChanged when the index changes.
@@ -2164,7 +2164,7 @@ namespace PritaTix.WindowControl.THERON
 
             if (ProfileList.SelectedIndex > -1)//default is profile 1,2,3,4,5
             {
-                byte[] ProFrof = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ProFrof = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProFrof[64] = (byte)(Data.Length);
                 for (int i = 0; i < Data.Length; i++)
                 {
@@ -2172,7 +2172,7 @@ namespace PritaTix.WindowControl.THERON
                 }
                 File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + @".pf", ProFrof);
 
-                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
 
             }
@@ -2365,7 +2365,7 @@ namespace PritaTix.WindowControl.THERON
 
                 if (ProfileList.SelectedIndex > -1)//default is profile 1,2,3,4,5
                 {
-                    byte[] ProFrof = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    byte[] ProFrof = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     // The new name is patched into the file's name block at offset 64. Bytes after
                     // it keep their old values and are skipped by the length byte.
                     ProFrof[64] = (byte)(Data.Length);
@@ -2375,7 +2375,7 @@ namespace PritaTix.WindowControl.THERON
                     }
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + @".pf", ProFrof);
 
-                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     // Clearing the selection before WriteProfileData makes that call save to the
                     // file named by the text box, not to the old entry.
                     ProfileList.SelectedIndex = -1;
