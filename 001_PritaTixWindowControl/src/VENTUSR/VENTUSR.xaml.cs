@@ -1960,14 +1960,14 @@ namespace PritaTix.WindowControl.VENTUSR
                                                           MainPage.Define.NowProfile)];
                 }
                 // With no list selection, the file is named after the text box. Otherwise it takes
-                // the selected entry's Content, which SmallerString may have shortened.
+                // the selected entry's tooltip, the full relative name.
                 if (ProfileList.SelectedIndex < 0)
                 {
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Temp);
                 }
                 else
                 {
-                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", Temp);
+                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", Temp);
                 }
                 ListProfile();
             }
@@ -2264,7 +2264,7 @@ namespace PritaTix.WindowControl.VENTUSR
 
             if (ProfileList.SelectedIndex > -1)
             {
-                var Temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                var Temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 //Change Name
                 Temp[209] = (byte)TempName.Length;
                 for (int f = 0; TempName.Length > f; f++)
@@ -2272,7 +2272,7 @@ namespace PritaTix.WindowControl.VENTUSR
                     Temp[f + 1 + 209] = TempName[f];
                 } 
                 File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Temp);
-                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
             }
             else
@@ -2441,7 +2441,7 @@ namespace PritaTix.WindowControl.VENTUSR
 
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    var Temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    var Temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     //Change Name
                     Temp[209] = (byte)(TempName.Length);
                     for (int f = 0; TempName.Length > f; f++)
@@ -2449,7 +2449,7 @@ namespace PritaTix.WindowControl.VENTUSR
                         Temp[f + 1 + 209] = TempName[f];
                     }
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", Temp);
-                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     // The selection is cleared first so that WriteProfileData below saves the
                     // record under the new name. If the new name equals the old one, that write
                     // also recreates the file deleted just above.
