@@ -1738,7 +1738,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 if (ProfileList.SelectedIndex < 0)
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", temp);
                 else
-                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", temp);
+                    File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", temp);
                 // ListProfile reselects the item named in the text box, and a changed selection
                 // raises ProfileList_SelectionChanged. Callers that run inside that handler detach
                 // it first.
@@ -2034,12 +2034,12 @@ namespace PritaTix.WindowControl.VENTUSXOP
             if (ProfileList.SelectedIndex > -1)
             {
                 byte[] temp;
-                temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 temp[209] = (byte)Profile_Name.Length;
                 for (int i = 0; i < Profile_Name.Length; i++)
                     temp[i + 1 + 209] = Profile_Name[i];
                 File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", temp);
-                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
             }
             else
@@ -2185,7 +2185,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 if (ProfileList.SelectedIndex > -1)
                 {
                     byte[] temp;
-                    temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    temp = File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     temp[209] = (byte)Profile_Name.Length;
                     for (int i = 0; i < Profile_Name.Length; i++)
                         temp[i + 1 + 209] = Profile_Name[i];
@@ -2193,7 +2193,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                     // afterwards. WriteProfileData below saves the profile again under
                     // ProTextBox.Text, since the selection is then cleared.
                     File.WriteAllBytes(MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf", temp);
-                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ProfileList.SelectedIndex = -1;
                 }
                 else
