@@ -1910,7 +1910,7 @@ namespace PritaTix.WindowControl.VENTUSZ
                 // Profile n's macro block starts at 1280 + 3072 * n; for n = 2 that is 7424.
                 for (int i = 0; 3072 > i; i++) { ProfileByte[i + ProfileLength] = EEPROM.EEPROMAddress.ProfileData[i + 1280 + 3072 * Define.NowProfile]; }
                 // With no list selection, the file is named from ProTextBox. Otherwise the
-                // selected item's Content is used, so the text box does not rename a selected file
+                // selected item's tooltip is used, so the text box does not rename a selected file
                 // here.
                 if (-1 == ProfileList.SelectedIndex)
                 {
@@ -1918,7 +1918,7 @@ namespace PritaTix.WindowControl.VENTUSZ
                 }
                 else
                 {
-                    File.WriteAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileByte);
+                    File.WriteAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileByte);
                 }
                 ListProfile();
             }
@@ -2211,14 +2211,14 @@ namespace PritaTix.WindowControl.VENTUSZ
             // name bytes, and the file under the list name is deleted.
             if (-1 < ProfileList.SelectedIndex)
             {
-                byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileByte[209] = (byte)UnicodeBpArray.Length;
                 for (int i = 0; UnicodeBpArray.Length > i; i++)
                 {
                     ProfileByte[i + 1 + 209] = UnicodeBpArray[i];
                 }
                 File.WriteAllBytes(Define.ProfileFolder + ProTextBox.Text + ".pf", ProfileByte);
-                File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ProfileList.SelectedIndex = -1;
             }
             else
@@ -2370,14 +2370,14 @@ namespace PritaTix.WindowControl.VENTUSZ
                 // is written under the new name and the file under the old name is deleted.
                 if (-1 < ProfileList.SelectedIndex)
                 {
-                    byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    byte[] ProfileByte = File.ReadAllBytes(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ProfileByte[209] = (byte)UnicodeBpArray.Length;
                     for (int i = 0; UnicodeBpArray.Length > i; i++)
                     {
                         ProfileByte[i + 1 + 209] = UnicodeBpArray[i];
                     }
                     File.WriteAllBytes(Define.ProfileFolder + ProTextBox.Text + ".pf", ProfileByte);
-                    File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ProfileList.SelectedIndex = -1;
                 }
                 else
