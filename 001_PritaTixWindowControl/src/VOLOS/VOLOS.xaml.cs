@@ -2422,9 +2422,8 @@ namespace PritaTix.WindowControl.VOLOS
                 EEPROM.EEPROMAddress.PL = MouseData[4];
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    // The file is found by the displayed Content, which SmallerString may have
-                    // shortened to 28 characters.
-                    byte[] FileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    // The file is found by the entry's tooltip, the full relative name.
+                    byte[] FileByte = System.IO.File.ReadAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     //新增三個OSD名稱最後面 範圍87,..134,135..181
                     FileByte[87] = EEPROM.EEPROMAddress.PL;
                     // The file keeps two name copies: a length byte at 87 with 46 name bytes from
@@ -2438,12 +2437,12 @@ namespace PritaTix.WindowControl.VOLOS
 
                     // The new bytes are written before the move, so the renamed file already
                     // carries the new name.
-                    System.IO.File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", FileByte);
+                    System.IO.File.WriteAllBytes(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", FileByte);
 
 
                     // File.Move throws IOException when a file with the new name already exists,
                     // and nothing here catches it.
-                    System.IO.File.Move(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf");
+                    System.IO.File.Move(MainPage.Define.ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", MainPage.Define.ProfileFolder + ProTextBox.Text + ".pf");
                 }
 
                 //封包命令
