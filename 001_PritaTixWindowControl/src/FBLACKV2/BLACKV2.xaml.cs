@@ -2038,7 +2038,7 @@ namespace PritaTix.WindowControl.FBLACKV2
             }
             else
             {
-                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileAllData);
+                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileAllData);
             }
             //+======寫入裝置
             if (((Label)sender).Name == "ApplyB")
@@ -2690,7 +2690,7 @@ namespace PritaTix.WindowControl.FBLACKV2
             {
                 // Only the name fields of the selected file are patched; its other bytes stay as
                 // imported.
-                byte[] Data = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] Data = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 Data[87] = EEPROM.EEPROMAddress.PL;
                 Data[134] = EEPROM.EEPROMAddress.PL;
                 for (int MP = 0; MP < 46; MP++)
@@ -2702,7 +2702,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                 File.WriteAllBytes(ProfileFolder + ProTextBox.Text + ".pf", Data);
                 if (!String.Equals(((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content.ToString(), ProTextBox.Text, StringComparison.OrdinalIgnoreCase))
                 {
-                    File.Delete(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    File.Delete(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 }
             }
             else
@@ -2942,7 +2942,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                 // device through WriteProfileData.
                 if (this.ProfileList.SelectedIndex > -1)
                 {
-                    byte[] Data = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    byte[] Data = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     Data[87] = EEPROM.EEPROMAddress.PL;
                     Data[134] = EEPROM.EEPROMAddress.PL;
                     for (int MP = 0; MP < 46; MP++)
@@ -2957,7 +2957,7 @@ namespace PritaTix.WindowControl.FBLACKV2
                     // system, and deleting the old name would then remove the file just written.
                     if (!String.Equals(((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content.ToString(), ProTextBox.Text, StringComparison.OrdinalIgnoreCase))
                     {
-                        File.Delete(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                        File.Delete(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     }
                 }
                 else
