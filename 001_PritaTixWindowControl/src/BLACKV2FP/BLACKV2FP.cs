@@ -261,9 +261,9 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 item.Style = (Style) TryFindResource("TtComboBoxItemII");
                 item.FontSize = 14;
                 // Content is shortened to 28 characters by SmallerString; ToolTip keeps the full
-                // name relative to ProfileFolder. Export, Copy, Delete and the file pick in
-                // ProfileList_SelectionChanged build paths from ToolTip. WriteProfileData and the
-                // name save build them from Content.
+                // name relative to ProfileFolder. Export, Copy, Delete, the file pick in
+                // ProfileList_SelectionChanged, WriteProfileData and the name save build paths
+                // from ToolTip.
                 item.Content = Functions.SmallerString(sf[sri].Replace("\\\\", "\\").Replace(ProfileFolder, "").Replace(".pf", ""), 28);
                 item.ToolTip = sf[sri].Replace("\\\\", "\\").Replace(ProfileFolder, "").Replace(".pf", "");
 
@@ -1768,14 +1768,14 @@ namespace PritaTix.WindowControl.BLACKV2FP
 
 
             // With no list selection the file is named from ProTextBox.Text, which TextChanged
-            // keeps free of path characters. Otherwise the selected item's Content gives the name.
+            // keeps free of path characters. Otherwise the selected item's ToolTip gives the name.
             if (ProfileList.SelectedIndex < 0)
             {
                 File.WriteAllBytes(ProfileFolder + ProTextBox.Text + ".pf", ProfileAllData);
             }
             else
             {
-                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileAllData);
+                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileAllData);
             }
             #endregion
 
@@ -2382,7 +2382,7 @@ namespace PritaTix.WindowControl.BLACKV2FP
             EEPROM.EEPROMAddress.PL = Convert.ToByte(ProTextBox.Text.Length * 2);
             if (ProfileList.SelectedIndex > -1)
             {
-                var Buffer = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                var Buffer = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
 
                 Buffer[87] = EEPROM.EEPROMAddress.PL;
                 Buffer[134] = EEPROM.EEPROMAddress.PL;
@@ -2393,8 +2393,8 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     Buffer[i + 88] = EEPROM.EEPROMAddress.ProfileName[i];
                 }
 
-                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", Buffer);
-                File.Move(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
+                File.WriteAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", Buffer);
+                File.Move(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
             }
             else
             {
@@ -2611,7 +2611,7 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 EEPROM.EEPROMAddress.PL = Convert.ToByte(ProTextBox.Text.Length * 2);
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    var Buffer = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    var Buffer = File.ReadAllBytes(ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
 
                     Buffer[87] = EEPROM.EEPROMAddress.PL;
                     Buffer[134] = EEPROM.EEPROMAddress.PL;
@@ -2623,7 +2623,7 @@ namespace PritaTix.WindowControl.BLACKV2FP
                     }
 
                     File.WriteAllBytes(ProfileFolder + ProTextBox.Text + ".pf", Buffer);
-                    var OldProfile = ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf";
+                    var OldProfile = ProfileFolder + ((ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf";
                     // Windows file names compare without case, so deleting an old path that
                     // differs only in case would remove the file just written.
                     if (!string.Equals(OldProfile, ProfileFolder + ProTextBox.Text + ".pf", StringComparison.OrdinalIgnoreCase))
