@@ -1474,7 +1474,7 @@ namespace PritaTix.WindowControl.VENTUS
       if (this.ProfileList.SelectedIndex < 0)
         File.WriteAllBytes(this.ProfileFolder + this.ProTextBox.Text + ".pf", this.ProfileAllData);
       else
-        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", this.ProfileAllData);
+        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf", this.ProfileAllData);
       if (((Label) sender).Name == "ApplyB")
       {
         if ((int) this.NowProfile < 3)
@@ -1955,7 +1955,7 @@ namespace PritaTix.WindowControl.VENTUS
       EEPROM.EEPROMAddress.PL = (byte) ((uint) this.ProTextBox.Text.Length * 2U);
       if (this.ProfileList.SelectedIndex > -1)
       {
-        byte[] bytes1 = File.ReadAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf");
+        byte[] bytes1 = File.ReadAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf");
         bytes1[87] = EEPROM.EEPROMAddress.PL;
         bytes1[134] = EEPROM.EEPROMAddress.PL;
         for (int index = 0; 46 > index; ++index)
@@ -1963,8 +1963,8 @@ namespace PritaTix.WindowControl.VENTUS
           bytes1[index + 135] = EEPROM.EEPROMAddress.ProfileName[index];
           bytes1[index + 88] = EEPROM.EEPROMAddress.ProfileName[index];
         }
-        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", bytes1);
-        System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
+        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf", bytes1);
+        System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
       }
       else
         this.WriteProfileData((object) this.ApplyB, false);
@@ -2132,7 +2132,7 @@ namespace PritaTix.WindowControl.VENTUS
       EEPROM.EEPROMAddress.PL = (byte) ((uint) this.ProTextBox.Text.Length * 2U);
       if (this.ProfileList.SelectedIndex > -1)
       {
-        byte[] bytes1 = File.ReadAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf");
+        byte[] bytes1 = File.ReadAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf");
         bytes1[87] = EEPROM.EEPROMAddress.PL;
         bytes1[134] = EEPROM.EEPROMAddress.PL;
         for (int index = 0; 46 > index; ++index)
@@ -2140,8 +2140,8 @@ namespace PritaTix.WindowControl.VENTUS
           bytes1[index + 135] = EEPROM.EEPROMAddress.ProfileName[index];
           bytes1[index + 88] = EEPROM.EEPROMAddress.ProfileName[index];
         }
-        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", bytes1);
-        System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).Content.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
+        File.WriteAllBytes(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf", bytes1);
+        System.IO.File.Move(this.ProfileFolder + ((ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex]).ToolTip.ToString() + ".pf", this.ProfileFolder + this.ProTextBox.Text + ".pf");
       }
       else
         this.WriteProfileData((object) this.ApplyB, false);
