@@ -236,9 +236,8 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 				Pro.Style = (Style)TryFindResource("TtComboBoxItemII"); Pro.FontSize = 14;
 				// The shown text is the path relative to ProfileFolder without ".pf", cut to 28
 				// characters by SmallerString; files in subfolders show as "sub\name". The ToolTip
-				// keeps the full text. ExportB, CopyB, DeleteB and the file pick in
-				// ProfileList_SelectionChanged build paths from the ToolTip; the other code uses
-				// Content.
+				// keeps the full text, and every path to a listed file is built from it; Content
+				// serves only as the shown name.
 				Pro.Content = MainPage.Functions.SmallerString(
 					Profiles[i].Replace(@"\\", @"\").Replace(ProfileFolder, "").Replace(".pf", ""), 28);
 				Pro.ToolTip = Profiles[i].Replace(@"\\", @"\").Replace(ProfileFolder, "").Replace(".pf", "");
@@ -1662,7 +1661,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			else
 			{ File.WriteAllBytes(ProfileFolder +
 				((ComboBoxItem)ProfileList.Items[
-				ProfileList.SelectedIndex]).Content + ".pf", ProfileAllData); }
+				ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileAllData); }
 
 			#region SaveMacro
 			// Only slots whose first byte is 0x06 are sent; LoadKey shows these as macros. Slot k
@@ -2357,7 +2356,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 				// The selected file gets the new length and both name copies, then is moved to
 				// ProTextBox.Text + ".pf".
 				TempFile = File.ReadAllBytes(ProfileFolder +
-					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
 				TempFile[87] = EEPROM.EEPROMAddress.PL;
 				TempFile[134] = EEPROM.EEPROMAddress.PL;
 
@@ -2367,10 +2366,10 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 					TempFile[i + (88)] = EEPROM.EEPROMAddress.ProfileName[i];
 				}
 				File.WriteAllBytes(ProfileFolder +
-					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", TempFile);
+					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", TempFile);
 
 				File.Move(ProfileFolder +
-					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder +
+					((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder +
 					ProTextBox.Text + ".pf");
 			}
 
@@ -2581,7 +2580,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 					byte[] TempFile = new byte[2101];
 
 					TempFile = File.ReadAllBytes(ProfileFolder +
-						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
 					TempFile[87] = EEPROM.EEPROMAddress.PL;
 					TempFile[134] = EEPROM.EEPROMAddress.PL;
 
@@ -2591,10 +2590,10 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 						TempFile[i + (88)] = EEPROM.EEPROMAddress.ProfileName[i];
 					}
 					File.WriteAllBytes(ProfileFolder +
-						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", TempFile);
+						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", TempFile);
 
 					File.Move(ProfileFolder +
-						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder +
+						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder +
 						ProTextBox.Text + ".pf");
 				}
 
