@@ -1822,14 +1822,14 @@ namespace PritaTix.WindowControl.FVENTUSX
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileMacro8[i - 181 - 1680];
             }
             // With no list selection, the file is named after the text box. Otherwise it is named
-            // after the selected item's Content. WriteAllBytes creates the file or overwrites it.
+            // after the selected item's ToolTip. WriteAllBytes creates the file or overwrites it.
             if (ProfileList.SelectedIndex < 0)
             {
                 System.IO.File.WriteAllBytes(ProfileFolder + ProTextBox.Text + ".pf", ProfileAllData);
             }
             else
             {
-                System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileAllData);
+                System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileAllData);
             }
             
             if (savemacro)
@@ -2625,7 +2625,7 @@ namespace PritaTix.WindowControl.FVENTUSX
             EEPROM.EEPROMAddress.PL = WriteData[4];
             if (ProfileList.SelectedIndex > -1)
             {
-                byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                 ReadALLData[87] = EEPROM.EEPROMAddress.PL;
                 ReadALLData[134] = EEPROM.EEPROMAddress.PL;
                 for (int i = 0; 46 > i; i++)
@@ -2633,8 +2633,8 @@ namespace PritaTix.WindowControl.FVENTUSX
                     ReadALLData[i + 135] = EEPROM.EEPROMAddress.ProfileName[i];
                     ReadALLData[i + 88] = EEPROM.EEPROMAddress.ProfileName[i];
                 }
-                System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ReadALLData);
-                System.IO.File.Move(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
+                System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ReadALLData);
+                System.IO.File.Move(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
 
 
             }
@@ -2877,7 +2877,7 @@ namespace PritaTix.WindowControl.FVENTUSX
                 EEPROM.EEPROMAddress.PL = WriteData[4];
                 if (ProfileList.SelectedIndex > -1)
                 {
-                    byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf");
+                    byte[] ReadALLData = System.IO.File.ReadAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf");
                     ReadALLData[87] = EEPROM.EEPROMAddress.PL;
                     ReadALLData[134] = EEPROM.EEPROMAddress.PL;
                     for (int i = 0; 46 > i; i++)
@@ -2885,10 +2885,10 @@ namespace PritaTix.WindowControl.FVENTUSX
                         ReadALLData[i + 135] = EEPROM.EEPROMAddress.ProfileName[i];
                         ReadALLData[i + 88] = EEPROM.EEPROMAddress.ProfileName[i];
                     }
-                    System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ReadALLData);
+                    System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ReadALLData);
                     // The file is renamed to the name box, so the list entry and the device name
                     // stay the same.
-                    System.IO.File.Move(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).Content + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
+                    System.IO.File.Move(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
                 }
                 for (int i = 0; i < 46; i++)
                 {
