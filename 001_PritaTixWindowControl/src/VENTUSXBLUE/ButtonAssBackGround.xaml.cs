@@ -2140,7 +2140,9 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             LevelSet = new LevelSetting(BProfileRawData);
             LevelSet.ShowDialog();
             // On OK, both copies reload from the EEPROM cache starting at index 4, dropping edits
-            // made here before the level dialog opened.
+            // made here before the level dialog opened. On Cancel the level dialog has sent the
+            // cache back to the device, so only the snapshot takes it, and Apply sends the edits
+            // kept here.
             if (LevelSet.DialogResult.Value)
             {
                 for (int count = 4; BProfileData.Length > count; count++)
@@ -2149,10 +2151,17 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
                     BProfileData[count] = EEPROM.EEPROMAddress.ProfileData[count];
                 }
             }
-            // This rebuilds the controls. Afterwards the snapshot equals the working copy, so
-            // Apply sends nothing until another change, while OK still compares against the EEPROM
-            // cache.
+            else
+            {
+                for (int count = 4; BProfileData.Length > count; count++)
+                {
+                    BProfileRawData[count] = EEPROM.EEPROMAddress.ProfileData[count];
+                }
+            }
+            // This rebuilds the controls and keeps the snapshot set above.
+            byte[] RawData = BProfileRawData;
             initData(BProfileData);
+            BProfileRawData = RawData;
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
