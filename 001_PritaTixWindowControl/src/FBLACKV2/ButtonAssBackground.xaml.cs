@@ -3005,7 +3005,8 @@ namespace PritaTix.WindowControl.FBLACKV2
         /// <summary>
         /// Opens LevelSetting with the Apply baseline. If it returns true, both copies are reloaded
         /// from EEPROM.EEPROMAddress.ProfileData, dropping unapplied edits. In every case initData
-        /// then rebuilds the controls. The LevelSet field keeps the closed window for
+        /// then rebuilds the controls, and the baseline is kept, since LevelSetting's Cancel
+        /// leaves the device alone. The LevelSet field keeps the closed window for
         /// Window_Closing and Window_Activated.
         /// </summary>
         private void Level_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -3022,7 +3023,9 @@ namespace PritaTix.WindowControl.FBLACKV2
                     BProfileData[X] = EEPROM.EEPROMAddress.ProfileData[X];
                 }
 
+            var RawData = BProfileRawData;
             initData(BProfileData);
+            BProfileRawData = RawData;
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
