@@ -2677,7 +2677,10 @@ namespace PritaTix.WindowControl.VENTUS {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                 }
             }
+            // LevelSetting's Cancel leaves the device alone, so the Apply baseline is kept.
+            byte[] RawData = BProfileRawData;
             initData(BProfileData);
+            BProfileRawData = RawData;
             ApplyB.IsEnabled = true;
             OKB.IsEnabled = true;
         }
