@@ -657,7 +657,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
             // NowProfile. The cached array for that profile must already exist before this runs.
             for (int i = 0; i < BProfileData.Length; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != BProfileData[i])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i] = BProfileData[i];
                     switch (MainPage.Define.NowProfile)
