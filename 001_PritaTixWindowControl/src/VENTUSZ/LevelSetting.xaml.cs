@@ -450,15 +450,15 @@ namespace PritaTix.WindowControl.VENTUSZ
             e.Handled = true;
         }
         /// <summary>
-        /// Puts back every byte of the current profile that differs from
-        /// EEPROM.EEPROMAddress.ProfileData and sends each one. It compares against that copy
-        /// rather than BProfileRawData, so changes already sent with Apply are reverted too.
+        /// Puts back every byte of the current profile whose edited or applied value differs from
+        /// EEPROM.EEPROMAddress.ProfileData and sends each one. It also compares BProfileRawData,
+        /// so changes already sent with Apply are reverted too, even when edited back.
         /// </summary>
         private void CancelB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             for (int kc = 0; 256 > kc; kc++)
             {
-                if (BProfileData[kc + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[kc + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[kc + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[kc + 256 * MainPage.Define.NowProfile] || BProfileRawData[kc + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[kc + 256 * MainPage.Define.NowProfile])
                 {
                     BProfileData[kc + 256 * MainPage.Define.NowProfile] = EEPROM.EEPROMAddress.ProfileData[kc + 256 * MainPage.Define.NowProfile];
                     // Report layout: 0x00, 0xc4, 0x0F, 0x00, then the offset inside the 256-byte
@@ -481,7 +481,7 @@ namespace PritaTix.WindowControl.VENTUSZ
         {
             for (int l = 0; 256 > l; l++)
             {
-                if (BProfileData[l + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[l + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[l + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[l + 256 * MainPage.Define.NowProfile] || BProfileRawData[l + 256 * MainPage.Define.NowProfile] != BProfileData[l + 256 * MainPage.Define.NowProfile])
                 {
                     EEPROM.EEPROMAddress.ProfileData[l + 256 * MainPage.Define.NowProfile] = BProfileData[l + 256 * MainPage.Define.NowProfile];
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 0xc4, 0x0F, 0x00, (byte)(l), BProfileData[l + 256 * MainPage.Define.NowProfile] }, MainPage.Define.MouseDevice, 9);
