@@ -549,7 +549,7 @@ namespace PritaTix.WindowControl.VENTUSZ
         {
             for (int i = 0; i < 256; i++)
             {
-                if (BProfileData[i + (256 * MainPage.Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)])
+                if (BProfileData[i + (256 * MainPage.Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)] || BProfileRawData[i + (256 * MainPage.Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)])
                 {
                     BProfileData[i + (256 * MainPage.Define.NowProfile)] = EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)];
                     // The packet carries the offset within the profile (0..255) and the restored
@@ -571,12 +571,12 @@ namespace PritaTix.WindowControl.VENTUSZ
 
         private void OKB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // This compares against the stored profile rather than the last-applied snapshot.
-            // Bytes sent earlier by Apply are therefore saved into
-            // EEPROM.EEPROMAddress.ProfileData here as well.
+            // This compares against the stored profile and the last-applied snapshot. Bytes sent
+            // earlier by Apply are therefore saved into EEPROM.EEPROMAddress.ProfileData here as
+            // well, and bytes edited back after Apply are sent again.
             for (int i = 0; i < 256; i++)
             {
-                if (BProfileData[i + (256 * MainPage.Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)])
+                if (BProfileData[i + (256 * MainPage.Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)] || BProfileRawData[i + (256 * MainPage.Define.NowProfile)] != BProfileData[i + (256 * MainPage.Define.NowProfile)])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i + (256 * MainPage.Define.NowProfile)] = BProfileData[i + (256 * MainPage.Define.NowProfile)];
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 196, 15, 0, System.Convert.ToByte(i), BProfileData[i + (256 * MainPage.Define.NowProfile)] }, MainPage.Define.MouseDevice, 9);
