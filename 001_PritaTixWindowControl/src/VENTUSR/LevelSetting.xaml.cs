@@ -481,10 +481,10 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             for (int i = 0; 0x100 > i; i++)
             {
-                // Compares against EEPROM.EEPROMAddress.ProfileData rather than BProfileRawData,
+                // Compares EEPROM.EEPROMAddress.ProfileData with BProfileData and BProfileRawData,
                 // so bytes already sent by Apply are sent back with their old values too. Apply
                 // never updates that array.
-                if (this.BProfileData[i + (0x100 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)])
+                if (this.BProfileData[i + (0x100 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)] || this.BProfileRawData[i + (0x100 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)])
                 {
                     this.BProfileData[i + (0x100 * Define.NowProfile)] = EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)];
                     // The report carries the offset inside the profile and the new value, one
@@ -504,7 +504,7 @@ namespace PritaTix.WindowControl.VENTUSR
             {
                 // Bytes already sent by Apply still differ from EEPROM.EEPROMAddress.ProfileData,
                 // so they are stored there and sent again.
-                if (this.BProfileData[i + (0x100 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)])
+                if (this.BProfileData[i + (0x100 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)] || this.BProfileRawData[i + (0x100 * Define.NowProfile)] != this.BProfileData[i + (0x100 * Define.NowProfile)])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i + (0x100 * Define.NowProfile)] = this.BProfileData[i + (0x100 * Define.NowProfile)];
                     MainPage.Functions.SetFeature(new byte[] { 0, 0xc4, 15, 0, (byte) i, this.BProfileData[i + (0x100 * Define.NowProfile)] }, Define.MouseDevice, 9);
