@@ -551,12 +551,12 @@ namespace PritaTix.WindowControl.VENTUSR
             //2015/1/01 還原舊設定
             for (int i = 0; i < 256; i++)
             {
-                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] || BProfileRawData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
                 {//有差別才更動
                     BProfileData[i + 256 * MainPage.Define.NowProfile] = EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile];
                     // The packet carries only the offset within the profile (0–255) and the value;
-                    // NowProfile is not part of it. Cancel compares against the EEPROM copy, not
-                    // the Apply snapshot, so bytes already sent by Apply are sent back as well.
+                    // NowProfile is not part of it. Cancel also compares the Apply snapshot with the
+                    // EEPROM copy, so bytes already sent by Apply are sent back as well.
                     byte[] Send = { 0x00, 0xC4, 0x0F, 0x00, (byte)(i), BProfileData[i + 256 * MainPage.Define.NowProfile] };
                     MainPage.Functions.SetFeature(Send, MainPage.Define.MouseDevice, 9);
                 }
@@ -569,7 +569,7 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             for (int i = 0; i < 256; i++)
             {
-                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[i + 256 * MainPage.Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] || BProfileRawData[i + 256 * MainPage.Define.NowProfile] != BProfileData[i + 256 * MainPage.Define.NowProfile])
                 {//有差別才更動,範圍越小越快,檔案小就查找
                     // The shared EEPROM copy changes only here. Apply leaves it as it is, so a
                     // Cancel after Apply still treats the applied bytes as changed.
