@@ -646,7 +646,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // sent.
             for (int X = 0; this.BProfileData.Length > X; X++)
             {
-                if (this.BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X])
+                if (this.BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X] || this.BProfileRawData[X] != EEPROM.EEPROMAddress.ProfileData[X])
                 {
                     this.BProfileData[X] = EEPROM.EEPROMAddress.ProfileData[X];
                     Functions.SetFeature(new byte[] { 0, 196, 15, 0, (byte)X, this.BProfileData[X] }, Define.MouseDevice, 9);
@@ -685,8 +685,9 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 {
                     return false;
                 }
-                // Each macro byte is written at once to the working copy, the shared EEPROM copy
-                // and the mouse, so it never shows up in the later 256-byte comparison. The local
+                // Each macro byte is written at once to the working copy, the Apply baseline, the
+                // shared EEPROM copy and the mouse, so neither the later 256-byte comparison nor
+                // Cancel sends it again. The local
                 // slot is 1280 + 256 × (12 × profile + button). The device address is 6144 + 256 ×
                 // (12 × profile + button), sent as low byte then high byte. Example: profile 1,
                 // button 2, byte 0 gives local 4864 and device 9728, sent as 0 and 38. The byte
@@ -694,6 +695,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 for (int X = 0; X < MacroData.Length; X++)
                 {
                     BProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X] = MacroData[X];
+                    this.BProfileRawData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X] = MacroData[X];
                     EEPROM.EEPROMAddress.ProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X] = this.BProfileData[1280 + (256 * (12 * Define.NowProfile + ButtonNum)) + X];
                     Functions.SetFeature(new byte[] { 0, 222, (byte)((6144 + (256 * (12 * Define.NowProfile + ButtonNum)) + X) % 256), (byte)((6144 + (256 * (12 * Define.NowProfile + ButtonNum)) + X) / 256), this.MacroData[X] }, Define.MouseDevice, 9);
                 }
@@ -714,7 +716,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // profile, 0 to 255.
             for (int X = 0; 256 > X; X++)
             {
-                if (this.BProfileData[X + 256 * Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[X + 256 * Define.NowProfile])
+                if (this.BProfileData[X + 256 * Define.NowProfile] != EEPROM.EEPROMAddress.ProfileData[X + 256 * Define.NowProfile] || this.BProfileRawData[X + 256 * Define.NowProfile] != this.BProfileData[X + 256 * Define.NowProfile])
                 {
                     EEPROM.EEPROMAddress.ProfileData[X + 256 * Define.NowProfile] = this.BProfileData[X + 256 * Define.NowProfile];
                     Functions.SetFeature(new byte[] { 0, 196, 15, 0, (byte)X, this.BProfileData[X + 256 * Define.NowProfile] }, Define.MouseDevice, 9);
