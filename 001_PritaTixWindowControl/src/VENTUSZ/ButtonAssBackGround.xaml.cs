@@ -736,7 +736,7 @@ namespace PritaTix.WindowControl.VENTUSZ
             //If there is a direct change, update the current firmware to the original setting.
             for (int i = 0; i < BProfileData.Length; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x00, (byte)i, BProfileData[i] }, MainPage.Define.MouseDevice, 9);
@@ -776,8 +776,10 @@ namespace PritaTix.WindowControl.VENTUSZ
                     // first. For profile 0, button 1, i = 0, the address is 8192 + 256 = 8448,
                     // sent as 0x00 then 0x21. Each report carries one data byte.
                     BProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    BProfileRawData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     // The shared copy is updated as well: VENTUSZ's LoadKey reads the macro name
-                    // from it, and its WriteProfileData saves the macro area from it.
+                    // from it, and its WriteProfileData saves the macro area from it. As the
+                    // baseline matches too, Cancel finds no macro byte to send back.
                     EEPROM.EEPROMAddress.ProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     Functions.SetFeature(new byte[] { 0, 0xDE,
                             (Byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) % 256),
@@ -809,7 +811,7 @@ namespace PritaTix.WindowControl.VENTUSZ
                 // button 2 goes out as 55 + 10 = 65.
                 if (BProfileData[i + 256 * MainPage.Define.NowProfile]
                     !=
-                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] || BProfileRawData[i + 256 * MainPage.Define.NowProfile] != BProfileData[i + 256 * MainPage.Define.NowProfile])
                 {
 
                     EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile]
