@@ -696,7 +696,7 @@ namespace PritaTix.WindowControl.VOLOS
             //If there is a direct change, update the current firmware to the original setting.
             for (int i = 0; i < BProfileData.Length; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     Functions.SetFeature(new byte[] { 0, 0xC4, 0x0F, 0x00, (byte)i, BProfileData[i] }, MainPage.Define.MouseDevice, 9);
@@ -737,6 +737,7 @@ namespace PritaTix.WindowControl.VOLOS
                     // the address is 8192 + 256 = 8448, sent as 0x00 then 0x21. Each report
                     // carries one data byte.
                     BProfileData[2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    BProfileRawData[2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     // The shared copy is updated as well: VOLOS's LoadKey and switchProfile read
                     // the macro name from it, and Cancel then finds no macro byte to send back.
                     EEPROM.EEPROMAddress.ProfileData[2560 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
@@ -770,7 +771,7 @@ namespace PritaTix.WindowControl.VOLOS
                 // button 2 goes out as 54 + 10 = 64.
                 if (BProfileData[i + 256 * MainPage.Define.NowProfile]
                     !=
-                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                    EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] || BProfileRawData[i + 256 * MainPage.Define.NowProfile] != BProfileData[i + 256 * MainPage.Define.NowProfile])
                 {
 
                     EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile]
