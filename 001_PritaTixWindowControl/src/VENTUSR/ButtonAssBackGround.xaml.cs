@@ -643,7 +643,7 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             for (int i = 0; i < (BProfileData).Length; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     Functions.SetFeature(new Byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)i, BProfileData[i] }, Define.MouseDevice, 9);
@@ -692,9 +692,11 @@ namespace PritaTix.WindowControl.VENTUSR
                 if (MRepeat.SelectedIndex == -1) return false;
                 for (int i = 0; i < (MacroData).Length; i++)
                 {
-                    // The bytes are copied into both the working copy and the EEPROM copy before
-                    // sending, so a later Cancel finds no difference to undo for the macro block.
+                    // The bytes are copied into the working copy, the Apply baseline and the EEPROM
+                    // copy before sending, so a later Cancel finds no difference to undo for the
+                    // macro block.
                     BProfileData[0x500 + (0x700 * Define.NowProfile) + (0x100 * ButtonNum) + i] = MacroData[i];
+                    BProfileRawData[0x500 + (0x700 * Define.NowProfile) + (0x100 * ButtonNum) + i] = MacroData[i];
                     EEPROM.EEPROMAddress.ProfileData[0x500 + (0x700 * (Define.NowProfile)) + (0x100 * ButtonNum) + i] = BProfileData[0x500 + (0x700 * (Define.NowProfile)) + (0x100 * ButtonNum) + i];
                     // Each byte goes out as its own report with a 16-bit address, low byte first.
                     // Every button owns 0x100 bytes from 0x1800, seven buttons per profile.
@@ -720,7 +722,7 @@ namespace PritaTix.WindowControl.VENTUSR
                 // Only the current profile's 256 bytes are compared. Each changed byte is written
                 // into the EEPROM copy and sent with its offset inside the profile (0 to 255), so
                 // the copy matches the device before the dialog closes.
-                if (BProfileData[i + (256 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * Define.NowProfile)])
+                if (BProfileData[i + (256 * Define.NowProfile)] != EEPROM.EEPROMAddress.ProfileData[i + (256 * Define.NowProfile)] || BProfileRawData[i + (256 * Define.NowProfile)] != BProfileData[i + (256 * Define.NowProfile)])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i + (256 * Define.NowProfile)] = BProfileData[i + (256 * Define.NowProfile)];
                     Functions.SetFeature(new Byte[] { 0x00, 0xC4, 0x0F, 0x00, Convert.ToByte(i), BProfileData[i + (256 * Define.NowProfile)] }, Define.MouseDevice, 9);
