@@ -25,7 +25,8 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
         private byte[] BProfileData;
         /// <summary>
         /// This is a snapshot of what Apply last sent, and Apply sends only the bytes that differ
-        /// from it. OK and Cancel compare against the EEPROM cache instead.
+        /// from it. OK and Cancel also compare against the EEPROM cache, so they resend bytes
+        /// Apply left different on the device.
         /// </summary>
         private byte[] BProfileRawData;
         private int ButtonNum;
@@ -679,7 +680,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             // Apply never updates that cache, so this also undoes anything Apply already sent.
             for (int count = 4; BProfileData.Length > count; count++)
             {
-                if (BProfileData[count] != EEPROM.EEPROMAddress.ProfileData[count])
+                if (BProfileData[count] != EEPROM.EEPROMAddress.ProfileData[count] || BProfileRawData[count] != EEPROM.EEPROMAddress.ProfileData[count])
                 {
                     BProfileData[count] = EEPROM.EEPROMAddress.ProfileData[count];
                     // The address rule is the same as in Apply and OK: index minus 4. The loop
@@ -1040,7 +1041,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE {
             // per-profile copy, so a later Cancel or reload keeps it.
             for (int count = 0; BProfileData.Length > count; count++)
             {
-                if (BProfileData[count] != EEPROM.EEPROMAddress.ProfileData[count])
+                if (BProfileData[count] != EEPROM.EEPROMAddress.ProfileData[count] || BProfileRawData[count] != BProfileData[count])
                 {
                     EEPROM.EEPROMAddress.ProfileData[count] = BProfileData[count];
                     switch (Define.NowProfile)
