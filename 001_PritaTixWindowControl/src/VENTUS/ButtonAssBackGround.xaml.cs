@@ -878,7 +878,7 @@ namespace PritaTix.WindowControl.VENTUS {
             //切換清空狀態
             for (int i = 0; BProfileData.Length > i; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)i, BProfileData[i] }, MainPage.Define.MouseDevice, 0x09);
@@ -1918,7 +1918,7 @@ namespace PritaTix.WindowControl.VENTUS {
 
             for (int i = 0; BProfileData.Length > i; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != BProfileData[i])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i] = BProfileData[i];
                     switch (MainPage.Define.NowProfile)
