@@ -28,8 +28,8 @@ namespace PritaTix.WindowControl.FBLACKV2
         private byte[] BProfileData;
         /// <summary>
         /// Copy of the bytes as loaded or as last sent by Apply. Apply sends only the indexes where
-        /// the working copy differs from this array. OK and Cancel compare against
-        /// EEPROM.EEPROMAddress.ProfileData instead.
+        /// the working copy differs from this array. OK and Cancel also compare against
+        /// EEPROM.EEPROMAddress.ProfileData, so they resend what Apply left different there.
         /// </summary>
         private byte[] BProfileRawData;
         /// <summary>
@@ -1064,7 +1064,7 @@ namespace PritaTix.WindowControl.FBLACKV2
         {
             for (var X = 0; BProfileData.Length > X; X++)
             {
-                if (BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X])
+                if (BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X] || BProfileRawData[X] != EEPROM.EEPROMAddress.ProfileData[X])
                 {
                     BProfileData[X] = EEPROM.EEPROMAddress.ProfileData[X];
                     // Same per-byte report as Apply and OK: the index, then the value. (byte)X
@@ -2074,7 +2074,7 @@ namespace PritaTix.WindowControl.FBLACKV2
 
             for (var X = 0; BProfileData.Length > X; X++)
             {
-                if (BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X])
+                if (BProfileData[X] != EEPROM.EEPROMAddress.ProfileData[X] || BProfileRawData[X] != BProfileData[X])
                 {
                     EEPROM.EEPROMAddress.ProfileData[X] = BProfileData[X];
 
