@@ -611,7 +611,7 @@ namespace PritaTix.WindowControl.THERON
             // example, a changed byte at 80 is sent as { 0x00, 0xC4, 0x0F, 0x00, 80, value }.
             for (int k = 0; k <= BProfileData.Length - 1; k++)
             {
-                if (BProfileData[k] != EEPROM.EEPROMAddress.ProfileData[k])
+                if (BProfileData[k] != EEPROM.EEPROMAddress.ProfileData[k] || BProfileRawData[k] != EEPROM.EEPROMAddress.ProfileData[k])
                 {
                     BProfileData[k] = EEPROM.EEPROMAddress.ProfileData[k];
                     // The offset is carried in one byte, so this report form can only address
