@@ -669,13 +669,13 @@ namespace PritaTix.WindowControl.L10MAIR
                     Data[BaseAddress + 23 + Data[BaseAddress + 21] * 3] = Data[BaseAddress + 23];
                     Data[BaseAddress + 24 + Data[BaseAddress + 21] * 3] = Data[BaseAddress + 24];
                 }
-                else if (WheelB.IsChecked.Value)
+                else if (WheelB.IsChecked.Value && Data[BaseAddress + 48] < 8)
                 {
                     Data[BaseAddress + 49 + Data[BaseAddress + 48] * 3] = Data[BaseAddress + 49];
                     Data[BaseAddress + 50 + Data[BaseAddress + 48] * 3] = Data[BaseAddress + 50];
                     Data[BaseAddress + 51 + Data[BaseAddress + 48] * 3] = Data[BaseAddress + 51];
                 }
-                else if (LeftB.IsChecked.Value)
+                else if (LeftB.IsChecked.Value && Data[BaseAddress + 75] < 8)
                 {
                     Data[BaseAddress + 76 + Data[BaseAddress + 75] * 3] = Data[BaseAddress + 76];
                     Data[BaseAddress + 77 + Data[BaseAddress + 75] * 3] = Data[BaseAddress + 77];
