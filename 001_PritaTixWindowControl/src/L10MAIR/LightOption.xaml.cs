@@ -501,8 +501,13 @@ namespace PritaTix.WindowControl.L10MAIR
                 {
                     STime.Text = "1";
                 }
-                Data[BaseAddress + 3] = (byte)(Convert.ToInt32(STime.Text) * 1000 * 60 / 512 % 256);
-                Data[BaseAddress + 4] = (byte)(Convert.ToInt32(STime.Text) * 1000 * 60 / 512 / 256);
+                int Minutes;
+                if (int.TryParse(STime.Text, out Minutes))
+                {
+                    long Units = Math.Min((long)Minutes * 1000 * 60 / 512, 65535);
+                    Data[BaseAddress + 3] = (byte)(Units % 256);
+                    Data[BaseAddress + 4] = (byte)(Units / 256);
+                }
                 for (int i = 0; i < Data.Length; i++)
                 {
                     EEPROM.EEPROMAddress.ProfileData[i] = Data[i];
