@@ -235,8 +235,9 @@ namespace PritaTix.WindowControl.VENTUSZ
                 int sleepTime;
                 if (int.TryParse(this.STime.Text, out sleepTime))
                 {
-                    this.Data[4 + this.BaseAddress] = (Byte)((sleepTime * 1000 * 60 / 512) % 256);
-                    this.Data[5 + this.BaseAddress] = (Byte)((sleepTime * 1000 * 60 / 512) / 256);
+                    long units = Math.Min((long)sleepTime * 1000 * 60 / 512, 65535);
+                    this.Data[4 + this.BaseAddress] = (Byte)(units % 256);
+                    this.Data[5 + this.BaseAddress] = (Byte)(units / 256);
                 }
                 for (int I = 0; I < this.Data.Length; I++)
                 {
