@@ -676,13 +676,13 @@ namespace PritaTix.WindowControl.VENTUSR
         {
             try
             {
-                if (LOGOB.IsChecked.Value == true)
+                if (LOGOB.IsChecked.Value == true && Data[BaseAddress + 27] < 8)
                 {
                     Data[BaseAddress + 28 + Data[BaseAddress + 27] * 3] = Data[BaseAddress + 28];
                     Data[BaseAddress + 29 + Data[BaseAddress + 27] * 3] = Data[BaseAddress + 29];
                     Data[BaseAddress + 30 + Data[BaseAddress + 27] * 3] = Data[BaseAddress + 30];
                 }
-                else if (WheelB.IsChecked.Value == true)
+                else if (WheelB.IsChecked.Value == true && Data[BaseAddress + 54] < 8)
                 {
                     Data[BaseAddress + 55 + Data[BaseAddress + 54] * 3] = Data[BaseAddress + 55];
                     Data[BaseAddress + 56 + Data[BaseAddress + 54] * 3] = Data[BaseAddress + 56];
