@@ -476,8 +476,13 @@ namespace PritaTix.WindowControl.VENTUSR
             {
                 // Inverse of the conversion in initData, in integer arithmetic. Example: 60
                 // minutes gives 60 * 60000 / 512 = 7031, stored as low byte 119 and high byte 27.
-                Data[4 + BaseAddress] = (byte)((Convert.ToInt32(STime.Text) * 1000 * 60 / 512) % 256);
-                Data[5 + BaseAddress] = (byte)(Convert.ToInt32(STime.Text) * 1000 * 60 / 512 / 256);
+                int Minutes;
+                if (int.TryParse(STime.Text, out Minutes))
+                {
+                    long Units = Math.Min((long)Minutes * 1000 * 60 / 512, 65535);
+                    Data[4 + BaseAddress] = (byte)(Units % 256);
+                    Data[5 + BaseAddress] = (byte)(Units / 256);
+                }
                 // Data holds every profile, so the whole array is copied into the shared store.
                 // Only this profile's block is edited in this dialog.
                 for (int i = 0; i < Data.Length; i++)
