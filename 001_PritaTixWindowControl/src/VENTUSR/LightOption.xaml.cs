@@ -57,6 +57,8 @@ namespace PritaTix.WindowControl.VENTUSR
         /// The picker square. It is redrawn on every hue change and read back on every click.
         /// </summary>
         System.Drawing.Bitmap ColorBitmap1 = new System.Drawing.Bitmap(168, 168);
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// RGB values for 217 hues, three bytes each. The count 217 matches the hue slider's range
         /// of 0 to 216.
@@ -1842,7 +1844,9 @@ namespace PritaTix.WindowControl.VENTUSR
             }
             ImageBrush A = new ImageBrush();
 
-            A.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(ColorBitmap1.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            IntPtr HBitmap = ColorBitmap1.GetHbitmap();
+            A.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(HBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(HBitmap);
             colorbg.Background = A;
             A = null;
             // Writing RGBText raises RGBText_TextChanged. That handler fills the R, G and B fields
