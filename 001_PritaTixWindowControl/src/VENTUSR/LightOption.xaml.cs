@@ -1789,11 +1789,16 @@ namespace PritaTix.WindowControl.VENTUSR
                 }
             }
 
-            // Assigning slider.Value raises slider_ValueChanged, which redraws the square and
-            // rewrites RGBText. The comparison skips that work when the hue has not moved.
+            // Assigning slider.Value raises slider_ValueChanged, which redraws the square; RGBText
+            // is kept as it was and no colour is stored. The comparison skips that work when the
+            // hue has not moved.
             if (slider.Value != colorx)
             {
+                string KeepText = RGBText.Text;
+                RGBText.TextChanged -= new TextChangedEventHandler(RGBText_TextChanged);
                 slider.Value = colorx;
+                RGBText.Text = KeepText;
+                RGBText.TextChanged += new TextChangedEventHandler(RGBText_TextChanged);
             }
 
             // The pulse layout moves ColorSelect from a top margin of 87 down to 137. The marker's
