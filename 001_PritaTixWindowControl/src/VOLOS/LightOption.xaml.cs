@@ -27,6 +27,8 @@ namespace PritaTix.WindowControl.VOLOS
         SolidColorBrush Color1 = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
         int BaseAddress = 256 * MainPage.Define.NowProfile;
         Bitmap ColorBitmap1 = new Bitmap(168, 168);
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         byte[] colorarray = new byte[651];
         /// <summary>
         /// The four lighting zones of a 256-byte VOLOS profile, four bytes each: the mode at +0
@@ -296,7 +298,9 @@ namespace PritaTix.WindowControl.VOLOS
             }
 
             System.Windows.Media.ImageBrush pickerBrush = new System.Windows.Media.ImageBrush();
-            pickerBrush.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(ColorBitmap1.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = ColorBitmap1.GetHbitmap();
+            pickerBrush.ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
             colorbg.Background = pickerBrush;
             pickerBrush = null;
 
