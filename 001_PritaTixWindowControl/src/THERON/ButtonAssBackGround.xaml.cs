@@ -392,6 +392,8 @@ namespace PritaTix.WindowControl.THERON
                     Function.SelectedIndex = 7;
                     break;
             }
+            // Kept so that Cancel can write these two values back to the registry.
+            LaunchApp = MainPage.Functions.RunApp(MainPage.Define.NowProfile, ButtonNum, false, MainPage.Define.ModelName);
         }
 
         private void initData(byte[] Data)
