@@ -1787,11 +1787,16 @@ namespace PritaTix.WindowControl.VENTUSZ
                     ProTextBox.Text = Encoding.Unicode.GetString(Name).Remove(EEPROM.EEPROMAddress.ProfileData[209 + (ProfileLength * Define.NowProfile)] / 2);
                     // When the index changes, selecting the matching file raises
                     // ProfileList_SelectionChanged, which loads that file into this slot and
-                    // writes it to the device. A match returns before ShowDeviceSetting below.
+                    // writes it to the device. A match that changes the index returns before
+                    // ShowDeviceSetting below.
                     for (int i = 0; ProfileList.Items.Count > i; i++)
                     {
                         if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                         {
+                            if (ProfileList.SelectedIndex == i)
+                            {
+                                break;
+                            }
                             windowactive = false;
                             ProfileList.SelectedIndex = i;
                             windowactive = true;
