@@ -1608,9 +1608,12 @@ namespace PritaTix.WindowControl.VENTUSXOP
                     {
                         // A matching item is selected, and when the index changes this raises
                         // ProfileList_SelectionChanged, which loads that file into the current
-                        // profile. The method then returns here.
+                        // profile. The method then returns here; an item already selected only
+                        // ends the search, so ShowDeviceSetting below runs.
                         if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                         {
+                            if (ProfileList.SelectedIndex == i)
+                                break;
                             windowactive = false;
                             ProfileList.SelectedIndex = i;
                             windowactive = true;
