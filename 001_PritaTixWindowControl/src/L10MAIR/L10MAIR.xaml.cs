@@ -1796,14 +1796,16 @@ namespace PritaTix.WindowControl.L10MAIR
                 try
                 {
                     ProTextBox.Text = System.Text.Encoding.Unicode.GetString(Buffer).Remove(EEPROM.EEPROMAddress.ProfileData[208 + ProfileLength * MainPage.Define.NowProfile] / 2);
-                    // On a match the method returns here, and ShowDeviceSetting below does not
-                    // run. Selecting the entry raises ProfileList_SelectionChanged only if the
-                    // index changes. That handler loads the file into this profile and writes it
-                    // to the device.
+                    // On a match that changes the index the method returns here, and
+                    // ShowDeviceSetting below does not run. Selecting the entry raises
+                    // ProfileList_SelectionChanged only if the index changes. That handler loads
+                    // the file into this profile and writes it to the device.
                     for (int i = 0; ProfileList.Items.Count > i; i++)
                     {
                         if (((System.Windows.Controls.ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text.ToString())
                         {
+                            if (ProfileList.SelectedIndex == i)
+                                break;
                             windowactive = false;
                             ProfileList.SelectedIndex = i;
                             windowactive = true;
