@@ -1485,13 +1485,17 @@ namespace PritaTix.WindowControl.L10M
                     {
                         if (((ComboBoxItem)ProfileList.Items[x]).Content.ToString() == ProTextBox.Text.ToString())
                         {
+                            if (ProfileList.SelectedIndex == x)
+                            {
+                                break;
+                            }
                             windowactive = false;
                             ProfileList.SelectedIndex = x;
                             windowactive = true;
                             Mouse.OverrideCursor = Cursors.Arrow;
                             // Returning here skips the 0xC4 command and ShowDeviceSetting below.
-                            // When SelectedIndex actually changes, ProfileList_SelectionChanged
-                            // writes that file into the profile and refreshes the display instead.
+                            // SelectedIndex changes here, so ProfileList_SelectionChanged writes
+                            // that file into the profile and refreshes the display instead.
                             return;
                         }
                         if (ProfileList.Items.Count == x + 1)
