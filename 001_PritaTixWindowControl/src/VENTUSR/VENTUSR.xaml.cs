@@ -1824,6 +1824,10 @@ namespace PritaTix.WindowControl.VENTUSR
                     {
                         if (((ComboBoxItem)ProfileList.Items[i]).Content.ToString() == ProTextBox.Text)
                         {
+                            if (ProfileList.SelectedIndex == i)
+                            {
+                                break;
+                            }
                             windowactive = false;
                             ProfileList.SelectedIndex = i;
                             windowactive = true;
@@ -1843,8 +1847,8 @@ namespace PritaTix.WindowControl.VENTUSR
                     ProfileList.SelectedIndex = -1;
                 }
 
-                // When a list entry matches, the method returns above. The labels are then
-                // refreshed by ProfileList_SelectionChanged if the selection changed.
+                // When a list entry matches and the selection changes, the method returns above.
+                // The labels are then refreshed by ProfileList_SelectionChanged.
                 ShowDeviceSetting();
                 Mouse.OverrideCursor = Cursors.Arrow;
             }
