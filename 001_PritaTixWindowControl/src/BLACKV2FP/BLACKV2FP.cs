@@ -2428,12 +2428,16 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 CBI = (ComboBoxItem) ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
-                    // Copies are taken from the base name before the first underscore, so copying
-                    // "Game_2" adds another Game_N made from Game.pf. With no underscore, IndexOf
+                    // Copies are named from the base name before the first underscore, so copying
+                    // "Game_2" adds another Game_N made from Game_2.pf. With no underscore, IndexOf
                     // returns -1 and Remove throws ArgumentOutOfRangeException; a missing base
-                    // file makes File.Copy throw an IOException. Both fall back to the full name
-                    // as the base, e.g. Game_2_1.pf.
-                    CopyFile(ProfileFolder + CBI.ToolTip.ToString().Remove(CBI.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    // file Game.pf keeps the full name. Both fall back to the full name as the
+                    // base, e.g. Game_2_1.pf.
+                    string Base = ProfileFolder + CBI.ToolTip.ToString().Remove(CBI.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = ProfileFolder + CBI.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(ProfileFolder + CBI.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
