@@ -2736,11 +2736,15 @@ namespace PritaTix.WindowControl.FBLACKV2
                 try
                 {
                     // The base name is everything before the first "_". Copying "Raid_2" therefore
-                    // copies Raid.pf to the first free Raid_n.pf. A name without "_" makes
-                    // Remove(-1) throw ArgumentOutOfRangeException, and a missing base file makes
-                    // File.Copy throw. Both land in the catch, which copies the selected file
-                    // itself.
-                    CopyFile(ProfileFolder + Temp.ToolTip.ToString().Remove(Temp.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    // copies Raid_2.pf to the first free Raid_n.pf. Without a Raid.pf the full name
+                    // is the base instead. A name without "_" makes Remove(-1) throw
+                    // ArgumentOutOfRangeException, and the catch copies the selected file under
+                    // its full name.
+                    string Base = ProfileFolder + Temp.ToolTip.ToString().Remove(Temp.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = ProfileFolder + Temp.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(ProfileFolder + Temp.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (System.SystemException)
                 {
