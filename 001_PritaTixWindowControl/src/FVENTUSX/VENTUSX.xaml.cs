@@ -2695,7 +2695,11 @@ namespace PritaTix.WindowControl.FVENTUSX
                         // from the base name. A name with no underscore makes Remove(-1) throw
                         // ArgumentOutOfRangeException, and the catch then copies using the full
                         // name.
-                        CopyFile(ProfileFolder + ControlSecltedProfile.ToolTip.ToString().Remove(ControlSecltedProfile.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                        string Base = ProfileFolder + ControlSecltedProfile.ToolTip.ToString().Remove(ControlSecltedProfile.ToolTip.ToString().IndexOf("_"));
+                        if (!System.IO.File.Exists(Base + ".pf")) Base = ProfileFolder + ControlSecltedProfile.ToolTip;
+                        int N = 1;
+                        while (System.IO.File.Exists(Base + "_" + N + ".pf")) N++;
+                        System.IO.File.Copy(ProfileFolder + ControlSecltedProfile.ToolTip + ".pf", Base + "_" + N + ".pf");
                     }
                     catch (SystemException)
                     {
