@@ -1985,13 +1985,17 @@ namespace PritaTix.WindowControl.L10M
                 SelectProfile = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
-                    // The base name is the label up to its first "_", and CopyFile copies
-                    // "<base>.pf" to the first free "<base>_n.pf". Example: "Game_2" copies
-                    // "Game.pf" to "Game_1.pf" when that name is free. Without "_", Remove(-1)
-                    // throws ArgumentOutOfRangeException. A missing "<base>.pf" throws
-                    // FileNotFoundException. Either way the catch copies the whole name instead,
+                    // The base name is the label up to its first "_", and the selected file is
+                    // copied to the first free "<base>_n.pf". Example: "Game_2" copies
+                    // "Game_2.pf" to "Game_1.pf" when that name is free. A missing "<base>.pf"
+                    // keeps the whole name as the base. Without "_", Remove(-1) throws
+                    // ArgumentOutOfRangeException, and the catch copies the whole name instead,
                     // e.g. "Game_2.pf" to "Game_2_1.pf".
-                    CopyFile(Define.ProfileFolder + SelectProfile.ToolTip.ToString().Remove(SelectProfile.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    string Base = Define.ProfileFolder + SelectProfile.ToolTip.ToString().Remove(SelectProfile.ToolTip.ToString().IndexOf("_"));
+                    if (!System.IO.File.Exists(Base + ".pf")) Base = Define.ProfileFolder + SelectProfile.ToolTip;
+                    int N = 1;
+                    while (System.IO.File.Exists(Base + "_" + N + ".pf")) N++;
+                    System.IO.File.Copy(Define.ProfileFolder + SelectProfile.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException E)
                 {
