@@ -2352,9 +2352,9 @@ namespace PritaTix.WindowControl.L10MAIR
 
         /// <summary>
         /// Duplicates the selected profile. The name is cut at its first underscore, so copying
-        /// "FPS_2" copies FPS.pf to the next free FPS_N.pf. Without an underscore, Remove(-1)
-        /// throws and the full name is used. A missing base file also makes the copy throw and
-        /// falls back to the full name.
+        /// "FPS_2" copies FPS_2.pf to the next free FPS_N.pf. Without an underscore, Remove(-1)
+        /// throws and the full name is used. A missing base file FPS.pf also keeps the full
+        /// name.
         /// </summary>
         private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -2364,7 +2364,11 @@ namespace PritaTix.WindowControl.L10MAIR
                 item = (System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
-                    CopyFile(MainPage.Define.ProfileFolder + item.ToolTip.ToString().Remove(item.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    string Base = MainPage.Define.ProfileFolder + item.ToolTip.ToString().Remove(item.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + item.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(MainPage.Define.ProfileFolder + item.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
