@@ -1988,7 +1988,11 @@ namespace PritaTix.WindowControl.VENTUS
       ComboBoxItem comboBoxItem = (ComboBoxItem) this.ProfileList.Items[this.ProfileList.SelectedIndex];
       try
       {
-        this.CopyFile(this.ProfileFolder + comboBoxItem.ToolTip.ToString().Remove(comboBoxItem.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+        string Base = this.ProfileFolder + comboBoxItem.ToolTip.ToString().Remove(comboBoxItem.ToolTip.ToString().IndexOf("_"));
+        if (!System.IO.File.Exists(Base + ".pf")) Base = this.ProfileFolder + comboBoxItem.ToolTip;
+        int N = 1;
+        while (System.IO.File.Exists(Base + "_" + N + ".pf")) N++;
+        System.IO.File.Copy(this.ProfileFolder + comboBoxItem.ToolTip + ".pf", Base + "_" + N + ".pf");
       }
       catch (SystemException ex)
       {
