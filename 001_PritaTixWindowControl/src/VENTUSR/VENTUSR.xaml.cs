@@ -2330,7 +2330,11 @@ namespace PritaTix.WindowControl.VENTUSR
                     // The name is cut at its first "_", so copying "Name_1" yields the next free
                     // "Name_n" rather than "Name_1_1". With no "_", Remove(-1) throws, and the
                     // full name is used instead.
-                    CopyFile(MainPage.Define.ProfileFolder + O.ToolTip.ToString().Remove(O.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    string Base = MainPage.Define.ProfileFolder + O.ToolTip.ToString().Remove(O.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + O.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(MainPage.Define.ProfileFolder + O.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
