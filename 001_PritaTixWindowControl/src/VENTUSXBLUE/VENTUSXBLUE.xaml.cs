@@ -2412,12 +2412,18 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 				//讀取物項
 				ComboBoxItem CBI = new ComboBoxItem();
 				CBI = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
-				// The source is the name up to the first underscore, so copying "Game_1" copies
-				// "Game.pf" again. Without an underscore, Remove(-1) throws
-				// ArgumentOutOfRangeException and the catch uses the full name. The catch path
-				// also runs when the shortened file can't be copied.
+				// The copy is named from the name up to the first underscore, so copying "Game_1"
+				// copies "Game_1.pf" to the next free "Game_N.pf"; without a "Game.pf" the full
+				// name is kept. Without an underscore, Remove(-1) throws
+				// ArgumentOutOfRangeException and the catch uses the full name.
 				try
-				{ CopyFile(ProfileFolder + CBI.ToolTip.ToString().Remove(CBI.ToolTip.ToString().IndexOf("_")),1, ".pf"); }
+				{
+					string Base = ProfileFolder + CBI.ToolTip.ToString().Remove(CBI.ToolTip.ToString().IndexOf("_"));
+					if (!File.Exists(Base + ".pf")) Base = ProfileFolder + CBI.ToolTip;
+					int N = 1;
+					while (File.Exists(Base + "_" + N + ".pf")) N++;
+					File.Copy(ProfileFolder + CBI.ToolTip + ".pf", Base + "_" + N + ".pf");
+				}
 				catch (SystemException) { CopyFile(ProfileFolder + CBI.ToolTip.ToString(), 1, ".pf"); }
 				ListProfile();
 				CBI = null;
