@@ -2087,10 +2087,14 @@ namespace PritaTix.WindowControl.VENTUSXOP
                 try
                 {
                     // Cutting at the first underscore numbers copies of copies from the base name,
-                    // so "Game_2" copies Game.pf. Without an underscore, IndexOf returns -1 and
-                    // Remove throws, and the catch copies the item under its full name; a missing
-                    // base file also ends up there.
-                    CopyFile(MainPage.Define.ProfileFolder + aa.ToolTip.ToString().Remove(aa.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    // so "Game_2" is copied to the next free Game_N.pf; a missing base file keeps
+                    // the full name. Without an underscore, IndexOf returns -1 and Remove throws,
+                    // and the catch copies the item under its full name.
+                    string Base = MainPage.Define.ProfileFolder + aa.ToolTip.ToString().Remove(aa.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + aa.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(MainPage.Define.ProfileFolder + aa.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException) { CopyFile(MainPage.Define.ProfileFolder + aa.ToolTip, 1, ".pf"); }
                 ListProfile();
