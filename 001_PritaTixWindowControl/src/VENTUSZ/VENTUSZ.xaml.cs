@@ -2260,11 +2260,15 @@ namespace PritaTix.WindowControl.VENTUSZ
                 ComboBoxItem Pro = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
-                    // The copy starts from the part of the name before the first "_"; for example,
-                    // "Game_2" copies Game.pf. With no "_", Remove(-1) throws, and a missing base
-                    // file makes File.Copy throw. Both cases fall back to copying the selected
-                    // file itself, such as Game_2.pf to Game_2_1.pf.
-                    CopyFile(Define.ProfileFolder + Pro.ToolTip.ToString().Remove(Pro.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    // The copy is named from the part of the name before the first "_"; for
+                    // example, "Game_2" is copied to the next free Game_N.pf. A missing base file
+                    // keeps the full name, and with no "_", Remove(-1) throws and the catch copies
+                    // under the full name, such as Game_2.pf to Game_2_1.pf.
+                    string Base = Define.ProfileFolder + Pro.ToolTip.ToString().Remove(Pro.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = Define.ProfileFolder + Pro.ToolTip;
+                    int N = 1;
+                    while (File.Exists(Base + "_" + N + ".pf")) N++;
+                    File.Copy(Define.ProfileFolder + Pro.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
