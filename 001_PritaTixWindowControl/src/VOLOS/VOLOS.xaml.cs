@@ -2221,7 +2221,11 @@ namespace PritaTix.WindowControl.VOLOS
                     // The base name is the tooltip up to its first '_'. For "Profile#01_2" that is
                     // "Profile#01". Without a '_', IndexOf returns -1, Remove throws
                     // ArgumentOutOfRangeException, and the catch uses the whole name.
-                    CopyFile(MainPage.Define.ProfileFolder + LoV.ToolTip.ToString().Remove(LoV.ToolTip.ToString().IndexOf("_")), 1, ".pf");
+                    string Base = MainPage.Define.ProfileFolder + LoV.ToolTip.ToString().Remove(LoV.ToolTip.ToString().IndexOf("_"));
+                    if (!System.IO.File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + LoV.ToolTip;
+                    int N = 1;
+                    while (System.IO.File.Exists(Base + "_" + N + ".pf")) N++;
+                    System.IO.File.Copy(MainPage.Define.ProfileFolder + LoV.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
                 catch (SystemException)
                 {
