@@ -857,10 +857,11 @@ namespace PritaTix.WindowControl.VENTUSR
             try
             {
                 var Data = MainPage.Functions.HIDSetFeature(new byte[] { 0x0c, 0xc4, 0x13, 0x00, 0x00 }, MainPage.Define.HIDDevice, MainPage.Define.HIDDevice, 2053, 14, 0, 2053u, 500);
-                // An answer whose first byte is 255 ends the load before LoadDone is set. An
-                // exception, by contrast, falls through to the end and still sets it.
+                // An answer whose first byte is 255 ends the load, with LoadDone set as after an
+                // exception, so the window is enabled again.
                 if (Data[0] == 255)
                 {
+                    LoadDone = true;
                     return;
                 }
                 for (int i = 0; i < ProfileLength * 5; i++)
@@ -878,6 +879,7 @@ namespace PritaTix.WindowControl.VENTUSR
                     Data = MainPage.Functions.HIDSetFeature(new byte[] { 0x0c, 0xc4, 0x13, (byte)Block, 0x00 }, MainPage.Define.HIDDevice, MainPage.Define.HIDDevice, 2053, 14, 0, 2053u, 500);
                     if (Data[0] == 255)
                     {
+                        LoadDone = true;
                         return;
                     }
                     for (int i = 0; i < 0x800; i++)
