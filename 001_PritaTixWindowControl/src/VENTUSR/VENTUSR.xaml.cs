@@ -2358,10 +2358,10 @@ namespace PritaTix.WindowControl.VENTUSR
                 File.Delete(MainPage.Define.ProfileFolder + O.ToolTip + ".pf");
                 ListProfile();
                 O = null;
+                // Index 0 loads the first file into the current profile and writes it to the
+                // device through SelectionChanged.
+                ProfileList.SelectedIndex = 0;
             }
-            // Index 0 loads the first file into the current profile and writes it to the device
-            // through SelectionChanged.
-            ProfileList.SelectedIndex = 0;
         }
 
         private void NewFile(string FileExtension, byte[] File, string FileFloder, string FileName, string FileCount)
