@@ -546,9 +546,9 @@ namespace PritaTix.WindowControl.VENTUSZ
         /// </summary>
         private void LIMG_Tick(object sender, EventArgs e)
         {
-            // Only a state exactly equal to Running keeps the animation going; any other state is
-            // treated as finished.
-            if (System.Threading.ThreadState.Running == ReadWriteThread.ThreadState)
+            // The animation keeps going while the thread is alive in any state, such as
+            // WaitSleepJoin; only an ended thread is treated as finished.
+            if (ReadWriteThread.IsAlive)
             {
                 switch (Conuter)
                 {
@@ -923,7 +923,7 @@ namespace PritaTix.WindowControl.VENTUSZ
 
         /// <summary>
         /// This runs on ReadWriteThread and fills ProfileData and ProfileDataTemp while MainG is
-        /// disabled. LIMG_Tick enables the window again once the thread is no longer Running.
+        /// disabled. LIMG_Tick enables the window again once the thread has ended.
         /// </summary>
         private void LoadProfileData()
         {
