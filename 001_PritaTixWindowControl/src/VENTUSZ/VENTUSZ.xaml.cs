@@ -2198,7 +2198,7 @@ namespace PritaTix.WindowControl.VENTUSZ
             dialog.FileName = "";
             dialog.InitialDirectory = Define.ProfileFolder;
             dialog.Filter = "Profile File(*.Pf)|*.pf";
-            dialog.ShowDialog();
+            if (true != dialog.ShowDialog()) { return; }
             // The chosen file is copied into ProfileFolder, replacing any file of the same name.
             if (dialog.FileName != string.Empty) { try { File.Copy(dialog.FileName, Define.ProfileFolder + dialog.SafeFileName, true); } catch (SystemException) { } }
             // Selecting the imported file runs ProfileList_SelectionChanged, which loads it into
