@@ -2287,10 +2287,10 @@ namespace PritaTix.WindowControl.VENTUSZ
                 File.Delete(Define.ProfileFolder + Pro.ToolTip + ".pf");
                 ListProfile();
                 Pro = null;
+                // If this changes the selection, ProfileList_SelectionChanged loads the first file
+                // into the current slot and writes it to the device.
+                ProfileList.SelectedIndex = 0;
             }
-            // This always runs. If it changes the selection, ProfileList_SelectionChanged loads
-            // the first file into the current slot and writes it to the device.
-            ProfileList.SelectedIndex = 0;
         }
         /// <summary>
         /// This creates FileName + FileCount + FileExtension from the given bytes, with the file's
