@@ -2012,7 +2012,8 @@ namespace PritaTix.WindowControl.VENTUSXOP
             dlg.FileName = "";
             dlg.InitialDirectory = MainPage.Define.ProfileFolder;
             dlg.Filter = "Profile File(*.Pf)|*.pf";
-            dlg.ShowDialog();
+            if (dlg.ShowDialog() != true)
+                return;
             if (dlg.FileName != string.Empty)
             {
                 // The chosen file is copied into ProfileFolder under its own name, replacing any
