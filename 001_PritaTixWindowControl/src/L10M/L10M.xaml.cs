@@ -1903,7 +1903,8 @@ namespace PritaTix.WindowControl.L10M
             OpenFileExplorer.FileName = "";
             OpenFileExplorer.InitialDirectory = Define.ProfileFolder;
             OpenFileExplorer.Filter = "Profile File(*.Pf)|*.pf";
-            OpenFileExplorer.ShowDialog();
+            if (OpenFileExplorer.ShowDialog() != true)
+                return;
             if (OpenFileExplorer.FileName != String.Empty)
             {
                 try
