@@ -2017,11 +2017,10 @@ namespace PritaTix.WindowControl.L10M
                 System.IO.File.Delete(Define.ProfileFolder + SelectProfile.ToolTip + ".pf");
                 ListProfile();
                 SelectProfile = null;
+                // If the index changes, ProfileList_SelectionChanged loads the first file into the
+                // active profile and writes it.
+                ProfileList.SelectedIndex = 0;
             }
-            // Runs even when nothing was deleted. If the index changes,
-            // ProfileList_SelectionChanged loads the first file into the active profile and writes
-            // it.
-            ProfileList.SelectedIndex = 0;
         }
         /// <summary>
         /// Writes File to FileFloder\FileName + FileCount + FileExtension, with the name embedded
