@@ -2391,11 +2391,11 @@ namespace PritaTix.WindowControl.L10MAIR
                 File.Delete(MainPage.Define.ProfileFolder + item.ToolTip + ".pf");
                 ListProfile();
                 item = null;
+                // Moves to the first entry. If that changes the index,
+                // ProfileList_SelectionChanged loads the file into the current profile and writes
+                // it to the device.
+                ProfileList.SelectedIndex = 0;
             }
-            // Always moves to the first entry. If that changes the index,
-            // ProfileList_SelectionChanged loads the file into the current profile and writes it
-            // to the device.
-            ProfileList.SelectedIndex = 0;
         }
         #region 新增檔案
         /// <summary>
