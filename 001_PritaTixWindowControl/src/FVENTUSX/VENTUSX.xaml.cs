@@ -2548,7 +2548,8 @@ namespace PritaTix.WindowControl.FVENTUSX
             OpenFileD.FileName = "";
             OpenFileD.InitialDirectory = ProfileFolder;
             OpenFileD.Filter = "Profile File(*.Pf)|*.pf";
-            OpenFileD.ShowDialog();
+            if (OpenFileD.ShowDialog() != true)
+                return;
             if (OpenFileD.FileName != string.Empty)
             {
                 try
@@ -2560,8 +2561,7 @@ namespace PritaTix.WindowControl.FVENTUSX
                 catch (SystemException) { }
             }
             // Reselecting the imported name loads it and writes it to the device once windowactive
-            // is true. A cancelled dialog gives an empty name that matches nothing, so only the
-            // name packet below is sent.
+            // is true.
             this.ListProfile(OpenFileD.SafeFileName.Replace(".pf", ""));
             this.Cursor = Cursors.Wait;
             // The remaining steps match SaveProfileName: the name box goes into the caches, into
