@@ -2724,11 +2724,11 @@ namespace PritaTix.WindowControl.FVENTUSX
                     System.IO.File.Delete(ProfileFolder + ControlSecltedProfile.ToolTip + ".pf");
                     ListProfile();
                     ControlSecltedProfile = null;
+                    // Selecting the first entry after the rebuild loads it and writes it to the
+                    // device when windowactive is true.
+                    ProfileList.SelectedIndex = 0;
                 }
             }
-            // Selecting the first entry after the rebuild loads it and writes it to the device
-            // when windowactive is true.
-            ProfileList.SelectedIndex = 0;
         }
         #endregion
         #region VendRead
