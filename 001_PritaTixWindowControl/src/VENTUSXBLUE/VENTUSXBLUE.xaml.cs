@@ -2268,7 +2268,8 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			Microsoft.Win32.OpenFileDialog FileDialog = new Microsoft.Win32.OpenFileDialog();
 			FileDialog.FileName = ""; FileDialog.InitialDirectory = ProfileFolder;
 			FileDialog.Filter = "Profile File(*.Pf)|*.pf";
-			FileDialog.ShowDialog();
+			if (FileDialog.ShowDialog() != true)
+				return;
 
 			//檔案選擇路徑不為空
 			if (FileDialog.FileName != string.Empty)
