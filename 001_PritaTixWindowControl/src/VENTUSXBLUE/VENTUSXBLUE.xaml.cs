@@ -2445,10 +2445,10 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 				File.Delete(ProfileFolder + CBI.ToolTip + ".pf");
 				ListProfile();
 				CBI = null;
+				// If the selection changes and the window is active, SelectionChanged loads entry 0
+				// into the device.
+				ProfileList.SelectedIndex = 0;
 			}
-			// Runs even when nothing was deleted. If the selection changes and the window is
-			// active, SelectionChanged loads entry 0 into the device.
-			ProfileList.SelectedIndex = 0;
 		}
 
 		//建立檔案
