@@ -2766,10 +2766,10 @@ namespace PritaTix.WindowControl.FBLACKV2
                 File.Delete(ProfileFolder + Temp.ToolTip + ".pf");
                 this.ListProfile();
                 Temp = null;
+                // Index 0 is selected afterwards. When windowactive is true, this loads that file
+                // into the device through ProfileList_SelectionChanged.
+                this.ProfileList.SelectedIndex = 0;
             }
-            // Index 0 is selected afterwards. When windowactive is true, this loads that file into
-            // the device through ProfileList_SelectionChanged.
-            this.ProfileList.SelectedIndex = 0;
         }
 
         /// <summary>
