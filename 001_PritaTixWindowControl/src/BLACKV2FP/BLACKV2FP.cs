@@ -2459,11 +2459,11 @@ namespace PritaTix.WindowControl.BLACKV2FP
                 File.Delete(ProfileFolder + CBI.ToolTip + ".pf");
                 ListProfile();
                 CBI = null;
-            }
 
-            // The selection always moves to the first entry; with the window active this loads
-            // that file and writes it to the device.
-            ProfileList.SelectedIndex = 0;
+                // The selection moves to the first entry; with the window active this loads that
+                // file and writes it to the device.
+                ProfileList.SelectedIndex = 0;
+            }
         }
 
         /// <summary>
