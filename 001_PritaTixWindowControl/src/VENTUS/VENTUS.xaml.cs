@@ -2010,8 +2010,8 @@ namespace PritaTix.WindowControl.VENTUS
         System.IO.File.Delete(this.ProfileFolder + comboBoxItem.ToolTip.ToString() + ".pf");
         this.ListProfile();
         comboBoxItem = (ComboBoxItem) null;
+        this.ProfileList.SelectedIndex = 0;
       }
-      this.ProfileList.SelectedIndex = 0;
     }
 
     private void NewFile(string FileExtension, byte[] File, string FileFloder, string FileName, string FileCount)
