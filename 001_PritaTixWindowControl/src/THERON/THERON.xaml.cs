@@ -2133,7 +2133,10 @@ namespace PritaTix.WindowControl.THERON
             DF.FileName = "";
             DF.InitialDirectory = MainPage.Define.ProfileFolder;
             DF.Filter = "Profile File(*.Pf)|*.pf";
-            DF.ShowDialog();
+            if (DF.ShowDialog() != true)
+            {
+                return;
+            }
 
             if (DF.FileName != string.Empty)
             {
@@ -2148,7 +2151,7 @@ namespace PritaTix.WindowControl.THERON
 
             // Selecting the imported entry raises ProfileList_SelectionChanged, which loads it
             // into the active profile, sets the text box to its name and writes it to the device.
-            // A cancelled dialog passes an empty name.
+            // A cancelled dialog returns before this point.
             ListProfile(DF.SafeFileName.Replace(".pf", ""));
 
             this.Cursor = Cursors.Wait;
@@ -2259,11 +2262,12 @@ namespace PritaTix.WindowControl.THERON
                 System.IO.File.Delete(MainPage.Define.ProfileFolder + P.ToolTip + ".pf");
                 ListProfile();
                 P = null;
-            }
 
-            // Setting index 0 raises ProfileList_SelectionChanged when it changes the selection,
-            // which loads that file into the active profile and writes it to the device.
-            ProfileList.SelectedIndex = 0;
+                // Setting index 0 raises ProfileList_SelectionChanged when it changes the
+                // selection, which loads that file into the active profile and writes it to the
+                // device.
+                ProfileList.SelectedIndex = 0;
+            }
         }
 
         /// <summary>
