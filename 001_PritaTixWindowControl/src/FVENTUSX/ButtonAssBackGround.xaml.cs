@@ -740,13 +740,14 @@ namespace PritaTix.WindowControl.FVENTUSX
 
         private void CancelB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // This undoes every byte that differs from the shared EEPROM copy and sends each one
-            // to the device, since Apply may already have written it. Apply does not update the
-            // shared copy, so changes pushed by Apply are reverted here as well. The device offset
-            // is i - 4, so the loop starts at 4.
+            // This undoes every byte that differs from the shared EEPROM copy, in the working copy
+            // or in the Apply baseline, and sends each one to the device, since Apply may already
+            // have written it. Apply does not update the shared copy, so changes pushed by Apply
+            // are reverted here as well, even when the working copy was changed back. The device
+            // offset is i - 4, so the loop starts at 4.
             for (int i = 4; BProfileData.Length > i; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     MainPage.Functions.SetFeature(new byte[] { 0x00, 0xC4, 0x0F, 0x00, (byte)(i - 4), BProfileData[i] }, MainPage.Define.MouseDevice, 9);
@@ -1107,10 +1108,11 @@ namespace PritaTix.WindowControl.FVENTUSX
             
             // Every changed byte goes to the shared EEPROM copy, to the per-profile mirror for
             // NowProfile 0 to 4, and to the device at offset i - 4. The comparison is made against
-            // the shared copy, not BProfileRawData, so bytes already sent by Apply are sent again.
+            // the shared copy, so bytes already sent by Apply are sent again, and against
+            // BProfileRawData, so a byte Apply sent and the user then changed back is sent too.
             for (int i = 0; this.BProfileData.Length > i; i++)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != BProfileData[i])
                 {
                     EEPROM.EEPROMAddress.ProfileData[i] = BProfileData[i];
                     byte NowProfile = MainPage.Define.NowProfile;
