@@ -20,7 +20,8 @@ namespace PritaTix.WindowControl.L10MAIR
         /// </summary>
         private byte[] BProfileData;
         /// <summary>
-        /// Snapshot taken at load. Only Apply uses it, to find bytes changed since the last apply.
+        /// Snapshot taken at load. Apply uses it to find bytes changed since the last apply, and
+        /// OK and Cancel to find bytes Apply left different on the device.
         /// </summary>
         private byte[] BProfileRawData;
 
@@ -681,11 +682,12 @@ namespace PritaTix.WindowControl.L10MAIR
         private void CancelB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Cancel compares the whole buffer with the EEPROM mirror: every profile and the macro
-            // area. It resends each byte that differs. Apply updates only BProfileRawData and
-            // never the mirror, so bytes sent by Apply are rolled back here as well.
+            // area. It resends each byte that differs in the working copy or in BProfileRawData.
+            // Apply updates only BProfileRawData and never the mirror, so bytes sent by Apply are
+            // rolled back here as well, even when the working copy was changed back.
             for (var i = 0; BProfileData.Length > i; ++i)
             {
-                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i])
+                if (BProfileData[i] != EEPROM.EEPROMAddress.ProfileData[i] || BProfileRawData[i] != EEPROM.EEPROMAddress.ProfileData[i])
                 {
                     BProfileData[i] = EEPROM.EEPROMAddress.ProfileData[i];
                     MainPage.Functions.SetFeature(new byte[] {0x00, 0xC4, 0x0F, 0x00, (byte) i, BProfileData[i]}, MainPage.Define.MouseDevice, 9u);
@@ -743,13 +745,15 @@ namespace PritaTix.WindowControl.L10MAIR
                     return false;
                 }
 
-                // Each byte goes to three places: the working copy, the EEPROM mirror and the
-                // device. The device address is 8192 plus the same slot offset, sent low byte
-                // first. Example: profile 0, button 1, i = 0 gives 8448, sent as 0x00, 0x21. The
+                // Each byte goes to four places: the working copy, the Apply snapshot, the EEPROM
+                // mirror and the device. The device address is 8192 plus the same slot offset,
+                // sent low byte first. Example: profile 0, button 1, i = 0 gives 8448, sent as
+                // 0x00, 0x21. The
                 // number of bytes comes from MacroData, which is the macro file's length.
                 for (var i = 0; MacroData.Length > i; ++i)
                 {
                     BProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
+                    BProfileRawData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = MacroData[i];
                     EEPROM.EEPROMAddress.ProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i] = BProfileData[1280 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i];
                     MainPage.Functions.SetFeature(new[] { (byte)0x00, (byte)0xDE, (byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) % 256), (byte)((8192 + 256 * (12 * MainPage.Define.NowProfile + ButtonNum) + i) / 256), MacroData[i] }, MainPage.Define.MouseDevice, 9u);
                 }
@@ -772,7 +776,7 @@ namespace PritaTix.WindowControl.L10MAIR
             // but sends 110.
             for (var i = 14; 0x100 > i; ++i)
             {
-                if (BProfileData[i + 256 * MainPage.Define.NowProfile] == EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile])
+                if (BProfileData[i + 256 * MainPage.Define.NowProfile] == EEPROM.EEPROMAddress.ProfileData[i + 256 * MainPage.Define.NowProfile] && BProfileRawData[i + 256 * MainPage.Define.NowProfile] == BProfileData[i + 256 * MainPage.Define.NowProfile])
                 {
                     continue;
                 }
