@@ -2403,20 +2403,20 @@ namespace PritaTix.WindowControl.BLACKV2FP
         }
 
         /// <summary>
-        /// Copies FileExtension + SFileN to the first free name with suffix _1, _2, and so on. For
+        /// Copies FileName + Extension to the first free name with suffix _1, _2, and so on. For
         /// example, base "Game" tries Game_1.pf, then Game_2.pf, and copies Game.pf to the first
         /// one that does not exist. Each existing copy adds one level of recursion.
         /// </summary>
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
 

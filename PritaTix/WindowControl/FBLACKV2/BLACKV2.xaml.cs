@@ -2712,18 +2712,18 @@ namespace PritaTix.WindowControl.FBLACKV2
             this.Cursor = null;
         }
 
-        private void CopyFile(String FileExtension, Int32 FileCount, String SFileN)
+        private void CopyFile(String FileName, Int32 FileCount, String Extension)
         {
             // Probes Name_1.pf, Name_2.pf and so on, and copies Name.pf to the first one that does
             // not exist. With Name_1 and Name_2 present, the copy becomes Name_3.pf.
-            if (File.Exists(FileExtension + '_' + FileCount + SFileN))
+            if (File.Exists(FileName + '_' + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                File.Copy(FileExtension + SFileN, FileExtension + '_' + FileCount + SFileN);
+                File.Copy(FileName + Extension, FileName + '_' + FileCount + Extension);
             }
         }
 

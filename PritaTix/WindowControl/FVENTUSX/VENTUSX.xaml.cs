@@ -2664,19 +2664,19 @@ namespace PritaTix.WindowControl.FVENTUSX
         #endregion
         #region VendRead
         /// <summary>
-        /// FileExtension holds the path without its extension. Copies it + SFileN to the first free
+        /// FileName holds the path without its extension. Copies it + Extension to the first free
         /// "_N" name. For example, for "Game" it tries Game_1.pf, then Game_2.pf, and so on.
         /// </summary>
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (System.IO.File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (System.IO.File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount = FileCount + 1;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                System.IO.File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                System.IO.File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
         #endregion

@@ -1966,16 +1966,16 @@ namespace PritaTix.WindowControl.L10M
         /// Tries the suffixes _1, _2, … with one recursive call per taken name. After the first
         /// call the suffix argument is ".pf".
         /// </summary>
-        void CopyFile(string FileExtension, int FileCount, string SFileN)
+        void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (System.IO.File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (System.IO.File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                System.IO.File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                System.IO.File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
         private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

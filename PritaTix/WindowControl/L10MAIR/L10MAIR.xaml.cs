@@ -2333,20 +2333,20 @@ namespace PritaTix.WindowControl.L10MAIR
         }
 
         /// <summary>
-        /// FileExtension is the path without its extension. The method tries _1, _2 and so on until
+        /// FileName is the path without its extension. The method tries _1, _2 and so on until
         /// a name is free, then copies the base file there. For "Default" it writes Default_1.pf,
         /// or Default_2.pf if that already exists.
         /// </summary>
-        void CopyFile(String FileExtension, int FileCount, String SFileN)
+        void CopyFile(String FileName, int FileCount, String Extension)
         {
-            if (File.Exists(FileExtension + "_" + FileCount + SFileN) == true)
+            if (File.Exists(FileName + "_" + FileCount + Extension) == true)
             {
                 FileCount = FileCount + 1;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
 

@@ -2207,20 +2207,20 @@ namespace PritaTix.WindowControl.THERON
         }
 
         /// <summary>
-        /// Copies FileExtension + SFileN to the first free FileExtension_N.pf, counting N up from
+        /// Copies FileName + Extension to the first free FileExtension_N.pf, counting N up from
         /// FileCount. For example, "Game.pf" with "Game_1.pf" present becomes "Game_2.pf". Despite
-        /// its name, FileExtension holds the path without the extension.
+        /// its name, FileName holds the path without the extension.
         /// </summary>
-        void CopyFile(string FileExtension, int FileCount, string SFileN)
+        void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                System.IO.File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                System.IO.File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
 

@@ -1970,15 +1970,15 @@ namespace PritaTix.WindowControl.VENTUS
         this.WriteProfileData((object) this.ApplyB, false);
     }
 
-    private void CopyFile(string FileExtension, int FileCount, string SFileN)
+    private void CopyFile(string FileName, int FileCount, string Extension)
     {
-      if (System.IO.File.Exists(FileExtension + "_" + (object) FileCount + SFileN))
+      if (System.IO.File.Exists(FileName + "_" + (object) FileCount + Extension))
       {
         ++FileCount;
-        this.CopyFile(FileExtension, FileCount, ".pf");
+        this.CopyFile(FileName, FileCount, ".pf");
       }
       else
-        System.IO.File.Copy(FileExtension + SFileN, FileExtension + "_" + (object) FileCount + SFileN);
+        System.IO.File.Copy(FileName + Extension, FileName + "_" + (object) FileCount + Extension);
     }
 
     private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -2300,25 +2300,25 @@ namespace PritaTix.WindowControl.VENTUSR
 
 
 
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
             // This looks for the first unused "_n" suffix. For example, if Name_1.pf exists,
             // Name.pf is copied to Name_2.pf. Every caller passes ".pf".
             if (File.Exists(
-                FileExtension +
+                FileName +
                 "_" +
-                FileCount + SFileN))
+                FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
                 File.Copy(
-                    FileExtension + SFileN,
-                    FileExtension + "_" +
+                    FileName + Extension,
+                    FileName + "_" +
                     FileCount +
-                    SFileN);
+                    Extension);
             }
         }
         private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -2394,15 +2394,15 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 		}
 
 		//建立檔案
-		private void CopyFile(string FileExtension, int FileCount, string SFileN)
+		private void CopyFile(string FileName, int FileCount, string Extension)
 		{
 			// Finds the first free "_N" suffix starting at 1: with "Game.pf" and "Game_1.pf"
 			// present, the copy becomes "Game_2.pf". Recursion depth grows with the number of
 			// existing copies.
-			if (File.Exists(FileExtension + "_" + FileCount + SFileN))
-			{ FileCount++; CopyFile(FileExtension, FileCount, ".pf"); }
+			if (File.Exists(FileName + "_" + FileCount + Extension))
+			{ FileCount++; CopyFile(FileName, FileCount, ".pf"); }
 			else
-			{ File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN); }
+			{ File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension); }
         }
 
 		//點擊CopyB

@@ -2064,19 +2064,19 @@ namespace PritaTix.WindowControl.VENTUSXOP
             #endregion
         }
         /// <summary>
-        /// Copies base + SFileN to base + "_" + n + SFileN, using the first free n from FileCount
+        /// Copies base + Extension to base + "_" + n + Extension, using the first free n from FileCount
         /// upward. For example, with Game_1.pf present, Game.pf is copied to Game_2.pf.
         /// </summary>
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
         private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

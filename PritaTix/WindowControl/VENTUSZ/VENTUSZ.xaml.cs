@@ -2237,20 +2237,20 @@ namespace PritaTix.WindowControl.VENTUSZ
         }
 
         /// <summary>
-        /// FileExtension holds the full path without ".pf". The method tries base_1.pf, base_2.pf
+        /// FileName holds the full path without ".pf". The method tries base_1.pf, base_2.pf
         /// and so on until one is free, then copies base.pf to it. Example: with Game_1.pf present,
         /// Game.pf is copied to Game_2.pf.
         /// </summary>
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                File.Copy(FileExtension + SFileN, FileExtension + "_" + FileCount + SFileN);
+                File.Copy(FileName + Extension, FileName + "_" + FileCount + Extension);
             }
         }
         private void CopyB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -2196,16 +2196,16 @@ namespace PritaTix.WindowControl.VOLOS
         /// "&lt;base&gt;.pf" to it. For example, with "X_1.pf" present, "X.pf" is copied to
         /// "X_2.pf". The source is always the base file.
         /// </summary>
-        private void CopyFile(string FileExtension, int FileCount, string SFileN)
+        private void CopyFile(string FileName, int FileCount, string Extension)
         {
-            if (System.IO.File.Exists(FileExtension + "_" + FileCount + SFileN))
+            if (System.IO.File.Exists(FileName + "_" + FileCount + Extension))
             {
                 FileCount++;
-                CopyFile(FileExtension, FileCount, ".pf");
+                CopyFile(FileName, FileCount, ".pf");
             }
             else
             {
-                System.IO.File.Copy((FileExtension + SFileN), (FileExtension + "_" + FileCount + SFileN));
+                System.IO.File.Copy((FileName + Extension), (FileName + "_" + FileCount + Extension));
             }
         }
 
