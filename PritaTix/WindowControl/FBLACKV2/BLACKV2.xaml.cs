@@ -2731,8 +2731,7 @@ namespace PritaTix.WindowControl.FBLACKV2
         {
             if (this.ProfileList.Items.Count > 0 && this.ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem Temp = new ComboBoxItem();
-                Temp = (ComboBoxItem)this.ProfileList.Items[this.ProfileList.SelectedIndex];
+                ComboBoxItem Temp = (ComboBoxItem)this.ProfileList.Items[this.ProfileList.SelectedIndex];
                 try
                 {
                     // The base name is everything before the first "_". Copying "Raid_2" therefore
@@ -2761,8 +2760,7 @@ namespace PritaTix.WindowControl.FBLACKV2
             // none left, ListProfile would create Default.pf.
             if (this.ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem Temp = new ComboBoxItem();
-                Temp = (ComboBoxItem)this.ProfileList.Items[this.ProfileList.SelectedIndex];
+                ComboBoxItem Temp = (ComboBoxItem)this.ProfileList.Items[this.ProfileList.SelectedIndex];
                 File.Delete(ProfileFolder + Temp.ToolTip + ".pf");
                 this.ListProfile();
                 Temp = null;

@@ -1982,8 +1982,7 @@ namespace PritaTix.WindowControl.L10M
         {
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem SelectProfile = new ComboBoxItem();
-                SelectProfile = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem SelectProfile = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
                     // The base name is the label up to its first "_", and the selected file is
@@ -2012,8 +2011,7 @@ namespace PritaTix.WindowControl.L10M
             // tooltip holds the full name and is used for the path.
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem SelectProfile = new ComboBoxItem();
-                SelectProfile = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem SelectProfile = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 System.IO.File.Delete(Define.ProfileFolder + SelectProfile.ToolTip + ".pf");
                 ListProfile();
                 SelectProfile = null;

@@ -2360,8 +2360,7 @@ namespace PritaTix.WindowControl.L10MAIR
         {
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                System.Windows.Controls.ComboBoxItem item = new System.Windows.Controls.ComboBoxItem();
-                item = (System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                System.Windows.Controls.ComboBoxItem item = (System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
                     string Base = MainPage.Define.ProfileFolder + item.ToolTip.ToString().Remove(item.ToolTip.ToString().IndexOf("_"));
@@ -2386,8 +2385,7 @@ namespace PritaTix.WindowControl.L10MAIR
         {
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                System.Windows.Controls.ComboBoxItem item = new System.Windows.Controls.ComboBoxItem();
-                item = (System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                System.Windows.Controls.ComboBoxItem item = (System.Windows.Controls.ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 File.Delete(MainPage.Define.ProfileFolder + item.ToolTip + ".pf");
                 ListProfile();
                 item = null;

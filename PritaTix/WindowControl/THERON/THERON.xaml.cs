@@ -2229,8 +2229,7 @@ namespace PritaTix.WindowControl.THERON
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
 
-                ComboBoxItem P = new ComboBoxItem();
-                P = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem P = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
                     // Everything from the first "_" is dropped, so copying "Game_1" makes "Game_2"
@@ -2257,8 +2256,7 @@ namespace PritaTix.WindowControl.THERON
             // Requires at least two entries, so the last profile file is never deleted.
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem P = new ComboBoxItem();
-                P = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem P = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 System.IO.File.Delete(MainPage.Define.ProfileFolder + P.ToolTip + ".pf");
                 ListProfile();
                 P = null;

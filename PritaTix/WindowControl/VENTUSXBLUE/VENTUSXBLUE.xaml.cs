@@ -2411,8 +2411,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
 			{
 				//讀取物項
-				ComboBoxItem CBI = new ComboBoxItem();
-				CBI = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+				ComboBoxItem CBI = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
 				// The copy is named from the name up to the first underscore, so copying "Game_1"
 				// copies "Game_1.pf" to the next free "Game_N.pf"; without a "Game.pf" the full
 				// name is kept. Without an underscore, Remove(-1) throws
@@ -2439,8 +2438,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
 			{
 				//讀取物項
-				ComboBoxItem CBI = new ComboBoxItem();
-				CBI = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+				ComboBoxItem CBI = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
 
 				File.Delete(ProfileFolder + CBI.ToolTip + ".pf");
 				ListProfile();

@@ -2083,8 +2083,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
         {
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem aa = new ComboBoxItem();
-                aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
                     // Cutting at the first underscore numbers copies of copies from the base name,
@@ -2109,8 +2108,7 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // ProfileList_SelectionChanged.
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem aa = new ComboBoxItem();
-                aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 File.Delete(MainPage.Define.ProfileFolder + aa.ToolTip + ".pf");
 
                 ListProfile();

@@ -1296,8 +1296,7 @@ namespace PritaTix.WindowControl.VENTUSZ
         {
             if (MAssign.SelectedIndex > -1)
             {
-                ComboBoxItem temp = new ComboBoxItem();
-                temp = (ComboBoxItem)MAssign.Items[MAssign.SelectedIndex];
+                ComboBoxItem temp = (ComboBoxItem)MAssign.Items[MAssign.SelectedIndex];
                 // This replaces MacroData with the whole file, whatever its length. The path is
                 // rebuilt from the tooltip, the full relative name.
                 MacroData = System.IO.File.ReadAllBytes(MainPage.Define.MacroFolder + temp.ToolTip + ".mac");

@@ -2213,8 +2213,7 @@ namespace PritaTix.WindowControl.VOLOS
         {
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem LoV = new ComboBoxItem();
-                LoV = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem LoV = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
 
                 try
                 {
@@ -2244,8 +2243,7 @@ namespace PritaTix.WindowControl.VOLOS
             // deleted here.
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem LoV = new ComboBoxItem();
-                LoV = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem LoV = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 System.IO.File.Delete(MainPage.Define.ProfileFolder + LoV.ToolTip + ".pf");
                 ListProfile();
 
