@@ -1986,23 +1986,23 @@ namespace PritaTix.WindowControl.VENTUSXOP
             dlg.InitialDirectory = MainPage.Define.ProfileFolder;
             dlg.Filter = "Profile File(*.Pf)|*.pf";
             dlg.ShowDialog();
-            ComboBoxItem aa = new ComboBoxItem();
+            ComboBoxItem SelectedItem = new ComboBoxItem();
 
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
-                try { File.Copy(MainPage.Define.ProfileFolder + aa.ToolTip.ToString() + ".pf", dlg.FileName, true); }
+                SelectedItem = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                try { File.Copy(MainPage.Define.ProfileFolder + SelectedItem.ToolTip.ToString() + ".pf", dlg.FileName, true); }
                 catch (Exception) { }
             }
             else
             {
-                aa = null;
+                SelectedItem = null;
                 return;
             }
             if (dlg.FileName != string.Empty)
-                try { File.Copy(MainPage.Define.ProfileFolder + aa.ToolTip.ToString() + ".pf", dlg.FileName, true); }
+                try { File.Copy(MainPage.Define.ProfileFolder + SelectedItem.ToolTip.ToString() + ".pf", dlg.FileName, true); }
                 catch (SystemException) { }
-            aa = null;
+            SelectedItem = null;
             #endregion
         }
         private void ImportB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -2083,22 +2083,22 @@ namespace PritaTix.WindowControl.VENTUSXOP
         {
             if (ProfileList.Items.Count > 0 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                ComboBoxItem SelectedItem = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
                 try
                 {
                     // Cutting at the first underscore numbers copies of copies from the base name,
                     // so "Game_2" is copied to the next free Game_N.pf; a missing base file keeps
                     // the full name. Without an underscore, IndexOf returns -1 and Remove throws,
                     // and the catch copies the item under its full name.
-                    string Base = MainPage.Define.ProfileFolder + aa.ToolTip.ToString().Remove(aa.ToolTip.ToString().IndexOf("_"));
-                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + aa.ToolTip;
+                    string Base = MainPage.Define.ProfileFolder + SelectedItem.ToolTip.ToString().Remove(SelectedItem.ToolTip.ToString().IndexOf("_"));
+                    if (!File.Exists(Base + ".pf")) Base = MainPage.Define.ProfileFolder + SelectedItem.ToolTip;
                     int N = 1;
                     while (File.Exists(Base + "_" + N + ".pf")) N++;
-                    File.Copy(MainPage.Define.ProfileFolder + aa.ToolTip + ".pf", Base + "_" + N + ".pf");
+                    File.Copy(MainPage.Define.ProfileFolder + SelectedItem.ToolTip + ".pf", Base + "_" + N + ".pf");
                 }
-                catch (SystemException) { CopyFile(MainPage.Define.ProfileFolder + aa.ToolTip, 1, ".pf"); }
+                catch (SystemException) { CopyFile(MainPage.Define.ProfileFolder + SelectedItem.ToolTip, 1, ".pf"); }
                 ListProfile();
-                aa = null;
+                SelectedItem = null;
             }
         }
         private void DeleteB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -2108,11 +2108,11 @@ namespace PritaTix.WindowControl.VENTUSXOP
             // ProfileList_SelectionChanged.
             if (ProfileList.Items.Count > 1 && ProfileList.SelectedIndex > -1)
             {
-                ComboBoxItem aa = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
-                File.Delete(MainPage.Define.ProfileFolder + aa.ToolTip + ".pf");
+                ComboBoxItem SelectedItem = (ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex];
+                File.Delete(MainPage.Define.ProfileFolder + SelectedItem.ToolTip + ".pf");
 
                 ListProfile();
-                aa = null;
+                SelectedItem = null;
                 ProfileList.SelectedIndex = 0;
             }
         }
