@@ -1696,7 +1696,7 @@ namespace PritaTix.WindowControl.THERON
             {
                 if (MainPage.Functions.ShowPopOneWindow("Warning!", "Please save the setting by each individual game profile", this))
                 {
-                    var PrevProfile = MainPage.Define.NowProfile;
+                    byte PrevProfile = MainPage.Define.NowProfile;
                     // Re-checks the button of the profile that is still active, undoing the click.
                     switch (MainPage.Define.NowProfile)
                     {
