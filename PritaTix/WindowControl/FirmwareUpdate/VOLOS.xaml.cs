@@ -215,8 +215,8 @@ namespace PritaTix.WindowControl.FirmwareUpdate
         }
 
         /// <summary>
-        /// Any reply other than 0xB0 steps FwUpdateStatus back by one so the block is resent. At 16
-        /// the counter is left as is, so the next send tick ends the update.
+        /// Any reply other than 0xB0 steps FwUpdateStatus back by one so the block, the last one
+        /// too, is resent.
         /// </summary>
         private void GetCommandStatus_Tick(object sender, EventArgs e)
         {
@@ -225,10 +225,7 @@ namespace PritaTix.WindowControl.FirmwareUpdate
                 byte[] FWVersion = Functions.GetFeature(0x00, MouseDevice, 9);
                 if (Convert.ToInt16(FWVersion[1]) != 0xB0)
                 {
-                    if (FwUpdateStatus != 16)
-                    {
-                        FwUpdateStatus--;
-                    }
+                    FwUpdateStatus--;
                     CheckCMDOK = true;
                 }
                 else if ((Convert.ToInt16(FWVersion[1]) == 0xB0))//0xB0表示上次接收正常，可以送下一包
