@@ -1787,7 +1787,7 @@ namespace PritaTix.WindowControl.FVENTUSX
             {
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileName[i - 135];
             }
-            for (int i = 181; 331 > i; i++)
+            for (int i = 181; 421 > i; i++)
             {
                 ProfileAllData[i] = EEPROM.EEPROMAddress.ProfileMacro1[i - 181];
             }
@@ -3031,7 +3031,7 @@ namespace PritaTix.WindowControl.FVENTUSX
                     {
                         EEPROM.EEPROMAddress.ProfileName[i] = ReadALLData[88 + i];
                     }
-                    for (int i = 181; 331 > i; i++)
+                    for (int i = 181; 421 > i; i++)
                     {
                         EEPROM.EEPROMAddress.ProfileMacro1[i - 181] = ReadALLData[i];
                     }

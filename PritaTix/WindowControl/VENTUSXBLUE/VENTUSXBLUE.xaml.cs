@@ -1637,7 +1637,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 			for (int i = 135; i < 135 + 46; i++) { ProfileAllData[i] =
 				EEPROM.EEPROMAddress.ProfileName[i - 135]; }
 
-			for (int i = 181; i < 181 + 150; i++) { ProfileAllData[i] =
+			for (int i = 181; i < 181 + 240; i++) { ProfileAllData[i] =
 				EEPROM.EEPROMAddress.ProfileMacro1[i - 181]; }
 			for (int i = (181 + 240); i < (181 + 240 + 240); i++) { ProfileAllData[i] =
 				EEPROM.EEPROMAddress.ProfileMacro2[i - 181 - 240]; }
@@ -2698,7 +2698,7 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 					{ EEPROM.EEPROMAddress.ProfileData[i] = TempData[6 + i - 4]; }
 					for (int i = 0; EEPROM.EEPROMAddress.ProfileName.Length > i; i++)
 					{ EEPROM.EEPROMAddress.ProfileName[i] = TempData[88 + i]; }
-					for (int i = 181; i < 181 + 150; i++)
+					for (int i = 181; i < 181 + 240; i++)
 					{ EEPROM.EEPROMAddress.ProfileMacro1[i - 181] = TempData[i]; }
 					for (int i = (181 + 240); i < (181 + 240 + 240); i++)
 					{ EEPROM.EEPROMAddress.ProfileMacro2[i - 181 - 240] = TempData[i]; }
