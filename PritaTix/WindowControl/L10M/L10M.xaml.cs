@@ -1588,9 +1588,9 @@ namespace PritaTix.WindowControl.L10M
 
             if (ProTextBox.Text != "")
             {
-                // Layout written here, 2976 bytes: profile block at 0–79, name block at 80–143,
-                // bytes 144–159 left zero, and the 2816-byte area of the active profile from 160.
-                byte[] ProfileValue = new byte[80 + 80 + 2816];
+                // Layout written here, 2960 bytes, as SaveProfileName and ProfileList_SelectionChanged
+                // use it: profile block from 0, name block from 64, 2816-byte area from 144.
+                byte[] ProfileValue = new byte[80 + 64 + 2816];
 
                 for (int b = 0; b < 80; b++)
                 {
@@ -1598,11 +1598,11 @@ namespace PritaTix.WindowControl.L10M
                 }
                 for (int b = 0; b < 64; b++)
                 {
-                    ProfileValue[80 + b] = EEPROM.EEPROMAddress.ProfileData[0 + b + 400 + 64 * Define.NowProfile];
+                    ProfileValue[64 + b] = EEPROM.EEPROMAddress.ProfileData[0 + b + 400 + 64 * Define.NowProfile];
                 }
                 for (int b = 0; b < 2816; b++)
                 {
-                    ProfileValue[80 + 80 + b] = EEPROM.EEPROMAddress.ProfileData[400 + 320 + b + 2816 * Define.NowProfile];
+                    ProfileValue[64 + 80 + b] = EEPROM.EEPROMAddress.ProfileData[400 + 320 + b + 2816 * Define.NowProfile];
                 }
                 // With no list selection the file is named after ProTextBox; otherwise the
                 // selected entry's file, named by its tooltip, is overwritten.
