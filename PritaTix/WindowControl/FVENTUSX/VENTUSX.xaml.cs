@@ -2891,7 +2891,10 @@ namespace PritaTix.WindowControl.FVENTUSX
                     }
                     System.IO.File.WriteAllBytes(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ReadALLData);
                     // The file is renamed to the name box, so the list entry and the device name
-                    // stay the same.
+                    // stay the same. Another file that has the new name is replaced, as the other
+                    // models' rename does.
+                    if (!string.Equals(ProTextBox.Text, ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip.ToString(), StringComparison.OrdinalIgnoreCase))
+                        System.IO.File.Delete(ProfileFolder + ProTextBox.Text + ".pf");
                     System.IO.File.Move(ProfileFolder + ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder + ProTextBox.Text + ".pf");
                 }
                 for (int i = 0; i < 46; i++)

@@ -2597,6 +2597,9 @@ namespace PritaTix.WindowControl.VENTUSXBLUE
 					File.WriteAllBytes(ProfileFolder +
 						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", TempFile);
 
+					// Another file that has the new name is replaced, as the other models' rename does.
+					if (!string.Equals(ProTextBox.Text, ((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip.ToString(), StringComparison.OrdinalIgnoreCase))
+					{ File.Delete(ProfileFolder + ProTextBox.Text + ".pf"); }
 					File.Move(ProfileFolder +
 						((ComboBoxItem)ProfileList.Items[ProfileList.SelectedIndex]).ToolTip + ".pf", ProfileFolder +
 						ProTextBox.Text + ".pf");
