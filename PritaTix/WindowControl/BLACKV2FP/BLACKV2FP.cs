@@ -2908,13 +2908,16 @@ namespace PritaTix.WindowControl.BLACKV2FP
         }
 
         /// <summary>
-        /// Raised on a thread-pool thread when the FILEP process exits. Clearing P allows another
-        /// launch.
+        /// Raised on a thread-pool thread when the FILEP process exits. P is closed and cleared on
+        /// the UI thread, which reads it, and that allows another launch.
         /// </summary>
         private void Process_Exited(object sender, EventArgs e)
         {
-            P.Close();
-            P = null;
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                P.Close();
+                P = null;
+            }));
         }
 
         /// <summary>
