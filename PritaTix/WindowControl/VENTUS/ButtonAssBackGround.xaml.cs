@@ -608,6 +608,12 @@ namespace PritaTix.WindowControl.VENTUS {
                     Function.SelectedIndex = 4;
                     break;
                 case 21:
+                    Function.SelectedIndex = 3;
+                    SenFunction.SelectedIndex = 3;
+                    SingleKey.Visibility = System.Windows.Visibility.Hidden;
+                    SenGrid.Visibility = System.Windows.Visibility.Visible;
+                    Launch.Visibility = System.Windows.Visibility.Hidden;
+                    Macro.Visibility = System.Windows.Visibility.Hidden;
                     break;
                 default:
                     Function.SelectedIndex = 7;
